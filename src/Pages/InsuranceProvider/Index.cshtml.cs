@@ -1,0 +1,10 @@
+namespace gardenor.lims.adminpanel.Web.Pages.InsuranceProvider
+{
+    [Authorize("Adminpanel.InsuranceProvider")]
+    public class IndexModel : adminpanelPageModel
+    {
+        public void OnGet()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace gardenor.lims.adminpanel.Web.Pages.MainPriceListService.Upload
+{
+    /// <summary>
+    /// Holds no state; the view renders without a layout, as dialog markup.
+    /// </summary>
+    public class IndexModel : adminpanelPageModel
+    {
+    }
+}

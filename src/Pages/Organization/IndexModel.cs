@@ -1,0 +1,10 @@
+namespace gardenor.lims.adminpanel.Web.Pages.Organization
+{
+    [Authorize("Adminpanel.Organization")]
+    public class IndexModel : adminpanelPageModel
+    {
+        public void OnGet()
+        {
+        }
+    }
+}

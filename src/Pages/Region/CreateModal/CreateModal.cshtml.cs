@@ -1,0 +1,24 @@
+namespace gardenor.lims.adminpanel.Web.Pages.Region.CreateModal
+{
+    [Authorize("Adminpanel.Region.Create")]
+    public class IndexModel : adminpanelPageModel
+    {
+        [BindProperty(SupportsGet = true)]
+        public Guid CityId { get; set; }
+        [BindProperty(SupportsGet = true)]
+        public string CityName { get; set; }
+        [BindProperty(SupportsGet = true)]
+        public Guid StateId { get; set; }
+        [BindProperty(SupportsGet = true)]
+        public string StateName { get; set; }
+        [BindProperty(SupportsGet = true)]
+        public Guid CountryId { get; set; }
+        [BindProperty(SupportsGet = true)]
+        public string CountryName { get; set; }
+
+        public void OnGet()
+        {
+
+        }
+    }
+}
