@@ -44,7 +44,8 @@ namespace gardenor.lims.adminpanel.Web;
     typeof(AbpExtTenantIdentityClientConfigWebModule),
     typeof(questionnaireHttpApiModule),
     typeof(questionnaireHttpApiClientModule),
-    typeof(questionnaireWebModule)
+    typeof(questionnaireWebModule),
+    typeof(adminpanelApplicationContractsModule)
 )]
 public class adminpanelWebModule : AbpModule
 {

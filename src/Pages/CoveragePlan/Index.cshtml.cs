@@ -1,4 +1,3 @@
-using gardenor.lims.adminpanel.AppPermissions;
 using gardenor.lims.adminpanel.Currency;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using gardenor.lims.adminpanel.Web.Pages;
-using gardenor.lims.adminpanel.AppPermissions;
 
 namespace gardenor.lims.adminpanel.Web.Pages.IdentityType
 {

@@ -1,4 +1,3 @@
-using gardenor.lims.adminpanel.Web.Multiselect;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

@@ -1,7 +1,6 @@
 using System;
 using gardenor.lims.adminpanel.AdditionalInfoType;
 using System.Threading.Tasks;
-using gardenor.lims.adminpanel.Web.Multiselect;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

@@ -1,5 +1,4 @@
 using System;
-using gardenor.lims.adminpanel.Web.Multiselect;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Design;
 using gardenor.lims.adminpanel.Branch.TestingUnit;
-using gardenor.lims.adminpanel.Web.Multiselect;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;

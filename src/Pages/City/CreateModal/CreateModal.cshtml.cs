@@ -4,7 +4,6 @@ using Volo.Abp.Application.Dtos;
 using Volo.Abp.AspNetCore.Mvc.UI.RazorPages;
 using Volo.Abp.Content;
 using gardenor.lims.adminpanel.City;
-using gardenor.lims.adminpanel.Web.Multiselect;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using System.ComponentModel.DataAnnotations;

@@ -58,6 +58,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.CoveragePlan.Create
         /// <summary>
         /// Constructor that assigns every service used by OnGetAsync.
         /// </summary>
+        [ActivatorUtilitiesConstructor]
         public IndexModel(
             IBranchAppService branchAppService,
             IMainPriceListAppService mainPriceListAppService,

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using gardenor.lims.adminpanel.Web.Pages;
 using System.Threading.Tasks;
-using gardenor.lims.adminpanel.AppPermissions;
 using gardenor.lims.adminpanel.Region;
 using gardenor.lims.adminpanel.Currency;
 

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Mvc.RazorPages;
 using System;
 using System.Threading.Tasks;
 using gardenor.lims.adminpanel.Web.Pages;
-using gardenor.lims.adminpanel.AppPermissions;
 
 namespace gardenor.lims.adminpanel.Web.Pages.IdentityType.CreateEditModal
 {

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using gardenor.lims.adminpanel.AppPermissions;
 using gardenor.lims.adminpanel.InsuranceProvider;
 using gardenor.lims.questionnaire.Questionnaire;
 

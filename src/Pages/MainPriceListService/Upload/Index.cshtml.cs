@@ -3,7 +3,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.MainPriceListService.Upload
     /// <summary>
     /// Holds no state; the view renders without a layout, as dialog markup.
     /// </summary>
-    public class IndexModel : adminpanelPageModel
+    public partial class IndexModel : adminpanelPageModel
     {
     }
 }

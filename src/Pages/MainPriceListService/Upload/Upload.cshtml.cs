@@ -3,7 +3,7 @@ using Volo.Abp.Content;
 
 namespace gardenor.lims.adminpanel.Web.Pages.MainPriceListService.Upload
 {
-    public class IndexModel : PageModel
+    public partial class IndexModel
     {
         [BindProperty]
         public IFormFile FormFile { get; set; }

@@ -1,4 +1,3 @@
-using gardenor.lims.adminpanel.TitleAuthorizationConfig;
 using gardenor.lims.adminpanel.Title;
 
 using Microsoft.AspNetCore.Authorization;
@@ -7,7 +6,6 @@ using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.Extensions.Localization;
 using System;
 using System.Threading.Tasks;
-using Localization.Resources.AbpUi;
 using Volo.Abp.Application.Dtos;
 
 namespace gardenor.lims.adminpanel.Web.Pages.Title.EditModal

@@ -1,6 +1,5 @@
 using gardenor.lims.adminpanel;
 using gardenor.lims.adminpanel.Branch;
-using gardenor.lims.adminpanel.Web.ViewModels.Roles;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using System;

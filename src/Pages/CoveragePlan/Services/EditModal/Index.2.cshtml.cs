@@ -1,4 +1,3 @@
-using gardenor.lims.adminpanel.AppPermissions;
 using gardenor.lims.adminpanel.CoveragePlan;
 using gardenor.lims.adminpanel.CoveragePlanService;
 using gardenor.lims.adminpanel.Service;

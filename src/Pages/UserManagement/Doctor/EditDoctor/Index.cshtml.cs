@@ -13,7 +13,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Volo.Abp;
 using Volo.Abp.Content;
-using Volo.Abp.Uow;
 using Volo.Abp.ObjectExtending;
 using gardenor.lims.adminpanel.AdditionalInfo;
 using gardenor.lims.adminpanel.Enums;

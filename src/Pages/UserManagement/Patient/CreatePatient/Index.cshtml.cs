@@ -5,8 +5,6 @@ using gardenor.lims.adminpanel.Localization;
 using gardenor.lims.adminpanel.Nationality;
 using gardenor.lims.adminpanel.Title;
 using gardenor.lims.adminpanel.Web.Pages.Branch;
-using gardenor.lims.adminpanel.Web.Pages.Patient.Index;
-using gardenor.lims.adminpanel.Web.ViewModels.Patient;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -148,7 +148,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Patient.EditPatient
 
             var result = await FilesAppService.Upload(new RemoteStreamContent
             (
-                fileStream: file.OpenReadStream(),
+                stream: file.OpenReadStream(),
                 fileName: file.FileName,
                 contentType: file.ContentType
             ));

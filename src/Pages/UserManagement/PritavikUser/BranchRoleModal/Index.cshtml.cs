@@ -1,4 +1,3 @@
-using gardenor.lims.adminpanel.PritavikRole;
 using gardenor.lims.adminpanel.PritavikUser;
 using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 using gardenor.lims.adminpanel.Title;

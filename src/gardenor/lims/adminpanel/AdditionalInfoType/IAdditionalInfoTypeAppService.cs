@@ -1,0 +1,26 @@
+using Volo.Abp.Application.Dtos;
+using Volo.Abp.Application.Services;
+using gardenor.lims.adminpanel.Enums;
+using gardenor.lims.adminpanel.PagedResultToSelectTwo;
+
+namespace gardenor.lims.adminpanel.AdditionalInfoType;
+
+public interface IAdditionalInfoTypeAppService : IApplicationService
+{
+    Task<Result<AdditionalInfoTypeDto>> GetAsync(Guid id);
+    Task<Result<List<AdditionalInfoTypeDto>>> GetAdditionalInfoTypesListAsync(string entityType);
+    Task<Result<List<SelectTwoDto<Guid>>>> GetAdditionalInfoTypesSelectTwoListAsync(string entityType);
+}
+
+public class AdditionalInfoTypeDto : EntityDto<Guid>
+{
+    public string Name { get; set; }
+    public string ValidationRegex { get; set; }
+    public ObligatorinessEnum UserObligatoriness { get; set; }
+    public ObligatorinessEnum PatientObligatoriness { get; set; }
+    public ObligatorinessEnum DoctorObligatoriness { get; set; }
+    public ObligatorinessEnum PhlebotomistObligatoriness { get; set; }
+    public ObligatorinessEnum BranchObligatoriness { get; set; }
+    public ObligatorinessEnum RegistrationObligatoriness { get; set; }
+    public ObligatorinessEnum InsuranceProviderObligatoriness { get; set; }
+}

@@ -1,0 +1,8 @@
+using Volo.Abp.Application.Services;
+
+namespace gardenor.lims.adminpanel.Phlebotomist;
+
+public interface IPhlebotomistAppService : IApplicationService
+{
+    Task<Result<List<Guid>>> GetPhlebotomistUserIdListAsync();
+}

@@ -1,0 +1,15 @@
+using Volo.Abp.Application.Services;
+
+namespace gardenor.lims.adminpanel.Settings.Adminpanel;
+
+public interface IAdminpanelSettingsAppService : IApplicationService
+{
+    Task<AdminPanelSettingsDto> GetAdminPanelSettingsAsync();
+}
+
+public class AdminPanelSettingsDto
+{
+    public string AllowedRolesToEditUserSignature { get; set; } = "";
+    public string LoginImagePath { get; set; }
+    public string MobileNumberRegex { get; set; }
+}

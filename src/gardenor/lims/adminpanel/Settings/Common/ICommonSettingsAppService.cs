@@ -1,0 +1,13 @@
+using Volo.Abp.Application.Services;
+
+namespace gardenor.lims.adminpanel.Settings.Common;
+
+public interface ICommonSettingsAppService : IApplicationService
+{
+    Task<CommonSettingDto> GetAsync();
+}
+
+public class CommonSettingDto
+{
+    public string PritavikUserName { get; set; }
+}

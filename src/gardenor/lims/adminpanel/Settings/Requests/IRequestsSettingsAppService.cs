@@ -1,0 +1,12 @@
+using Volo.Abp.Application.Services;
+
+namespace gardenor.lims.adminpanel.Settings.Requests;
+
+public interface IRequestsSettingsAppService : IApplicationService
+{
+    Task<RequestsSettingDto> GetAsync();
+}
+
+public class RequestsSettingDto
+{
+}

@@ -1,0 +1,59 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+
+namespace gardenor.lims.adminpanel.Tests;
+
+/// <summary>Starts the real program in-process on fresh SQLite databases in a temporary folder.</summary>
+public class AdminPanelFactory : WebApplicationFactory<Program>
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("adminpanel-tests").FullName;
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        builder.UseSetting("ConnectionStrings:Default", $"Data Source={_folder}/adminpanel.db");
+        builder.UseSetting("ConnectionStrings:AbpIdentity", $"Data Source={_folder}/identity.db");
+        builder.UseSetting("FileManagement:Folder", $"{_folder}/files");
+        builder.UseSetting("Settings:StandInFile", $"{_folder}/module-settings.json");
+    }
+
+    public HttpClient AnonymousClient() => CreateClient(new WebApplicationFactoryClientOptions { HandleCookies = true });
+
+    /// <summary>A client signed in through the stand-in sign-in page.</summary>
+    public async Task<HttpClient> SignedInClientAsync(string userName = "admin", string password = "1q2w3E*")
+    {
+        var client = AnonymousClient();
+        var response = await SignInAsync(client, userName, password);
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        Assert.DoesNotContain("alert-danger", await response.Content.ReadAsStringAsync());
+        return client;
+    }
+
+    public static async Task<HttpResponseMessage> SignInAsync(HttpClient client, string userName, string password)
+    {
+        var form = await client.GetStringAsync("/Account/Login?ReturnUrl=%2F");
+        return await client.PostAsync("/Account/Login", new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["UserName"] = userName,
+            ["Password"] = password,
+            ["ReturnUrl"] = "/",
+            ["__RequestVerificationToken"] = AntiforgeryToken(form)
+        }));
+    }
+
+    public static string AntiforgeryToken(string html)
+        => Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+
+    protected override void Dispose(bool disposing)
+    {
+        base.Dispose(disposing);
+        try
+        {
+            Directory.Delete(_folder, true);
+        }
+        catch (IOException)
+        {
+        }
+    }
+}
