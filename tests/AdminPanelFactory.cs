@@ -1,4 +1,6 @@
 using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -40,6 +42,21 @@ public class AdminPanelFactory : WebApplicationFactory<Program>
             ["ReturnUrl"] = "/",
             ["__RequestVerificationToken"] = AntiforgeryToken(form)
         }));
+    }
+
+    /// <summary>Calls a service method as the page scripts do; answers the status and the JSON body.</summary>
+    public static async Task<(HttpStatusCode Status, JsonElement Body)> CallAsync(HttpClient client, string path, object parameters)
+    {
+        var response = await client.PostAsJsonAsync("/api/app/" + path, parameters);
+        var text = await response.Content.ReadAsStringAsync();
+        return (response.StatusCode, text.Length == 0 ? default : JsonDocument.Parse(text).RootElement);
+    }
+
+    public static async Task<JsonElement> CallOkAsync(HttpClient client, string path, object parameters)
+    {
+        var (status, body) = await CallAsync(client, path, parameters);
+        Assert.True(status == HttpStatusCode.OK, $"{path}: {status} {body}");
+        return body;
     }
 
     public static string AntiforgeryToken(string html)

@@ -37,7 +37,8 @@ namespace Volo.Abp.AspNetCore.Mvc.UI.Theme.Basic
                     "/libs/select2/js/select2.min.js",
                     "/libs/sweetalert2/sweetalert2.all.min.js",
                     "/libs/abp/core/abp.js",
-                    "/libs/abp/jquery/abp.jquery.js"));
+                    "/libs/abp/jquery/abp.jquery.js",
+                    "/Scripts/abp-glue.js"));
             });
         }
     }

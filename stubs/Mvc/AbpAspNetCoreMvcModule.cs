@@ -8,7 +8,12 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Localization;
+using gardenor.lims.filemanagement.Files;
+using Volo.Abp.Application.Services;
+using Volo.Abp.AspNetCore.Mvc.ApplicationConfigurations;
+using Volo.Abp.AspNetCore.Mvc.Conventions;
 using Volo.Abp.AspNetCore.Mvc.Localization;
+using Volo.Abp.DependencyInjection;
 using Volo.Abp.Authorization.Permissions;
 using Volo.Abp.Localization;
 using Volo.Abp.Modularity;
@@ -22,7 +27,11 @@ public class AbpAspNetCoreMvcModule : AbpModule
     {
         var services = context.Services;
         Configure<AbpVirtualFileSystemOptions>(options => options.FileSets.AddEmbedded<AbpAspNetCoreMvcModule>());
-        Configure<AbpLocalizationOptions>(options => options.Resources.Add<Volo.Abp.Account.Localization.AccountResource>("en").AddVirtualJson("/Localization/Account"));
+        Configure<AbpLocalizationOptions>(options =>
+        {
+            options.Resources.Add<Volo.Abp.Account.Localization.AccountResource>("en").AddVirtualJson("/Localization/Account");
+            options.Resources.Add<global::Localization.Resources.AbpUi.AbpUiResource>("en").AddVirtualJson("/Localization/AbpUi");
+        });
         services.AddHttpContextAccessor();
         services.AddLocalization();
         services.Replace(ServiceDescriptor.Singleton<IStringLocalizerFactory, JsonStringLocalizerFactory>());
@@ -42,6 +51,26 @@ public class AbpAspNetCoreMvcModule : AbpModule
         services.ExecutePreConfiguredActions(mvcBuilder);
     }
 
+    public override void PostConfigureServices(ServiceConfigurationContext context)
+    {
+        var services = context.Services;
+        services.AddSingleton(new AppServiceEndpoints(AppServiceEndpoints.Discover(services)));
+        services.AddSingleton(sp => new PermissionDefinitions(sp.GetRequiredService<Microsoft.AspNetCore.Mvc.ApplicationParts.ApplicationPartManager>()
+            .ApplicationParts.OfType<Microsoft.AspNetCore.Mvc.ApplicationParts.AssemblyPart>().Select(p => p.Assembly).Distinct()));
+
+        // Application services get their lazy service provider as ABP's property injection gives it.
+        foreach (var descriptor in services.Where(d => d.ImplementationType?.IsSubclassOf(typeof(ApplicationService)) == true).ToList())
+        {
+            var type = descriptor.ImplementationType;
+            services.Replace(ServiceDescriptor.Describe(descriptor.ServiceType, sp =>
+            {
+                var service = (ApplicationService)ActivatorUtilities.CreateInstance(sp, type);
+                service.LazyServiceProvider = sp.GetRequiredService<IAbpLazyServiceProvider>();
+                return service;
+            }, descriptor.Lifetime));
+        }
+    }
+
     public override void OnApplicationInitialization(ApplicationInitializationContext context)
     {
         var app = context.GetWebApplication();
@@ -53,5 +82,8 @@ public class AbpAspNetCoreMvcModule : AbpModule
         app.UseAuthorization();
         app.MapRazorPages();
         app.MapControllers();
+        app.Services.GetRequiredService<AppServiceEndpoints>().Map(app);
+        ApplicationConfigurationScript.Map(app);
+        FilesAppService.MapEndpoint(app);
     }
 }

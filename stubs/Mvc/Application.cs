@@ -188,3 +188,12 @@ namespace Volo.Abp.ObjectExtending
         public ExtraPropertyDictionary ExtraProperties { get; set; } = new();
     }
 }
+
+namespace System.Linq
+{
+    public static class AbpPagedResultRequestExtensions
+    {
+        public static IQueryable<T> PageBy<T>(this IQueryable<T> query, Volo.Abp.Application.Dtos.PagedResultRequestDto input)
+            => query.Skip(input.SkipCount).Take(input.MaxResultCount);
+    }
+}

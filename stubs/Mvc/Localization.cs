@@ -113,6 +113,13 @@ namespace Volo.Abp.AspNetCore.Mvc.Localization
     }
 }
 
+namespace Localization.Resources.AbpUi
+{
+    public class AbpUiResource
+    {
+    }
+}
+
 namespace Volo.Abp.Account.Localization
 {
     public class AccountResource

@@ -17,10 +17,7 @@ public class VirtualFileSetList : List<IFileProvider>
     public void AddEmbedded<T>(string baseNamespace = null, string baseFolder = null)
     {
         var assembly = typeof(T).Assembly;
-        if (!this.OfType<ManifestEmbeddedFileProvider>().Any(p => p.Assembly == assembly && baseFolder == null))
-        {
-            Add(baseFolder == null ? new ManifestEmbeddedFileProvider(assembly) : new ManifestEmbeddedFileProvider(assembly, baseFolder));
-        }
+        Add(baseFolder == null ? new ManifestEmbeddedFileProvider(assembly) : new ManifestEmbeddedFileProvider(assembly, baseFolder));
     }
 }
 

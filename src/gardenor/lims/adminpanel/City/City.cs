@@ -1,0 +1,8 @@
+namespace gardenor.lims.adminpanel.City;
+
+public class City
+{
+    public Guid Id { get; set; }
+    public Guid StateId { get; set; }
+    public string Name { get; set; }
+}

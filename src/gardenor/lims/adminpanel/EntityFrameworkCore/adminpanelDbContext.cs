@@ -1,0 +1,20 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace gardenor.lims.adminpanel.EntityFrameworkCore;
+
+/// <summary>The module's storage: SQLite, connection string "Default", created at start.</summary>
+public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) : DbContext(options)
+{
+    public DbSet<Country.Country> Countries => Set<Country.Country>();
+    public DbSet<State.State> States => Set<State.State>();
+    public DbSet<City.City> Cities => Set<City.City>();
+    public DbSet<Region.Region> Regions => Set<Region.Region>();
+
+    protected override void OnModelCreating(ModelBuilder modelBuilder)
+    {
+        base.OnModelCreating(modelBuilder);
+        modelBuilder.Entity<State.State>().HasOne<Country.Country>().WithMany().HasForeignKey(x => x.CountryId);
+        modelBuilder.Entity<City.City>().HasOne<State.State>().WithMany().HasForeignKey(x => x.StateId);
+        modelBuilder.Entity<Region.Region>().HasOne<City.City>().WithMany().HasForeignKey(x => x.CityId);
+    }
+}

@@ -1,0 +1,8 @@
+namespace gardenor.lims.adminpanel.State;
+
+public class State
+{
+    public Guid Id { get; set; }
+    public Guid CountryId { get; set; }
+    public string Name { get; set; }
+}
