@@ -10,7 +10,6 @@ using Volo.Abp.Data;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Modularity;
 using Volo.Abp.ObjectMapping;
-using Volo.Abp.Users;
 
 namespace Volo.Abp.Application.Dtos
 {
@@ -93,7 +92,6 @@ namespace Volo.Abp.Application.Services
     {
         public IAbpLazyServiceProvider LazyServiceProvider { get; set; }
         protected IObjectMapper ObjectMapper => LazyServiceProvider.LazyGetRequiredService<IObjectMapper>();
-        protected ICurrentUser CurrentUser => LazyServiceProvider.LazyGetRequiredService<ICurrentUser>();
         protected Type LocalizationResource { get; set; }
         protected IStringLocalizer L => LazyServiceProvider.LazyGetRequiredService<IStringLocalizerFactory>().Create(LocalizationResource ?? GetType());
     }
@@ -104,7 +102,6 @@ namespace Volo.Abp.ObjectMapping
     public interface IObjectMapper
     {
         TDestination Map<TSource, TDestination>(TSource source);
-        TDestination Map<TSource, TDestination>(TSource source, TDestination destination);
     }
 }
 
@@ -137,7 +134,6 @@ namespace Volo.Abp.AutoMapper
     public class AutoMapperObjectMapper(IMapper mapper) : IObjectMapper
     {
         public TDestination Map<TSource, TDestination>(TSource source) => mapper.Map<TSource, TDestination>(source);
-        public TDestination Map<TSource, TDestination>(TSource source, TDestination destination) => mapper.Map(source, destination);
     }
 }
 

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc.RazorPages;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Localization;
 using Volo.Abp.DependencyInjection;
-using Volo.Abp.Users;
 using Volo.Abp.Validation;
 
 namespace Volo.Abp.AspNetCore.Mvc.UI.RazorPages
@@ -21,8 +20,6 @@ namespace Volo.Abp.AspNetCore.Mvc.UI.RazorPages
 
         public IStringLocalizer L
             => _localizer ??= HttpContext.RequestServices.GetRequiredService<IStringLocalizerFactory>().Create(LocalizationResourceType ?? GetType());
-
-        protected ICurrentUser CurrentUser => LazyServiceProvider.LazyGetRequiredService<ICurrentUser>();
 
         protected NoContentResult NoContent() => new();
 
