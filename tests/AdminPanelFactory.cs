@@ -1,9 +1,12 @@
 using System.Net;
+using System.Security.Claims;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace gardenor.lims.adminpanel.Tests;
 
@@ -30,6 +33,23 @@ public class AdminPanelFactory : WebApplicationFactory<Program>
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         Assert.DoesNotContain("alert-danger", await response.Content.ReadAsStringAsync());
         return client;
+    }
+
+    /// <summary>A user whose only role holds the one permission, signed in.</summary>
+    public async Task<HttpClient> SignedInWithPermissionAsync(string userName, string permission)
+    {
+        using (var scope = Services.CreateScope())
+        {
+            var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
+            var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
+            var role = new IdentityRole(userName + "-role");
+            await roles.CreateAsync(role);
+            await roles.AddClaimAsync(role, new Claim("Permission", permission));
+            var user = new IdentityUser(userName);
+            await users.CreateAsync(user, "Secret123!");
+            await users.AddToRoleAsync(user, role.Name);
+        }
+        return await SignedInClientAsync(userName, "Secret123!");
     }
 
     public static async Task<HttpResponseMessage> SignInAsync(HttpClient client, string userName, string password)

@@ -1,9 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
-using System.Security.Claims;
 using System.Text.Json;
-using Microsoft.AspNetCore.Identity;
-using Microsoft.Extensions.DependencyInjection;
 using static gardenor.lims.adminpanel.Tests.AdminPanelFactory;
 
 namespace gardenor.lims.adminpanel.Tests;
@@ -135,18 +132,7 @@ public class GeographyTests(AdminPanelFactory factory) : IClassFixture<AdminPane
     [Fact]
     public async Task User_without_create_permission_gets_no_create_button_and_is_refused()
     {
-        using (var scope = factory.Services.CreateScope())
-        {
-            var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
-            var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
-            var role = new IdentityRole("country-viewer");
-            await roles.CreateAsync(role);
-            await roles.AddClaimAsync(role, new Claim("Permission", "Adminpanel.Country"));
-            var user = new IdentityUser("viewer");
-            await users.CreateAsync(user, "Viewer123!");
-            await users.AddToRoleAsync(user, "country-viewer");
-        }
-        var client = await factory.SignedInClientAsync("viewer", "Viewer123!");
+        var client = await factory.SignedInWithPermissionAsync("viewer", "Adminpanel.Country");
         var page = await client.GetStringAsync("/Country");
         Assert.Contains("id=\"CountriesTable\"", page);
         Assert.DoesNotContain("NewCountryButton", page);

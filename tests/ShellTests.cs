@@ -1,7 +1,4 @@
 using System.Net;
-using System.Security.Claims;
-using Microsoft.AspNetCore.Identity;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace gardenor.lims.adminpanel.Tests;
 
@@ -53,19 +50,7 @@ public class ShellTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFac
     [Fact]
     public async Task User_with_only_country_permission_sees_only_countries()
     {
-        using (var scope = factory.Services.CreateScope())
-        {
-            var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
-            var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
-            var role = new IdentityRole("country-editor");
-            await roles.CreateAsync(role);
-            await roles.AddClaimAsync(role, new Claim("Permission", "Adminpanel.Country"));
-            var user = new IdentityUser("geo");
-            await users.CreateAsync(user, "Geo123!x");
-            await users.AddToRoleAsync(user, "country-editor");
-        }
-
-        var home = await (await factory.SignedInClientAsync("geo", "Geo123!x")).GetStringAsync("/");
+        var home = await (await factory.SignedInWithPermissionAsync("geo", "Adminpanel.Country")).GetStringAsync("/");
         var menu = home[home.IndexOf("id=\"main-menu\"")..home.IndexOf("id=\"main-toolbar\"")];
         Assert.Contains("</i> Configurations</a>", menu);
         Assert.Contains("href=\"/Country\"", menu);

@@ -47,10 +47,7 @@ namespace Volo.Abp.Identity.Web
         public override async Task OnApplicationInitializationAsync(ApplicationInitializationContext context)
         {
             using var scope = context.ServiceProvider.CreateScope();
-            var database = scope.ServiceProvider.GetRequiredService<IdentityStoreDbContext>().Database;
-            var file = new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(database.GetConnectionString()).DataSource;
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file))!);
-            await database.EnsureCreatedAsync();
+            await scope.ServiceProvider.GetRequiredService<IdentityStoreDbContext>().Database.EnsureCreatedAsync();
             var configuration = scope.ServiceProvider.GetRequiredService<IConfiguration>();
             var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
             var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();

@@ -44,10 +44,8 @@ public class AbpAspNetCoreMvcModule : AbpModule
         var annotationOptions = new AbpMvcDataAnnotationsLocalizationOptions();
         services.ExecutePreConfiguredActions(annotationOptions);
         var mvcBuilder = services.AddRazorPages()
-            .AddViewLocalization()
             .AddDataAnnotationsLocalization(o => o.DataAnnotationLocalizerProvider = (type, factory) =>
                 factory.Create(annotationOptions.AssemblyResources.GetValueOrDefault(type.Assembly) ?? type));
-        services.AddControllers();
         services.ExecutePreConfiguredActions(mvcBuilder);
     }
 
@@ -81,7 +79,6 @@ public class AbpAspNetCoreMvcModule : AbpModule
         app.UseAuthentication();
         app.UseAuthorization();
         app.MapRazorPages();
-        app.MapControllers();
         app.Services.GetRequiredService<AppServiceEndpoints>().Map(app);
         ApplicationConfigurationScript.Map(app);
         FilesAppService.MapEndpoint(app);

@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Localization;
+using Volo.Abp.AspNetCore.Mvc.Conventions;
 using Volo.Abp.Authorization.Permissions;
 using Volo.Abp.Localization;
 using Volo.Abp.Users;
@@ -54,7 +55,7 @@ public static class ApplicationConfigurationScript
             var resources = ((JsonStringLocalizerFactory)localizers).GetAllTexts()
                 .ToDictionary(r => ResourceName(r.Key), r => new { texts = r.Value, baseResources = Array.Empty<string>() });
             var user = new { isAuthenticated = currentUser.IsAuthenticated, id = currentUser.Id, userName = currentUser.UserName, roles = currentUser.Roles };
-            var json = AppServiceJson;
+            var json = AppServiceEndpoints.JsonOptions;
             var script = "(function () {\n" +
                          $"  abp.currentUser = {JsonSerializer.Serialize(user, json)};\n" +
                          $"  abp.auth.grantedPolicies = {JsonSerializer.Serialize(granted, json)};\n" +
@@ -65,8 +66,6 @@ public static class ApplicationConfigurationScript
             return Results.Content(script, "application/javascript");
         });
     }
-
-    private static JsonSerializerOptions AppServiceJson => new(JsonSerializerDefaults.Web) { DictionaryKeyPolicy = null };
 
     /// <summary>A resource's name is its type name without the "Resource" suffix, as the scripts ask for it.</summary>
     private static string ResourceName(string typeName) => typeName.EndsWith("Resource") ? typeName[..^"Resource".Length] : typeName;

@@ -31,9 +31,14 @@ public class AppServiceEndpoints(IEnumerable<Type> interfaces)
 
     public IEnumerable<Type> Interfaces { get; } = interfaces.ToList();
 
-    public static string ServiceName(Type type) => Kebab(Regex.Replace(type.Name, "^I(.*?)(AppService)?$", "$1"));
+    public static string ServiceName(Type type) => Kebab(BaseName(type));
 
-    public static string MethodName(MethodInfo method) => Kebab(Regex.Replace(method.Name, "Async$", ""));
+    public static string MethodName(MethodInfo method) => Kebab(BaseName(method));
+
+    /// <summary>The interface name without "I" and "AppService"; the method name without "Async".</summary>
+    private static string BaseName(Type type) => Regex.Replace(type.Name, "^I(.*?)(AppService)?$", "$1");
+
+    private static string BaseName(MethodInfo method) => Regex.Replace(method.Name, "Async$", "");
 
     private static string Kebab(string name) => Regex.Replace(name, "(?<=[a-z0-9])([A-Z])|(?<=[A-Z])([A-Z][a-z])", "-$1$2").ToLowerInvariant();
 
@@ -206,13 +211,13 @@ public class AppServiceEndpoints(IEnumerable<Type> interfaces)
         var script = new StringBuilder("(function () {\n");
         foreach (var service in Interfaces)
         {
-            var ns = string.Join(".", service.Namespace!.Split('.').Select(Camel)) + "." + Camel(Regex.Replace(service.Name, "^I(.*?)(AppService)?$", "$1"));
+            var ns = string.Join(".", service.Namespace!.Split('.').Select(Camel)) + "." + Camel(BaseName(service));
             script.Append($"  var service = abp.utils.createNamespace(window, '{ns}');\n");
             foreach (var method in service.GetMethods())
             {
                 var parameters = method.GetParameters().Select(p => p.Name).ToList();
                 var data = string.Join(", ", parameters.Select(p => $"{p}: {p}"));
-                script.Append($"  service.{Camel(Regex.Replace(method.Name, "Async$", ""))} = function ({string.Join(", ", parameters.Append("ajaxParams"))}) {{\n")
+                script.Append($"  service.{Camel(BaseName(method))} = function ({string.Join(", ", parameters.Append("ajaxParams"))}) {{\n")
                     .Append($"    return abp.ajax($.extend(true, {{ url: abp.appPath + 'api/app/{ServiceName(service)}/{MethodName(method)}', type: 'POST', data: JSON.stringify({{ {data} }}) }}, ajaxParams));\n")
                     .Append("  };\n");
             }

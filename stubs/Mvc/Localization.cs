@@ -22,8 +22,6 @@ namespace Volo.Abp.Localization
             this[typeof(TResource)] = resource;
             return resource;
         }
-
-        public LocalizationResource Get<TResource>() => this[typeof(TResource)];
     }
 
     public class LocalizationResource(Type resourceType, string defaultCulture)

@@ -14,7 +14,7 @@ public class AbpVirtualFileSystemOptions
 
 public class VirtualFileSetList : List<IFileProvider>
 {
-    public void AddEmbedded<T>(string baseNamespace = null, string baseFolder = null)
+    public void AddEmbedded<T>(string baseFolder = null)
     {
         var assembly = typeof(T).Assembly;
         Add(baseFolder == null ? new ManifestEmbeddedFileProvider(assembly) : new ManifestEmbeddedFileProvider(assembly, baseFolder));

@@ -1,5 +1,4 @@
 using gardenor.lims.adminpanel.EntityFrameworkCore;
-using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Volo.Abp;
@@ -23,9 +22,6 @@ public class adminpanelApplicationContractsModule : AbpModule
     public override async Task OnApplicationInitializationAsync(ApplicationInitializationContext context)
     {
         using var scope = context.ServiceProvider.CreateScope();
-        var database = scope.ServiceProvider.GetRequiredService<adminpanelDbContext>().Database;
-        var file = new SqliteConnectionStringBuilder(database.GetConnectionString()).DataSource;
-        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(file))!);
-        await database.EnsureCreatedAsync();
+        await scope.ServiceProvider.GetRequiredService<adminpanelDbContext>().Database.EnsureCreatedAsync();
     }
 }
