@@ -102,6 +102,7 @@ namespace Volo.Abp.ObjectMapping
     public interface IObjectMapper
     {
         TDestination Map<TSource, TDestination>(TSource source);
+        TDestination Map<TSource, TDestination>(TSource source, TDestination destination);
     }
 }
 
@@ -134,6 +135,7 @@ namespace Volo.Abp.AutoMapper
     public class AutoMapperObjectMapper(IMapper mapper) : IObjectMapper
     {
         public TDestination Map<TSource, TDestination>(TSource source) => mapper.Map<TSource, TDestination>(source);
+        public TDestination Map<TSource, TDestination>(TSource source, TDestination destination) => mapper.Map(source, destination);
     }
 }
 

@@ -49,6 +49,7 @@
     // Field names such as "Country.Name" become nested camelCase properties: { country: { name } }.
     $.fn.serializeFormToObject = function () {
         var data = {};
+        var $form = this;
         this.find('input, select, textarea').each(function () {
             var $field = $(this);
             var name = $field.attr('name');
@@ -57,17 +58,13 @@
             }
             var value;
             if ($field.attr('type') === 'checkbox') {
-                if ($field.next('input[type=hidden][name="' + name + '"]').length && !$field.is(':checked')) {
-                    value = false;
-                } else {
-                    value = $field.is(':checked');
-                }
+                value = $field.is(':checked');
             } else if ($field.attr('type') === 'radio') {
                 if (!$field.is(':checked')) {
                     return;
                 }
                 value = $field.val();
-            } else if ($field.attr('type') === 'hidden' && $field.prev('input[type=checkbox][name="' + name + '"]').length) {
+            } else if ($field.attr('type') === 'hidden' && $form.find('input[type=checkbox][name="' + name + '"]').length) {
                 return;
             } else {
                 value = $field.val();

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 using gardenor.lims.adminpanel.PagedResultToSelectTwo;
@@ -6,7 +7,10 @@ namespace gardenor.lims.adminpanel.Currency;
 
 public interface ICurrencyAppService : IApplicationService
 {
+    Task<PagedResultDto<CurrencyDto>> GetListAsync(PagedAndSortedResultRequestDto input);
     Task<Result<CurrencyDto>> GetAsync(Guid id);
+    Task<Result<CurrencyDto>> CreateAsync(CreateUpdateCurrencyDto input);
+    Task<Result<CurrencyDto>> UpdateAsync(Guid id, CreateUpdateCurrencyDto input);
     Task<Result<List<SelectTwoDto<Guid>>>> GetCurrenciesSelectTwoListAsync();
 }
 
@@ -22,6 +26,8 @@ public class CurrencyDto : EntityDto<Guid>
 
 public class CreateUpdateCurrencyDto
 {
+    [Required]
+    [StringLength(128)]
     public string Name { get; set; }
     public string Code { get; set; }
     public decimal ExchangeRate { get; set; }

@@ -9,6 +9,12 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<State.State> States => Set<State.State>();
     public DbSet<City.City> Cities => Set<City.City>();
     public DbSet<Region.Region> Regions => Set<Region.Region>();
+    public DbSet<Currency.Currency> Currencies => Set<Currency.Currency>();
+    public DbSet<IdentityType.IdentityType> IdentityTypes => Set<IdentityType.IdentityType>();
+    public DbSet<Nationality.Nationality> Nationalities => Set<Nationality.Nationality>();
+    public DbSet<Title.Title> Titles => Set<Title.Title>();
+    public DbSet<Tag.Tag> Tags => Set<Tag.Tag>();
+    public DbSet<Specialty.Specialty> Specialties => Set<Specialty.Specialty>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {

@@ -1,0 +1,14 @@
+$(function () {
+    var l = abp.localization.getResource('adminpanel');
+    adminpanel.namedList({
+        area: 'Currency',
+        page: 'CreateUpdate',
+        service: gardenor.lims.adminpanel.currency.currency,
+        columns: [
+            { title: l('Code'), data: 'code' },
+            { title: l('ExchangeRate'), data: 'exchangeRate', orderable: false },
+            { title: l('IsActive'), data: 'isActive', render: function (value) { return value ? l('Yes') : l('No'); } },
+            { title: l('IsDefault'), data: 'isDefault', render: function (value) { return value ? l('Yes') : l('No'); } }
+        ]
+    });
+});

@@ -1,0 +1,8 @@
+$(function () {
+    adminpanel.namedList({
+        area: 'IdentityType',
+        service: gardenor.lims.adminpanel.identityType.identityType,
+        createModal: 'CreateEditModal',
+        editModal: 'CreateEditModal'
+    });
+});

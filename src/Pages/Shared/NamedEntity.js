@@ -1,0 +1,85 @@
+// The module's page helpers for its configuration lists (currencies, titles, tags, ...): a list page
+// fills its table from the service's getList and opens the create and edit modals or pages; their
+// form (fields named Area.Field, an Id when editing) is saved through the service's create or update.
+var adminpanel = adminpanel || {};
+(function () {
+    var emptyId = '00000000-0000-0000-0000-000000000000';
+
+    adminpanel.save = function (service, key, $form) {
+        var input = $form.serializeFormToObject();
+        var id = input.id && input.id !== emptyId ? input.id : null;
+        return (id ? service.update(id, input[key]) : service.create(input[key])).then(function (result) {
+            abp.notify.success(abp.localization.localize('SavedSuccessfully', 'adminpanel'));
+            return result;
+        });
+    };
+
+    abp.modals.NamedEntity = function () {
+        this.initModal = function (modalManager) {
+            var options = modalManager.getArgs();
+            var $form = modalManager.getForm();
+            $form.on('submit', function (e) {
+                e.preventDefault();
+                adminpanel.save(options.service, options.key, $form).then(function () {
+                    modalManager.setResult();
+                    modalManager.close();
+                });
+            });
+        };
+    };
+
+    // A form page (not a modal) saves the same way, then goes back to its list.
+    adminpanel.namedForm = function (form, service, key, listUrl) {
+        var $form = $(form);
+        $form.on('submit', function (e) {
+            e.preventDefault();
+            adminpanel.save(service, key, $form).then(function () { location.href = abp.appPath + listUrl; });
+        });
+    };
+
+    // options: area (folder, form key, #<Area>Table, #New<Area>Button), service, updatePermission, columns,
+    // createModal and editModal (page names, default CreateModal and EditModal) or page (a form page).
+    adminpanel.namedList = function (options) {
+        var l = abp.localization.getResource('adminpanel');
+        function opener(page) {
+            if (options.page) {
+                return { open: function (args) { location.href = abp.appPath + options.area + '/' + options.page + (args ? '?' + $.param(args) : ''); }, onResult: $.noop };
+            }
+            return new abp.ModalManager({
+                viewUrl: abp.appPath + options.area + '/' + page,
+                modalClass: 'NamedEntity',
+                service: options.service,
+                key: abp.utils.toCamelCase(options.area)
+            });
+        }
+        var createModal = opener(options.createModal || 'CreateModal');
+        var editModal = opener(options.editModal || 'EditModal');
+        var dataTable = $('#' + options.area + 'Table').DataTable(abp.libs.datatables.normalizeConfiguration({
+            serverSide: true,
+            paging: true,
+            searching: false,
+            order: [[1, 'asc']],
+            ajax: abp.libs.datatables.createAjax(options.service.getList),
+            columnDefs: [
+                {
+                    title: l('Actions'),
+                    rowAction: {
+                        items: [{
+                            text: l('Edit'),
+                            visible: !options.updatePermission || abp.auth.isGranted(options.updatePermission),
+                            action: function (data) { editModal.open({ id: data.record.id }); }
+                        }]
+                    }
+                },
+                { title: l('Name'), data: 'name' }
+            ].concat(options.columns || [])
+        }));
+        createModal.onResult(function () { dataTable.ajax.reload(); });
+        editModal.onResult(function () { dataTable.ajax.reload(); });
+        $('#New' + options.area + 'Button').click(function (e) {
+            e.preventDefault();
+            createModal.open();
+        });
+        return dataTable;
+    };
+})();

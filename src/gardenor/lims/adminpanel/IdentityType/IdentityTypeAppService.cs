@@ -1,0 +1,14 @@
+using gardenor.lims.adminpanel.Common;
+using gardenor.lims.adminpanel.EntityFrameworkCore;
+using gardenor.lims.adminpanel.PagedResultToSelectTwo;
+
+namespace gardenor.lims.adminpanel.IdentityType;
+
+[Authorize(adminpanelPermissions.IdentityType.Default)]
+public class IdentityTypeAppService(adminpanelDbContext db)
+    : NamedEntityAppService<IdentityType, IdentityTypeDto, CreateUpdateIdentityTypeDto>(db, "IdentityType:NotFound"), IIdentityTypeAppService
+{
+    public Task<Result<List<SelectTwoDto<Guid>>>> GetIdentityTypesSelectTwoListAsync() => GetSelectListAsync();
+
+    public Task<Result<CreateUpdateIdentityTypeDto>> GetIdentityTypeForUpdateAsync(Guid id) => MapAsync<CreateUpdateIdentityTypeDto>(id);
+}

@@ -1,0 +1,14 @@
+using gardenor.lims.adminpanel.Common;
+using gardenor.lims.adminpanel.EntityFrameworkCore;
+using gardenor.lims.adminpanel.PagedResultToSelectTwo;
+
+namespace gardenor.lims.adminpanel.Nationality;
+
+[Authorize("Adminpanel.Nationality")]
+public class NationalityAppService(adminpanelDbContext db)
+    : NamedEntityAppService<Nationality, NationalityDto, CreateUpdateNationalityDto>(db, "Nationality:NotFound"), INationalityAppService
+{
+    public Task<Result<List<SelectTwoDto<Guid>>>> GetNationalitiesSelectTwoListAsync() => GetSelectListAsync();
+
+    public Task<Result<CreateUpdateNationalityDto>> GetNationalityForUpdateAsync(Guid id) => MapAsync<CreateUpdateNationalityDto>(id);
+}
