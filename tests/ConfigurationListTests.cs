@@ -13,6 +13,10 @@ public class ConfigurationListTests(AdminPanelFactory factory) : IClassFixture<A
     [InlineData("Title", "title", "EditModal?id=", "title/get")]
     [InlineData("Tag", "tag", "EditModal?id=", "tag/get")]
     [InlineData("Specialty", "specialty", "EditModal?id=", "specialty/get")]
+    [InlineData("ProviderCategory", "provider-category", "CreateEditModal?id=", "provider-category/get-provider-category-for-update")]
+    [InlineData("PatientLocation", "patient-location", "CreateEditModal?id=", "patient-location/get-patient-location-for-update")]
+    [InlineData("RefundReason", "refund-reason", "CreateEditModal?id=", "refund-reason/get")]
+    [InlineData("ReferringFacility", "referring-facility", "EditModal?id=", "referring-facility/get")]
     public async Task List_create_and_edit(string area, string service, string editPage, string read)
     {
         var client = await factory.SignedInClientAsync();
@@ -47,6 +51,20 @@ public class ConfigurationListTests(AdminPanelFactory factory) : IClassFixture<A
         Assert.Matches("name=\"Currency.IsDefault\"[^>]*checked|checked[^>]*name=\"Currency.IsDefault\"", edit);
         var select = await CallOkAsync(client, "currency/get-currencies-select-two-list", new { });
         Assert.Equal(["Dinar", "Euro"], select.EnumerateArray().Select(x => x.GetProperty("text").GetString()));
+    }
+
+    [Fact]
+    public async Task Organizations_list_create_with_a_type_and_edit()
+    {
+        var client = await factory.SignedInClientAsync();
+        Assert.Contains("<option>External</option>", await client.GetStringAsync("/Organization/CreateEdit"));
+        // The page's select sends the type's name; the list answers its number.
+        var lab = (await CallOkAsync(client, "organization/create", new { input = new { name = "Central lab", type = "Internal" } })).GetProperty("id").GetString();
+        await CallOkAsync(client, "organization/create", new { input = new { name = "City hospital", type = "External" } });
+        await CallOkAsync(client, "organization/update", new { id = lab, input = new { name = "Central lab", type = "External" } });
+        Assert.Contains("<option selected=\"selected\">External</option>", await client.GetStringAsync("/Organization/CreateEdit?id=" + lab));
+        var list = await CallOkAsync(client, "organization/get-list", new { input = new { maxResultCount = 10 } });
+        Assert.Equal([1, 1], list.GetProperty("items").EnumerateArray().Select(x => x.GetProperty("type").GetInt32()));
     }
 
     [Fact]

@@ -7,6 +7,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Reflection;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;
 using FluentResults;
 using Microsoft.AspNetCore.Authorization;
@@ -22,7 +23,24 @@ namespace Volo.Abp.AspNetCore.Mvc.Conventions;
 
 public class AppServiceEndpoints(IEnumerable<Type> interfaces)
 {
-    public static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web);
+    public static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web) { Converters = { new StringToEnumFactory() } };
+
+    /// <summary>As ABP's: an enum is read from its number or its name (a select's value) and written as its number.</summary>
+    private sealed class StringToEnumFactory : JsonConverterFactory
+    {
+        public override bool CanConvert(Type typeToConvert) => typeToConvert.IsEnum;
+
+        public override JsonConverter CreateConverter(Type typeToConvert, JsonSerializerOptions options)
+            => (JsonConverter)Activator.CreateInstance(typeof(StringToEnumConverter<>).MakeGenericType(typeToConvert));
+    }
+
+    private sealed class StringToEnumConverter<T> : JsonConverter<T> where T : struct, Enum
+    {
+        public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+            => reader.TokenType == JsonTokenType.String ? Enum.Parse<T>(reader.GetString()!, true) : (T)Enum.ToObject(typeof(T), reader.GetInt64());
+
+        public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options) => writer.WriteNumberValue(Convert.ToInt64(value));
+    }
 
     private readonly Dictionary<(string Service, string Method), MethodInfo> _methods = interfaces
         .SelectMany(i => i.GetMethods().Select(m => (Key: (ServiceName(i), MethodName(m)), Method: m)))

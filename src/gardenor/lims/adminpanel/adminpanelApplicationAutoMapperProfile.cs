@@ -21,5 +21,15 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<Tag.CreateUpdateTagDto, Tag.Tag>();
         CreateMap<Specialty.Specialty, Specialty.SpecialtyDto>();
         CreateMap<Specialty.CreateUpdateSpecialtyDto, Specialty.Specialty>();
+        CreateMap<ProviderCategory.ProviderCategory, ProviderCategory.ProviderCategoryDto>();
+        CreateMap<ProviderCategory.CreateUpdateProviderCategoryDto, ProviderCategory.ProviderCategory>().ReverseMap();
+        CreateMap<PatientLocation.PatientLocation, PatientLocation.PatientLocationDto>();
+        CreateMap<PatientLocation.CreateUpdatePatientLocationDto, PatientLocation.PatientLocation>().ReverseMap();
+        CreateMap<RefundReason.RefundReason, RefundReason.RefundReasonDto>();
+        CreateMap<RefundReason.CreateUpdateRefundReasonDto, RefundReason.RefundReason>();
+        CreateMap<ReferringFacility.ReferringFacility, ReferringFacility.ReferringFacilityDto>();
+        CreateMap<ReferringFacility.CreateUpdateReferringFacilityDto, ReferringFacility.ReferringFacility>();
+        CreateMap<Organization.Organization, Organization.OrganizationDto>();
+        CreateMap<Organization.CreateUpdateOrganizationDto, Organization.Organization>().ReverseMap();
     }
 }

@@ -15,6 +15,11 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<Title.Title> Titles => Set<Title.Title>();
     public DbSet<Tag.Tag> Tags => Set<Tag.Tag>();
     public DbSet<Specialty.Specialty> Specialties => Set<Specialty.Specialty>();
+    public DbSet<ProviderCategory.ProviderCategory> ProviderCategories => Set<ProviderCategory.ProviderCategory>();
+    public DbSet<PatientLocation.PatientLocation> PatientLocations => Set<PatientLocation.PatientLocation>();
+    public DbSet<RefundReason.RefundReason> RefundReasons => Set<RefundReason.RefundReason>();
+    public DbSet<ReferringFacility.ReferringFacility> ReferringFacilities => Set<ReferringFacility.ReferringFacility>();
+    public DbSet<Organization.Organization> Organizations => Set<Organization.Organization>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {

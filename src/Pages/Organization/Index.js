@@ -1,0 +1,9 @@
+$(function () {
+    var l = abp.localization.getResource('adminpanel');
+    adminpanel.namedList({
+        area: 'Organization',
+        page: 'CreateEdit',
+        service: gardenor.lims.adminpanel.organization.organization,
+        columns: [{ title: l('Type'), data: 'type', render: function (value) { return l('OrganizationType:' + value); } }]
+    });
+});

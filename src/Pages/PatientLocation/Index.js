@@ -1,0 +1,8 @@
+$(function () {
+    adminpanel.namedList({
+        area: 'PatientLocation',
+        service: gardenor.lims.adminpanel.patientLocation.patientLocation,
+        createModal: 'CreateEditModal',
+        editModal: 'CreateEditModal'
+    });
+});

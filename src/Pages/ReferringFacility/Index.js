@@ -1,0 +1,7 @@
+$(function () {
+    adminpanel.namedList({
+        area: 'ReferringFacility',
+        service: gardenor.lims.adminpanel.referringFacility.referringFacility,
+        updatePermission: 'Adminpanel.ReferringFacility.Update'
+    });
+});

@@ -1,0 +1,14 @@
+using gardenor.lims.adminpanel.Common;
+using gardenor.lims.adminpanel.EntityFrameworkCore;
+using gardenor.lims.adminpanel.PagedResultToSelectTwo;
+
+namespace gardenor.lims.adminpanel.ProviderCategory;
+
+[Authorize("Adminpanel.ProviderCategory")]
+public class ProviderCategoryAppService(adminpanelDbContext db)
+    : NamedEntityAppService<ProviderCategory, ProviderCategoryDto, CreateUpdateProviderCategoryDto>(db, "ProviderCategory:NotFound"), IProviderCategoryAppService
+{
+    public Task<Result<List<SelectTwoDto<Guid>>>> GetProviderCategoriesSelectTwoListAsync() => GetSelectListAsync();
+
+    public Task<Result<CreateUpdateProviderCategoryDto>> GetProviderCategoryForUpdateAsync(Guid id) => MapAsync<CreateUpdateProviderCategoryDto>(id);
+}

@@ -1,0 +1,7 @@
+namespace gardenor.lims.adminpanel.RefundReason;
+
+public class RefundReason : Common.INamedEntity
+{
+    public Guid Id { get; set; }
+    public string Name { get; set; }
+}
