@@ -4,6 +4,8 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Mvc.DataAnnotations;
+using Microsoft.AspNetCore.Mvc.ModelBinding;
+using Microsoft.AspNetCore.Mvc.ModelBinding.Metadata;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.FileProviders;
@@ -15,6 +17,7 @@ using Volo.Abp.AspNetCore.Mvc.Conventions;
 using Volo.Abp.AspNetCore.Mvc.Localization;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Authorization.Permissions;
+using Volo.Abp.Content;
 using Volo.Abp.Localization;
 using Volo.Abp.Modularity;
 using Volo.Abp.VirtualFileSystem;
@@ -44,6 +47,11 @@ public class AbpAspNetCoreMvcModule : AbpModule
         var annotationOptions = new AbpMvcDataAnnotationsLocalizationOptions();
         services.ExecutePreConfiguredActions(annotationOptions);
         var mvcBuilder = services.AddRazorPages()
+            .AddMvcOptions(o =>
+            {
+                o.ModelBinderProviders.Insert(0, new RemoteStreamContentModelBinder());
+                o.ModelMetadataDetailsProviders.Add(new SuppressChildValidationMetadataProvider(typeof(IRemoteStreamContent)));
+            })
             .AddDataAnnotationsLocalization(o => o.DataAnnotationLocalizerProvider = (type, factory) =>
                 factory.Create(annotationOptions.AssemblyResources.GetValueOrDefault(type.Assembly) ?? type));
         services.ExecutePreConfiguredActions(mvcBuilder);
@@ -82,5 +90,23 @@ public class AbpAspNetCoreMvcModule : AbpModule
         app.Services.GetRequiredService<AppServiceEndpoints>().Map(app);
         ApplicationConfigurationScript.Map(app);
         FilesAppService.MapEndpoint(app);
+    }
+}
+
+/// <summary>As ABP's: a posted file binds to an IRemoteStreamContent (a form without one leaves it null).</summary>
+public class RemoteStreamContentModelBinder : IModelBinderProvider, IModelBinder
+{
+    public IModelBinder GetBinder(ModelBinderProviderContext context)
+        => typeof(IRemoteStreamContent).IsAssignableFrom(context.Metadata.ModelType) ? this : null;
+
+    public Task BindModelAsync(ModelBindingContext bindingContext)
+    {
+        var request = bindingContext.HttpContext.Request;
+        var file = request.HasFormContentType ? request.Form.Files.GetFile(bindingContext.ModelName) : null;
+        if (file != null)
+        {
+            bindingContext.Result = ModelBindingResult.Success(new RemoteStreamContent(file.OpenReadStream(), file.FileName, file.ContentType));
+        }
+        return Task.CompletedTask;
     }
 }

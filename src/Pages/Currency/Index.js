@@ -5,6 +5,7 @@ $(function () {
         page: 'CreateUpdate',
         service: gardenor.lims.adminpanel.currency.currency,
         columns: [
+            { title: l('Name'), data: 'name' },
             { title: l('Code'), data: 'code' },
             { title: l('ExchangeRate'), data: 'exchangeRate', orderable: false },
             { title: l('IsActive'), data: 'isActive', render: function (value) { return value ? l('Yes') : l('No'); } },

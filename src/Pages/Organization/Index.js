@@ -4,6 +4,9 @@ $(function () {
         area: 'Organization',
         page: 'CreateEdit',
         service: gardenor.lims.adminpanel.organization.organization,
-        columns: [{ title: l('Type'), data: 'type', render: function (value) { return l('OrganizationType:' + value); } }]
+        columns: [
+            { title: l('Name'), data: 'name' },
+            { title: l('Type'), data: 'type', render: function (value) { return l('OrganizationType:' + value); } }
+        ]
     });
 });

@@ -37,8 +37,10 @@ var adminpanel = adminpanel || {};
         });
     };
 
-    // options: area (folder, form key, #<Area>Table, #New<Area>Button), service, updatePermission, columns,
-    // createModal and editModal (page names, default CreateModal and EditModal) or page (a form page).
+    // options: area (folder, form key, #<Area>Table, #New<Area>Button), service, updatePermission,
+    // columns (default the name), createModal and editModal (page names, default CreateModal and
+    // EditModal) with their modalClass (default NamedEntity; null for a form posted to the page), or
+    // page (a form page).
     adminpanel.namedList = function (options) {
         var l = abp.localization.getResource('adminpanel');
         function opener(page) {
@@ -47,7 +49,7 @@ var adminpanel = adminpanel || {};
             }
             return new abp.ModalManager({
                 viewUrl: abp.appPath + options.area + '/' + page,
-                modalClass: 'NamedEntity',
+                modalClass: options.modalClass === undefined ? 'NamedEntity' : options.modalClass,
                 service: options.service,
                 key: abp.utils.toCamelCase(options.area)
             });
@@ -70,9 +72,8 @@ var adminpanel = adminpanel || {};
                             action: function (data) { editModal.open({ id: data.record.id }); }
                         }]
                     }
-                },
-                { title: l('Name'), data: 'name' }
-            ].concat(options.columns || [])
+                }
+            ].concat(options.columns || [{ title: l('Name'), data: 'name' }])
         }));
         createModal.onResult(function () { dataTable.ajax.reload(); });
         editModal.onResult(function () { dataTable.ajax.reload(); });

@@ -31,5 +31,7 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<ReferringFacility.CreateUpdateReferringFacilityDto, ReferringFacility.ReferringFacility>();
         CreateMap<Organization.Organization, Organization.OrganizationDto>();
         CreateMap<Organization.CreateUpdateOrganizationDto, Organization.Organization>().ReverseMap();
+        CreateMap<AdditionalInfoType.AdditionalInfoType, AdditionalInfoType.AdditionalInfoTypeDto>();
+        CreateMap<AdditionalInfoType.CreateUpdateAdditionalInfoTypeDto, AdditionalInfoType.AdditionalInfoType>().ForMember(x => x.Id, o => o.Ignore());
     }
 }

@@ -20,6 +20,9 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<RefundReason.RefundReason> RefundReasons => Set<RefundReason.RefundReason>();
     public DbSet<ReferringFacility.ReferringFacility> ReferringFacilities => Set<ReferringFacility.ReferringFacility>();
     public DbSet<Organization.Organization> Organizations => Set<Organization.Organization>();
+    public DbSet<AdditionalInfoType.AdditionalInfoType> AdditionalInfoTypes => Set<AdditionalInfoType.AdditionalInfoType>();
+    public DbSet<AdditionalInfo.AdditionalInfo> AdditionalInfos => Set<AdditionalInfo.AdditionalInfo>();
+    public DbSet<Announcement.Announcement> Announcements => Set<Announcement.Announcement>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {

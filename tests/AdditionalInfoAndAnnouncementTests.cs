@@ -1,0 +1,102 @@
+using System.Net;
+using System.Text.Json;
+using gardenor.lims.adminpanel.AdditionalInfo;
+using Microsoft.Extensions.DependencyInjection;
+using static gardenor.lims.adminpanel.Tests.AdminPanelFactory;
+
+namespace gardenor.lims.adminpanel.Tests;
+
+/// <summary>Additional info types with their stored values, and announcements with their images.</summary>
+public class AdditionalInfoAndAnnouncementTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFactory>
+{
+    private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4z8DwHwAFAAH/iZk9HQAAAABJRU5ErkJggg==");
+
+    private static async Task<string> CreateTypeAsync(HttpClient client, string name, object obligatoriness)
+    {
+        var input = JsonSerializer.SerializeToElement(obligatoriness).EnumerateObject().ToDictionary(p => p.Name, p => (object)p.Value);
+        input["name"] = name;
+        return (await CallOkAsync(client, "additional-info-type/create", new { input })).GetProperty("id").GetString();
+    }
+
+    [Fact]
+    public async Task Additional_info_types_list_create_with_obligatoriness_per_kind_and_edit()
+    {
+        var client = await factory.SignedInClientAsync();
+        Assert.Contains("name=\"insuranceProviderObligatoriness\" value=\"3\" checked=\"checked\"", await client.GetStringAsync("/AdditionalInfoType/CreateModal"));
+        // The radios send their values as text, as the modal's script posts them.
+        var height = await CreateTypeAsync(client, "Height", new { userObligatoriness = "2", patientObligatoriness = "1", validationRegex = "^\\d+$" });
+        await CreateTypeAsync(client, "Allergies", new { doctorObligatoriness = "2" });
+        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "additional-info-type/create", new { input = new { name = "" } })).Status);
+        await CallOkAsync(client, "additional-info-type/update", new { id = height, input = new { name = "Height (cm)", userObligatoriness = 3, patientObligatoriness = 2 } });
+
+        var edit = await client.GetStringAsync("/AdditionalInfoType/EditModal?id=" + height);
+        Assert.Contains("value=\"Height (cm)\"", edit);
+        Assert.Matches("checked\\s+name=\"patientObligatoriness\"\\s+value=2", edit);
+        var list = (await CallOkAsync(client, "additional-info-type/get-list", new { input = new { maxResultCount = 10 } })).GetProperty("items");
+        Assert.Equal(["Allergies", "Height (cm)"], list.EnumerateArray().Select(x => x.GetProperty("name").GetString()).Where(n => n is "Allergies" or "Height (cm)"));
+        Assert.Equal(2, list[0].GetProperty("doctorObligatoriness").GetInt32());
+    }
+
+    [Fact]
+    public async Task Types_apply_to_their_record_kinds_and_stored_values_are_replaced()
+    {
+        var client = await factory.SignedInClientAsync();
+        var weight = await CreateTypeAsync(client, "Weight", new { patientObligatoriness = 2, doctorObligatoriness = 3 });
+        var smoker = await CreateTypeAsync(client, "Smoker", new { patientObligatoriness = 1, doctorObligatoriness = 0 });
+        static string[] Texts(JsonElement list) => list.EnumerateArray().Select(x => x.GetProperty("text").GetString()).ToArray();
+        Assert.Equal(["Smoker", "Weight"], Texts(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Patient" })));
+        Assert.Empty(Texts(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Doctor" })));
+
+        var patient = Guid.NewGuid();
+        using var scope = factory.Services.CreateScope();
+        var values = scope.ServiceProvider.GetRequiredService<AdditionalInfoAppService>();
+        await values.SaveAsync("Patient", patient, [new() { AdditionalInfoTypeId = Guid.Parse(weight), AdditionalInfoValue = "70" }, new() { AdditionalInfoTypeId = Guid.Parse(smoker), AdditionalInfoValue = "no" }]);
+        await values.SaveAsync("Patient", patient, [new() { AdditionalInfoTypeId = Guid.Parse(weight), AdditionalInfoValue = "72" }]);
+        var stored = (await values.GetListAsync(new AdditionalInfoGetListDto { EntityTypeId = patient })).Value.Items;
+        Assert.Equal(("Weight", "72", Enums.ObligatorinessEnum.Required), Assert.Single(stored) is var x ? (x.AdditionalInfoTypeName, x.AdditionalInfoValue, x.Obligatoriness) : default);
+    }
+
+    private static async Task PostAnnouncementAsync(HttpClient client, string page, string prefix, string title, byte[] image, string id = null)
+    {
+        var form = new MultipartFormDataContent
+        {
+            { new StringContent(AntiforgeryToken(await client.GetStringAsync(page))), "__RequestVerificationToken" },
+            { new StringContent(title), prefix + ".Title" },
+            { new StringContent("Text of " + title), prefix + ".Description" },
+        };
+        // The browser sends an empty file part when no image is chosen.
+        var file = new ByteArrayContent(image ?? []);
+        file.Headers.ContentDisposition = new("form-data") { Name = $"\"{prefix}.Image\"", FileName = image == null ? "\"\"" : "offer.png" };
+        form.Add(file);
+        if (id != null)
+        {
+            form.Add(new StringContent(id), "Id");
+        }
+        var response = await client.PostAsync(page, form);
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+    }
+
+    [Fact]
+    public async Task Announcements_keep_their_images_through_create_and_edit()
+    {
+        var client = await factory.SignedInClientAsync();
+        async Task<JsonElement[]> ListAsync() => (await CallOkAsync(client, "announcement/get-list", new { input = new { maxResultCount = 10 } })).GetProperty("items").EnumerateArray().ToArray();
+        await PostAnnouncementAsync(client, "/Announcement/CreateModal", "CreateAnnouncement", "Offer", Png);
+        await PostAnnouncementAsync(client, "/Announcement/CreateModal", "CreateAnnouncement", "Notice", null);
+        var list = await ListAsync();
+        Assert.Equal(["Notice", "Offer"], list.Select(x => x.GetProperty("title").GetString()));
+        Assert.Equal(JsonValueKind.Null, list[0].GetProperty("imageUrl").ValueKind);
+        var offerImage = list[1].GetProperty("imageUrl").GetString();
+        Assert.Equal(Png, await client.GetByteArrayAsync(offerImage));
+
+        var offer = list[1].GetProperty("id").GetString();
+        await PostAnnouncementAsync(client, "/Announcement/EditModal?id=" + offer, "UpdateAnnouncement", "Offer extended", null, offer);
+        var notice = list[0].GetProperty("id").GetString();
+        Assert.Contains("value=\"Notice\"", await client.GetStringAsync("/Announcement/EditModal?id=" + notice));
+        await PostAnnouncementAsync(client, "/Announcement/EditModal?id=" + notice, "UpdateAnnouncement", "Notice", Png, notice);
+
+        list = await ListAsync();
+        Assert.Equal(("Offer extended", offerImage), (list[1].GetProperty("title").GetString(), list[1].GetProperty("imageUrl").GetString()));
+        Assert.Equal(Png, await client.GetByteArrayAsync(list[0].GetProperty("imageUrl").GetString()));
+    }
+}
