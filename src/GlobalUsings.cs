@@ -13,3 +13,4 @@ global using Microsoft.Extensions.Localization;
 global using FluentResults;
 global using gardenor.lims.adminpanel.Permissions;
 global using Microsoft.AspNetCore.Mvc.RazorPages;
+global using System.IO;

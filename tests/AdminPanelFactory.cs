@@ -75,7 +75,7 @@ public class AdminPanelFactory : WebApplicationFactory<Program>
     public static async Task<JsonElement> CallOkAsync(HttpClient client, string path, object parameters)
     {
         var (status, body) = await CallAsync(client, path, parameters);
-        Assert.True(status == HttpStatusCode.OK, $"{path}: {status} {body}");
+        Assert.True(status is HttpStatusCode.OK or HttpStatusCode.NoContent, $"{path}: {status} {body}");
         return body;
     }
 

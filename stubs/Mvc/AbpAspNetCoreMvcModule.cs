@@ -3,6 +3,7 @@
 // policies and the request pipeline.
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.DataAnnotations;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Microsoft.AspNetCore.Mvc.ModelBinding.Metadata;
@@ -77,12 +78,37 @@ public class AbpAspNetCoreMvcModule : AbpModule
         }
     }
 
+    /// <summary>
+    /// As ABP's exception handling: a UserFriendlyException thrown by a page answers its message,
+    /// in ABP's error format to a script, as a plain error page to a browser.
+    /// </summary>
+    private static async Task ShowUserFriendlyExceptionsAsync(HttpContext http, Func<Task> next)
+    {
+        try
+        {
+            await next();
+        }
+        catch (UserFriendlyException exception) when (!http.Response.HasStarted)
+        {
+            if (http.Request.Headers.XRequestedWith == "XMLHttpRequest")
+            {
+                await AppServiceEndpoints.Error(StatusCodes.Status400BadRequest, exception.Message, exception.Details).ExecuteAsync(http);
+                return;
+            }
+            http.Response.StatusCode = StatusCodes.Status400BadRequest;
+            http.Response.ContentType = "text/html; charset=utf-8";
+            await http.Response.WriteAsync($"<!DOCTYPE html><html><head><title>Error</title><link rel=\"stylesheet\" href=\"/libs/bootstrap/css/bootstrap.min.css\" /></head>" +
+                $"<body class=\"p-4\"><div class=\"alert alert-danger\">{System.Net.WebUtility.HtmlEncode(exception.Message)}</div><a href=\"javascript:history.back()\">Back</a></body></html>");
+        }
+    }
+
     public override void OnApplicationInitialization(ApplicationInitializationContext context)
     {
         var app = context.GetWebApplication();
         var files = context.ServiceProvider.GetRequiredService<IVirtualFileProvider>();
         app.UseStaticFiles();
         app.UseStaticFiles(new StaticFileOptions { FileProvider = files });
+        app.Use(ShowUserFriendlyExceptionsAsync);
         app.UseRouting();
         app.UseAuthentication();
         app.UseAuthorization();

@@ -92,6 +92,7 @@ namespace Volo.Abp.Application.Services
     {
         public IAbpLazyServiceProvider LazyServiceProvider { get; set; }
         protected IObjectMapper ObjectMapper => LazyServiceProvider.LazyGetRequiredService<IObjectMapper>();
+        protected Volo.Abp.Users.ICurrentUser CurrentUser => LazyServiceProvider.LazyGetRequiredService<Volo.Abp.Users.ICurrentUser>();
         protected Type LocalizationResource { get; set; }
         protected IStringLocalizer L => LazyServiceProvider.LazyGetRequiredService<IStringLocalizerFactory>().Create(LocalizationResource ?? GetType());
     }

@@ -2,7 +2,8 @@
 // application-service interface is served at POST /api/app/{service}/{method} (the body is a JSON
 // object of the parameters by name), and /Abp/ServiceProxyScript defines a JavaScript function for
 // each method. Inputs are validated with their data annotations, the implementation's [Authorize]
-// attributes are checked, a Result<T> answers its Value, and errors answer in ABP's error format.
+// attributes are checked, a Result<T> answers its Value, an IRemoteStreamContent is sent as a file,
+// and errors answer in ABP's error format.
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
 using System.Text;
@@ -94,6 +95,10 @@ public class AppServiceEndpoints(IEnumerable<Type> interfaces)
                     return Error(StatusCodes.Status400BadRequest, string.Join(" ", result.Errors.Select(e => e.Message)));
                 }
                 value = value.GetType().IsGenericType ? value.GetType().GetProperty("Value")!.GetValue(value) : null;
+            }
+            if (value is IRemoteStreamContent content)
+            {
+                return Results.File(content.GetStream(), content.ContentType, content.FileName);
             }
             return value == null ? Results.NoContent() : Results.Json(value, JsonOptions);
         }

@@ -40,7 +40,7 @@ var adminpanel = adminpanel || {};
     // options: area (folder, form key, #<Area>Table, #New<Area>Button), service, updatePermission,
     // columns (default the name), createModal and editModal (page names, default CreateModal and
     // EditModal) with their modalClass (default NamedEntity; null for a form posted to the page), or
-    // page (a form page).
+    // page (a form page); actions, more row actions.
     adminpanel.namedList = function (options) {
         var l = abp.localization.getResource('adminpanel');
         function opener(page) {
@@ -70,7 +70,7 @@ var adminpanel = adminpanel || {};
                             text: l('Edit'),
                             visible: !options.updatePermission || abp.auth.isGranted(options.updatePermission),
                             action: function (data) { editModal.open({ id: data.record.id }); }
-                        }]
+                        }].concat(options.actions || [])
                     }
                 }
             ].concat(options.columns || [{ title: l('Name'), data: 'name' }])

@@ -55,6 +55,8 @@ namespace gardenor.lims.adminpanel.Web.Pages.Service.EditModal
             }
 
             UnusedAsChild = (await ServiceAppService.CheckIfServiceCanBeProfileAsync(Id)).Value; 
+            ChildServicesSelectList = (await ServiceAppService.GetServicesSelectTwoListAsync()).Value.Where(x => x.Id != Id)
+                .Select(x => new SelectListItem(x.Text, x.Id.ToString(), Service.ChildServiceIds.Contains(x.Id))).ToList();
         }
     }
 }

@@ -32,6 +32,12 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<Organization.Organization, Organization.OrganizationDto>();
         CreateMap<Organization.CreateUpdateOrganizationDto, Organization.Organization>().ReverseMap();
         CreateMap<AdditionalInfoType.AdditionalInfoType, AdditionalInfoType.AdditionalInfoTypeDto>();
+        CreateMap<MainPriceList.MainPriceList, MainPriceList.MainPriceListDto>();
+        CreateMap<MainPriceList.CreateUpdateMainPriceListDto, MainPriceList.MainPriceList>();
+        CreateMap<CoveragePlan.CoveragePlan, CoveragePlan.CoveragePlanDto>();
+        CreateMap<CoveragePlan.CreateUpdateCoveragePlanDto, CoveragePlan.CoveragePlan>().ForMember(x => x.Id, o => o.Ignore());
+        CreateMap<CoveragePlan.UpdateCoveragePlanDto, CoveragePlan.CoveragePlan>().ReverseMap();
+        CreateMap<CoveragePlanService.CreateUpdateCoveragePlanServiceDto, CoveragePlanService.CreateUpdateCoveragePlanServiceDto>();
         CreateMap<AdditionalInfoType.CreateUpdateAdditionalInfoTypeDto, AdditionalInfoType.AdditionalInfoType>().ForMember(x => x.Id, o => o.Ignore());
     }
 }

@@ -13,6 +13,8 @@ namespace gardenor.lims.adminpanel;
 [DependsOn(typeof(adminpanelDomainSharedModule))]
 public class adminpanelApplicationContractsModule : AbpModule
 {
+    public const string SystemDefault = "System Default";
+
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
         var connectionString = context.Services.GetConfiguration().GetConnectionString("Default");
@@ -22,6 +24,17 @@ public class adminpanelApplicationContractsModule : AbpModule
     public override async Task OnApplicationInitializationAsync(ApplicationInitializationContext context)
     {
         using var scope = context.ServiceProvider.CreateScope();
-        await scope.ServiceProvider.GetRequiredService<adminpanelDbContext>().Database.EnsureCreatedAsync();
+        var db = scope.ServiceProvider.GetRequiredService<adminpanelDbContext>();
+        await db.Database.EnsureCreatedAsync();
+        // The service create modal adds every new service to these two by name.
+        if (!await db.MainPriceLists.AnyAsync(x => x.Name == SystemDefault))
+        {
+            db.MainPriceLists.Add(new MainPriceList.MainPriceList { Id = Guid.NewGuid(), Name = SystemDefault });
+        }
+        if (!await db.CoveragePlans.AnyAsync(x => x.Name == SystemDefault))
+        {
+            db.CoveragePlans.Add(new CoveragePlan.CoveragePlan { Id = Guid.NewGuid(), Name = SystemDefault });
+        }
+        await db.SaveChangesAsync();
     }
 }

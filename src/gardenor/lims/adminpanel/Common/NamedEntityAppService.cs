@@ -72,3 +72,13 @@ public abstract class NamedEntityAppService<TEntity, TDto, TInput> : Application
     protected async Task<Result<List<SelectTwoDto<Guid>>>> GetSelectListAsync()
         => await Db.Set<TEntity>().OrderBy(x => x.Name).Select(x => new SelectTwoDto<Guid> { Id = x.Id, Text = x.Name }).ToListAsync();
 }
+
+public static class PagingExtensions
+{
+    /// <summary>Sorts (by the list's Sorting, else by the default) and pages rows already read into memory.</summary>
+    public static PagedResultDto<T> PagedAndSorted<T>(this IQueryable<T> rows, PagedAndSortedResultRequestDto input, string defaultSorting)
+    {
+        var sorted = rows.OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? defaultSorting : input.Sorting);
+        return new PagedResultDto<T>(sorted.Count(), sorted.PageBy(input).ToList());
+    }
+}

@@ -43,3 +43,10 @@ public class LinkedCoveragePlanDto
 {
     public Guid? PriceListId { get; set; }
 }
+
+/// <summary>A row of the coverage plan upload sheet: the plan, the service by code, and what to set.</summary>
+public class CoveragePlanServiceSheetRow : CoveragePlanService.CreateUpdateCoveragePlanServiceDto
+{
+    public string CoveragePlan { get; set; }
+    public string ServiceCode { get; set; }
+}

@@ -23,6 +23,12 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<AdditionalInfoType.AdditionalInfoType> AdditionalInfoTypes => Set<AdditionalInfoType.AdditionalInfoType>();
     public DbSet<AdditionalInfo.AdditionalInfo> AdditionalInfos => Set<AdditionalInfo.AdditionalInfo>();
     public DbSet<Announcement.Announcement> Announcements => Set<Announcement.Announcement>();
+    public DbSet<Service.Service> Services => Set<Service.Service>();
+    public DbSet<MainPriceList.MainPriceList> MainPriceLists => Set<MainPriceList.MainPriceList>();
+    public DbSet<MainPriceListService.MainPriceListService> MainPriceListServices => Set<MainPriceListService.MainPriceListService>();
+    public DbSet<CoveragePlan.CoveragePlan> CoveragePlans => Set<CoveragePlan.CoveragePlan>();
+    public DbSet<CoveragePlanService.CoveragePlanService> CoveragePlanServices => Set<CoveragePlanService.CoveragePlanService>();
+    public DbSet<Common.ChangeLog> ChangeLogs => Set<Common.ChangeLog>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
@@ -30,5 +36,7 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
         modelBuilder.Entity<State.State>().HasOne<Country.Country>().WithMany().HasForeignKey(x => x.CountryId);
         modelBuilder.Entity<City.City>().HasOne<State.State>().WithMany().HasForeignKey(x => x.StateId);
         modelBuilder.Entity<Region.Region>().HasOne<City.City>().WithMany().HasForeignKey(x => x.CityId);
+        modelBuilder.Entity<Service.Service>().OwnsOne(x => x.Flags);
+        modelBuilder.Entity<MainPriceListService.MainPriceListService>().OwnsOne(x => x.Flags);
     }
 }

@@ -1,0 +1,63 @@
+using gardenor.lims.adminpanel.Common;
+using gardenor.lims.adminpanel.EntityFrameworkCore;
+using gardenor.lims.adminpanel.PagedResultToSelectTwo;
+using Microsoft.EntityFrameworkCore;
+
+namespace gardenor.lims.adminpanel.MainPriceList;
+
+[Authorize("Adminpanel.MainPriceList")]
+public class MainPriceListAppService(adminpanelDbContext db)
+    : NamedEntityAppService<MainPriceList, MainPriceListDto, CreateUpdateMainPriceListDto>(db, "MainPriceList:NotFound"), IMainPriceListAppService
+{
+    [Authorize("Adminpanel.MainPriceList.Create")]
+    public override async Task<Result<MainPriceListDto>> CreateAsync(CreateUpdateMainPriceListDto input)
+        => await LoggedAsync(await base.CreateAsync(input), "MainPriceList:Log:Created");
+
+    [Authorize("Adminpanel.MainPriceList.Update")]
+    public override async Task<Result<MainPriceListDto>> UpdateAsync(Guid id, CreateUpdateMainPriceListDto input)
+        => await LoggedAsync(await base.UpdateAsync(id, input), "MainPriceList:Log:Edited");
+
+    public async Task<Result<MainPriceListDto>> GetMainPriceListByNameAsync(string name)
+    {
+        var list = await Db.MainPriceLists.FirstOrDefaultAsync(x => x.Name == name);
+        return list == null ? Result.Fail(L["MainPriceList:NotFound"]) : ObjectMapper.Map<MainPriceList, MainPriceListDto>(list);
+    }
+
+    public Task<Result<List<SelectTwoDto<Guid>>>> GetMainPriceListsSelectTwoListAsync() => GetSelectListAsync();
+
+    /// <summary>Raises (or, when negative, lowers) every service price of the list by the percentage.</summary>
+    [Authorize("Adminpanel.MainPriceList.ApplyPriceChange")]
+    public async Task<Result> ApplyPriceChangeAsync(Guid id, decimal percentage)
+    {
+        if (percentage < -100)
+        {
+            return Result.Fail(L["MainPriceList:PriceChangeBelowMinus100"]);
+        }
+        if (await Db.MainPriceLists.FindAsync(id) == null)
+        {
+            return Result.Fail(L["MainPriceList:NotFound"]);
+        }
+        foreach (var row in await Db.MainPriceListServices.Where(x => x.MainPriceListId == id).ToListAsync())
+        {
+            row.Price = Math.Round(row.Price * (100 + percentage) / 100, 2);
+        }
+        Db.ChangeLogs.Add(ChangeLog.Of(id, CurrentUser, L["MainPriceList:Log:PriceChange", percentage]));
+        await Db.SaveChangesAsync();
+        return Result.Ok();
+    }
+
+    [Authorize("Adminpanel.MainPriceList.ViewLogs")]
+    public async Task<List<ChangeLogDto>> GetLogsAsync(Guid id)
+        => await Db.ChangeLogs.Where(x => x.EntityId == id).OrderByDescending(x => x.Time)
+            .Select(x => new ChangeLogDto { Time = x.Time, UserName = x.UserName, Action = x.Action }).ToListAsync();
+
+    private async Task<Result<MainPriceListDto>> LoggedAsync(Result<MainPriceListDto> result, string action)
+    {
+        if (result.IsSuccess)
+        {
+            Db.ChangeLogs.Add(ChangeLog.Of(result.Value.Id, CurrentUser, L[action, result.Value.Name]));
+            await Db.SaveChangesAsync();
+        }
+        return result;
+    }
+}
