@@ -24,7 +24,7 @@ namespace Volo.Abp.AspNetCore.Mvc.Conventions;
 
 public class AppServiceEndpoints(IEnumerable<Type> interfaces)
 {
-    public static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web) { Converters = { new StringToEnumFactory() } };
+    public static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web) { Converters = { new StringToEnumFactory(), new NullableGuidConverter() } };
 
     /// <summary>As ABP's: an enum is read from its number or its name (a select's value) and written as its number.</summary>
     private sealed class StringToEnumFactory : JsonConverterFactory
@@ -33,6 +33,25 @@ public class AppServiceEndpoints(IEnumerable<Type> interfaces)
 
         public override JsonConverter CreateConverter(Type typeToConvert, JsonSerializerOptions options)
             => (JsonConverter)Activator.CreateInstance(typeof(StringToEnumConverter<>).MakeGenericType(typeToConvert));
+    }
+
+    /// <summary>As ABP's: an empty text (a select left on its placeholder) reads as no Guid.</summary>
+    private sealed class NullableGuidConverter : JsonConverter<Guid?>
+    {
+        public override Guid? Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+            => reader.TokenType == JsonTokenType.String && reader.GetString() is { Length: > 0 } text ? Guid.Parse(text) : null;
+
+        public override void Write(Utf8JsonWriter writer, Guid? value, JsonSerializerOptions options)
+        {
+            if (value.HasValue)
+            {
+                writer.WriteStringValue(value.Value);
+            }
+            else
+            {
+                writer.WriteNullValue();
+            }
+        }
     }
 
     private sealed class StringToEnumConverter<T> : JsonConverter<T> where T : struct, Enum

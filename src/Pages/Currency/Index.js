@@ -2,7 +2,9 @@ $(function () {
     var l = abp.localization.getResource('adminpanel');
     adminpanel.namedList({
         area: 'Currency',
-        page: 'CreateUpdate',
+        pages: true,
+        createModal: 'CreateUpdate',
+        editModal: 'CreateUpdate',
         service: gardenor.lims.adminpanel.currency.currency,
         columns: [
             { title: l('Name'), data: 'name' },

@@ -2,7 +2,9 @@ $(function () {
     var l = abp.localization.getResource('adminpanel');
     adminpanel.namedList({
         area: 'Organization',
-        page: 'CreateEdit',
+        pages: true,
+        createModal: 'CreateEdit',
+        editModal: 'CreateEdit',
         service: gardenor.lims.adminpanel.organization.organization,
         columns: [
             { title: l('Name'), data: 'name' },

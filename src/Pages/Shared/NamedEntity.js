@@ -39,13 +39,13 @@ var adminpanel = adminpanel || {};
 
     // options: area (folder, form key, #<Area>Table, #New<Area>Button), service, updatePermission,
     // columns (default the name), createModal and editModal (page names, default CreateModal and
-    // EditModal) with their modalClass (default NamedEntity; null for a form posted to the page), or
-    // page (a form page); actions, more row actions.
+    // EditModal) with their modalClass (default NamedEntity; null for a form posted to the page) or,
+    // with pages, form pages of those names; actions, more row actions; input, the list's filters.
     adminpanel.namedList = function (options) {
         var l = abp.localization.getResource('adminpanel');
         function opener(page) {
-            if (options.page) {
-                return { open: function (args) { location.href = abp.appPath + options.area + '/' + options.page + (args ? '?' + $.param(args) : ''); }, onResult: $.noop };
+            if (options.pages) {
+                return { open: function (args) { location.href = abp.appPath + options.area + '/' + page + (args ? '?' + $.param(args) : ''); }, onResult: $.noop };
             }
             return new abp.ModalManager({
                 viewUrl: abp.appPath + options.area + '/' + page,
@@ -61,7 +61,7 @@ var adminpanel = adminpanel || {};
             paging: true,
             searching: false,
             order: [[1, 'asc']],
-            ajax: abp.libs.datatables.createAjax(options.service.getList),
+            ajax: abp.libs.datatables.createAjax(options.service.getList, options.input),
             columnDefs: [
                 {
                     title: l('Actions'),

@@ -35,6 +35,9 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<MainPriceList.MainPriceList, MainPriceList.MainPriceListDto>();
         CreateMap<MainPriceList.CreateUpdateMainPriceListDto, MainPriceList.MainPriceList>();
         CreateMap<CoveragePlan.CoveragePlan, CoveragePlan.CoveragePlanDto>();
+        CreateMap<InsuranceProvider.InsuranceProvider, InsuranceProvider.InsuranceProviderDto>().ForMember(x => x.LinkedRequirementsForm, o => o.Ignore());
+        CreateMap<InsuranceProvider.CreateInsuranceProviderDto, InsuranceProvider.InsuranceProvider>();
+        CreateMap<InsuranceProvider.InsuranceProvider, InsuranceProvider.UpdateInsuranceProviderDto>().ForMember(x => x.AdditionalInfo, o => o.Ignore());
         CreateMap<CoveragePlan.CreateUpdateCoveragePlanDto, CoveragePlan.CoveragePlan>().ForMember(x => x.Id, o => o.Ignore());
         CreateMap<CoveragePlan.UpdateCoveragePlanDto, CoveragePlan.CoveragePlan>().ReverseMap();
         CreateMap<CoveragePlanService.CreateUpdateCoveragePlanServiceDto, CoveragePlanService.CreateUpdateCoveragePlanServiceDto>();

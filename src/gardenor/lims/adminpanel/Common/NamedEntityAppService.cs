@@ -21,6 +21,7 @@ public interface INamedEntity
 /// </summary>
 public abstract class NamedEntityAppService<TEntity, TDto, TInput> : ApplicationService
     where TEntity : class, INamedEntity, new()
+    where TDto : EntityDto<Guid>
 {
     protected readonly adminpanelDbContext Db;
     private readonly string _notFound;
@@ -68,6 +69,22 @@ public abstract class NamedEntityAppService<TEntity, TDto, TInput> : Application
         var entity = await Db.Set<TEntity>().FindAsync(id);
         return entity == null ? Result.Fail(L[_notFound]) : ObjectMapper.Map<TEntity, T>(entity);
     }
+
+    /// <summary>Writes a change log row for a record that was saved.</summary>
+    protected async Task<Result<TDto>> LoggedAsync(Result<TDto> result, Func<TDto, string> action)
+    {
+        if (result.IsSuccess)
+        {
+            Db.ChangeLogs.Add(ChangeLog.Of(result.Value.Id, CurrentUser, action(result.Value)));
+            await Db.SaveChangesAsync();
+        }
+        return result;
+    }
+
+    /// <summary>A record's change log, newest first.</summary>
+    protected async Task<List<ChangeLogDto>> GetChangeLogsAsync(Guid id)
+        => await Db.ChangeLogs.Where(x => x.EntityId == id).OrderByDescending(x => x.Time)
+            .Select(x => new ChangeLogDto { Time = x.Time, UserName = x.UserName, Action = x.Action }).ToListAsync();
 
     protected async Task<Result<List<SelectTwoDto<Guid>>>> GetSelectListAsync()
         => await Db.Set<TEntity>().OrderBy(x => x.Name).Select(x => new SelectTwoDto<Guid> { Id = x.Id, Text = x.Name }).ToListAsync();

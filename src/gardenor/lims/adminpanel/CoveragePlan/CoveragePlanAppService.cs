@@ -3,6 +3,7 @@ using gardenor.lims.adminpanel.EntityFrameworkCore;
 using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 using Microsoft.EntityFrameworkCore;
 using MiniExcelLibs;
+using Volo.Abp.Application.Dtos;
 using Volo.Abp.Content;
 
 namespace gardenor.lims.adminpanel.CoveragePlan;
@@ -11,6 +12,22 @@ namespace gardenor.lims.adminpanel.CoveragePlan;
 public class CoveragePlanAppService(adminpanelDbContext db)
     : NamedEntityAppService<CoveragePlan, CoveragePlanDto, CreateUpdateCoveragePlanDto>(db, "CoveragePlan:NotFound"), ICoveragePlanAppService
 {
+    public async Task<PagedResultDto<CoveragePlanDto>> GetListAsync(CoveragePlanGetListDto input)
+    {
+        var plans = (await Db.CoveragePlans.AsNoTracking().Where(x => x.InsuranceProviderId == input.InsuranceProviderId).ToListAsync())
+            .Select(ObjectMapper.Map<CoveragePlan, CoveragePlanDto>);
+        return plans.AsQueryable().PagedAndSorted(input, nameof(CoveragePlanDto.Name));
+    }
+
+    public override async Task<Result<CoveragePlanDto>> CreateAsync(CreateUpdateCoveragePlanDto input)
+        => await LoggedAsync(await base.CreateAsync(input), x => L["CoveragePlan:Log:Created", x.Name]);
+
+    public override async Task<Result<CoveragePlanDto>> UpdateAsync(Guid id, CreateUpdateCoveragePlanDto input)
+        => await LoggedAsync(await base.UpdateAsync(id, input), x => L["CoveragePlan:Log:Edited", x.Name]);
+
+    [Authorize(adminpanelPermissions.CoveragePlan.ViewLogs)]
+    public Task<List<ChangeLogDto>> GetLogsAsync(Guid id) => GetChangeLogsAsync(id);
+
     public async Task<Result<CoveragePlanDto>> GetCoveragePlanByNameAsync(string name)
     {
         var plan = await Db.CoveragePlans.FirstOrDefaultAsync(x => x.Name == name);
@@ -23,7 +40,7 @@ public class CoveragePlanAppService(adminpanelDbContext db)
 
     public Task<Result<UpdateCoveragePlanDto>> GetForUpdateAsync(Guid id) => MapAsync<UpdateCoveragePlanDto>(id);
 
-    /// <summary>Sets the prices, shares and flags of the services (by code) in the plans (by name) the sheet's rows name.</summary>
+    /// <summary>Sets the prices, shares and flags of the services (by code) in the plans (by provider and plan name) the sheet's rows name.</summary>
     [Authorize(adminpanelPermissions.CoveragePlan.ManageCoveragePlanServices)]
     public async Task UploadAsync(IRemoteStreamContent file)
     {
@@ -34,8 +51,9 @@ public class CoveragePlanAppService(adminpanelDbContext db)
         {
             var row = await (from planService in Db.CoveragePlanServices
                              join plan in Db.CoveragePlans on planService.CoveragePlanId equals plan.Id
+                             join provider in Db.InsuranceProviders on plan.InsuranceProviderId equals provider.Id
                              join service in Db.Services on planService.ServiceId equals service.Id
-                             where plan.Name == line.CoveragePlan && service.Code == line.ServiceCode
+                             where provider.Name == line.InsuranceProvider && plan.Name == line.CoveragePlan && service.Code == line.ServiceCode
                              select planService).FirstOrDefaultAsync();
             if (row != null)
             {

@@ -1,10 +1,16 @@
+using gardenor.lims.adminpanel.PagedResultToSelectTwo;
+using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 
 namespace gardenor.lims.adminpanel.CoveragePlanService;
 
 public interface ICoveragePlanServiceAppService : IApplicationService
 {
+    Task<PagedResultDto<CoveragePlanServiceDto>> GetListAsync(CoveragePlanServiceGetListDto input);
     Task<Result<CoveragePlanServiceDto>> GetAsync(Guid id);
+    Task<Result<CoveragePlanServiceDto>> CreateAsync(Guid coveragePlanId, CreateUpdateCoveragePlanServiceDto input);
+    Task<Result<CoveragePlanServiceDto>> UpdateAsync(Guid id, CreateUpdateCoveragePlanServiceDto input);
+    Task<Result<List<SelectTwoDto<Guid>>>> GetServicesNotInPlanAsync(Guid coveragePlanId);
 }
 
 public class CoveragePlanServiceDto : CreateUpdateCoveragePlanServiceDto
@@ -27,4 +33,9 @@ public class CreateUpdateCoveragePlanServiceDto
     public bool Taxable { get; set; }
     public bool PreAuthorization { get; set; }
     public bool Discountable { get; set; }
+}
+
+public class CoveragePlanServiceGetListDto : PagedAndSortedResultRequestDto
+{
+    public Guid CoveragePlanId { get; set; }
 }

@@ -29,6 +29,7 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<CoveragePlan.CoveragePlan> CoveragePlans => Set<CoveragePlan.CoveragePlan>();
     public DbSet<CoveragePlanService.CoveragePlanService> CoveragePlanServices => Set<CoveragePlanService.CoveragePlanService>();
     public DbSet<Common.ChangeLog> ChangeLogs => Set<Common.ChangeLog>();
+    public DbSet<InsuranceProvider.InsuranceProvider> InsuranceProviders => Set<InsuranceProvider.InsuranceProvider>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {

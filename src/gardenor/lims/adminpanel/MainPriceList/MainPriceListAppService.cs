@@ -11,11 +11,11 @@ public class MainPriceListAppService(adminpanelDbContext db)
 {
     [Authorize("Adminpanel.MainPriceList.Create")]
     public override async Task<Result<MainPriceListDto>> CreateAsync(CreateUpdateMainPriceListDto input)
-        => await LoggedAsync(await base.CreateAsync(input), "MainPriceList:Log:Created");
+        => await LoggedAsync(await base.CreateAsync(input), x => L["MainPriceList:Log:Created", x.Name]);
 
     [Authorize("Adminpanel.MainPriceList.Update")]
     public override async Task<Result<MainPriceListDto>> UpdateAsync(Guid id, CreateUpdateMainPriceListDto input)
-        => await LoggedAsync(await base.UpdateAsync(id, input), "MainPriceList:Log:Edited");
+        => await LoggedAsync(await base.UpdateAsync(id, input), x => L["MainPriceList:Log:Edited", x.Name]);
 
     public async Task<Result<MainPriceListDto>> GetMainPriceListByNameAsync(string name)
     {
@@ -47,17 +47,5 @@ public class MainPriceListAppService(adminpanelDbContext db)
     }
 
     [Authorize("Adminpanel.MainPriceList.ViewLogs")]
-    public async Task<List<ChangeLogDto>> GetLogsAsync(Guid id)
-        => await Db.ChangeLogs.Where(x => x.EntityId == id).OrderByDescending(x => x.Time)
-            .Select(x => new ChangeLogDto { Time = x.Time, UserName = x.UserName, Action = x.Action }).ToListAsync();
-
-    private async Task<Result<MainPriceListDto>> LoggedAsync(Result<MainPriceListDto> result, string action)
-    {
-        if (result.IsSuccess)
-        {
-            Db.ChangeLogs.Add(ChangeLog.Of(result.Value.Id, CurrentUser, L[action, result.Value.Name]));
-            await Db.SaveChangesAsync();
-        }
-        return result;
-    }
+    public Task<List<ChangeLogDto>> GetLogsAsync(Guid id) => GetChangeLogsAsync(id);
 }
