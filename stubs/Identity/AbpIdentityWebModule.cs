@@ -71,6 +71,8 @@ namespace Volo.Abp.Identity.Web
 
     public class IdentityStoreDbContext(DbContextOptions<IdentityStoreDbContext> options) : IdentityDbContext<IdentityUser, IdentityRole, string>(options)
     {
+        /// <summary>The branch-authority stand-in's roles of users at branches.</summary>
+        public DbSet<AbpExt.BranchAuthority.UserBranchRole> UserBranchRoles => Set<AbpExt.BranchAuthority.UserBranchRole>();
     }
 
     /// <summary>The "oidc" scheme: a challenge sends the browser to the local sign-in page (an API call gets 401).</summary>

@@ -35,6 +35,10 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<MainPriceList.MainPriceList, MainPriceList.MainPriceListDto>();
         CreateMap<MainPriceList.CreateUpdateMainPriceListDto, MainPriceList.MainPriceList>();
         CreateMap<CoveragePlan.CoveragePlan, CoveragePlan.CoveragePlanDto>();
+        CreateMap<Branch.Branch, Branch.BranchDto>()
+            .ForMember(x => x.InsuranceProvider, o => o.MapFrom(s => s.InsuranceProviderId == null ? null : new Branch.BranchInsuranceProviderDto { InsuranceProviderId = s.InsuranceProviderId.Value }))
+            .ForMember(x => x.CoveragePlan, o => o.MapFrom(s => s.CoveragePlanId == null ? null : new Branch.BranchCoveragePlanDto { CoveragePlanId = s.CoveragePlanId.Value }));
+        CreateMap<Branch.CreateUpdateBranchDto, Branch.Branch>().ForMember(x => x.Id, o => o.Ignore());
         CreateMap<InsuranceProvider.InsuranceProvider, InsuranceProvider.InsuranceProviderDto>().ForMember(x => x.LinkedRequirementsForm, o => o.Ignore());
         CreateMap<InsuranceProvider.CreateInsuranceProviderDto, InsuranceProvider.InsuranceProvider>();
         CreateMap<InsuranceProvider.InsuranceProvider, InsuranceProvider.UpdateInsuranceProviderDto>().ForMember(x => x.AdditionalInfo, o => o.Ignore());

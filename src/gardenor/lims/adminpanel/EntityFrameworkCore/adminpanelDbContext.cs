@@ -30,6 +30,10 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<CoveragePlanService.CoveragePlanService> CoveragePlanServices => Set<CoveragePlanService.CoveragePlanService>();
     public DbSet<Common.ChangeLog> ChangeLogs => Set<Common.ChangeLog>();
     public DbSet<InsuranceProvider.InsuranceProvider> InsuranceProviders => Set<InsuranceProvider.InsuranceProvider>();
+    public DbSet<Branch.Branch> Branches => Set<Branch.Branch>();
+    public DbSet<Branch.BranchHISLocation> BranchHISLocations => Set<Branch.BranchHISLocation>();
+    public DbSet<Branch.BranchTestingUnit> BranchTestingUnits => Set<Branch.BranchTestingUnit>();
+    public DbSet<PritavikUser.PritavikUser> PritavikUsers => Set<PritavikUser.PritavikUser>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
@@ -39,5 +43,6 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
         modelBuilder.Entity<Region.Region>().HasOne<City.City>().WithMany().HasForeignKey(x => x.CityId);
         modelBuilder.Entity<Service.Service>().OwnsOne(x => x.Flags);
         modelBuilder.Entity<MainPriceListService.MainPriceListService>().OwnsOne(x => x.Flags);
+        modelBuilder.Entity<Branch.BranchTestingUnit>().OwnsMany(x => x.Users, users => users.ToJson());
     }
 }

@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 
 namespace gardenor.lims.adminpanel.Branch.TestingUnit;
 
@@ -16,6 +18,8 @@ public class BranchTestingUnitUserDto
 
 public class CreateUpdateBranchTestingUnitDto
 {
+    [Required]
+    [StringLength(128)]
     public string Name { get; set; }
     public List<CreateUpdateBranchTestingUnitUserDto> Users { get; set; } = new();
 }
