@@ -27,6 +27,7 @@ public interface IUserBranchRoleAppService : IApplicationService
     Task<List<Guid>> GetBranchUserIdsAsync(Guid branchId);
 }
 
+[Microsoft.AspNetCore.Authorization.Authorize]
 public class UserBranchRoleAppService(IdentityStoreDbContext db) : ApplicationService, IUserBranchRoleAppService
 {
     public async Task<List<UserBranchRoleDto>> GetUserBranchRolesAsync(Guid userId)

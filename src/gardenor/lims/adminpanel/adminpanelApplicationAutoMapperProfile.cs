@@ -35,6 +35,8 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<MainPriceList.MainPriceList, MainPriceList.MainPriceListDto>();
         CreateMap<MainPriceList.CreateUpdateMainPriceListDto, MainPriceList.MainPriceList>();
         CreateMap<CoveragePlan.CoveragePlan, CoveragePlan.CoveragePlanDto>();
+        CreateMap<PritavikUser.CreateUpdatePritavikUserDto, PritavikUser.PritavikUser>().ForMember(x => x.Id, o => o.Ignore()).ForMember(x => x.UserId, o => o.Ignore());
+        CreateMap<PritavikUser.PritavikUser, PritavikUser.UpdatePritavikUserDto>();
         CreateMap<Branch.Branch, Branch.BranchDto>()
             .ForMember(x => x.InsuranceProvider, o => o.MapFrom(s => s.InsuranceProviderId == null ? null : new Branch.BranchInsuranceProviderDto { InsuranceProviderId = s.InsuranceProviderId.Value }))
             .ForMember(x => x.CoveragePlan, o => o.MapFrom(s => s.CoveragePlanId == null ? null : new Branch.BranchCoveragePlanDto { CoveragePlanId = s.CoveragePlanId.Value }));

@@ -67,7 +67,8 @@ public class IndexModel : adminpanelPageModel
         // Additional info arrives as a JSON string and is deserialized into the list the DTO
         // expects.
         this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(AddionalInfo);
-        await PritavikUserAppService.CreatePritavikUserAsync(PritavikUser);
+        var result = await PritavikUserAppService.CreatePritavikUserAsync(PritavikUser);
+        if (result.IsFailed) throw new UserFriendlyException(result.Errors[0].Message);
     }
 
     /// <summary>

@@ -17,7 +17,9 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.EditPri
     {
         public FilesDto UserPhoto { get; set; }
         public FilesDto UserSignatureImage { get; set; }
+        [BindProperty]
         public IFormFile UserPhotoFile { get; set; }
+        [BindProperty]
         public IFormFile UserSignatureImageFile { get; set; }
 
         [BindProperty]
@@ -100,7 +102,8 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.EditPri
             this.PritavikUser.Attachments = await GetUpdatedAttachementsIds(AttachmentList, AttachmentIds?.Split(",").ToList());
 
             this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<gardenor.lims.adminpanel.AdditionalInfo.AdditionalInfoDtoForValueObject>>(AddionalInfo);
-            await PritavikUsersAppService.UpdatePritavikUserAsync(Id, this.PritavikUser);
+            var result = await PritavikUsersAppService.UpdatePritavikUserAsync(Id, this.PritavikUser);
+            if (result.IsFailed) throw new Volo.Abp.UserFriendlyException(result.Errors[0].Message);
         }
 
         private async Task<Guid> UploadImageFile(IFormFile file)

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 using gardenor.lims.adminpanel.AdditionalInfo;
@@ -12,10 +13,32 @@ public interface IPritavikUserAppService : IApplicationService
     Task<Result<List<SelectTwoDto<Guid>>>> GetSelectTwoPritavikUserListAsync();
     Task<Result<UpdatePritavikUserDto>> GetUpdatePritavikUserAsync(Guid id);
     Task<Result> UpdatePritavikUserAsync(Guid id, UpdatePritavikUserDto input);
+    Task<PagedResultDto<PritavikUserDto>> GetListAsync(PritavikUserGetListDto input);
+    Task<Result> ResetPasswordAsync(ResetPasswordDto input);
+}
+
+/// <summary>A lab user in the list: its record's id, its account and names.</summary>
+public class PritavikUserDto : EntityDto<Guid>
+{
+    public Guid UserId { get; set; }
+    public string UserName { get; set; }
+    public string Email { get; set; }
+    public string GivenName { get; set; }
+    public string LastName { get; set; }
+    public bool IsActive { get; set; }
+    public bool IsPhlebotomist { get; set; }
+}
+
+/// <summary>The lab users holding the role (by name), and the ones holding a role at the branch.</summary>
+public class PritavikUserGetListDto : PagedAndSortedResultRequestDto
+{
+    public string RoleName { get; set; }
+    public Guid? BranchId { get; set; }
 }
 
 public class CreateUpdatePritavikUserDto
 {
+    [Required]
     public string UserName { get; set; }
     public string Email { get; set; }
     public string GivenName { get; set; }
@@ -46,5 +69,6 @@ public class UpdatePritavikUserDto : CreateUpdatePritavikUserDto
 public class ResetPasswordDto
 {
     public Guid Id { get; set; }
+    [Required]
     public string NewPassword { get; set; }
 }

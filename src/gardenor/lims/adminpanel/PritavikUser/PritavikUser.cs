@@ -14,5 +14,6 @@ public class PritavikUser
     public Guid? UserPhoto { get; set; }
     public Guid? SignatureImage { get; set; }
     public List<string> Attachments { get; set; } = new();
+    public bool IsActive { get; set; }
     public bool IsPhlebotomist { get; set; }
 }

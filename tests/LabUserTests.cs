@@ -1,0 +1,144 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Security.Claims;
+using System.Text.Json;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.Extensions.DependencyInjection;
+using static gardenor.lims.adminpanel.Tests.AdminPanelFactory;
+
+namespace gardenor.lims.adminpanel.Tests;
+
+/// <summary>Lab users: their accounts and records through the create and edit modals, passwords and branch roles.</summary>
+public class LabUserTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFactory>
+{
+    private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4z8DwHwAFAAH/iZk9HQAAAABJRU5ErkJggg==");
+
+    private static ByteArrayContent File(string name)
+    {
+        var content = new ByteArrayContent(name == null ? [] : Png);
+        content.Headers.ContentType = new MediaTypeHeaderValue("image/png");
+        return content;
+    }
+
+    /// <summary>Posts a modal's form as its script does: the fields, the files, and the page's antiforgery token.</summary>
+    private static async Task<HttpResponseMessage> PostModalAsync(HttpClient client, string page, Dictionary<string, string> fields, params (string Name, string FileName)[] files)
+    {
+        var form = new MultipartFormDataContent { { new StringContent(AntiforgeryToken(await client.GetStringAsync(page))), "__RequestVerificationToken" } };
+        foreach (var field in fields)
+        {
+            form.Add(new StringContent(field.Value), field.Key);
+        }
+        foreach (var file in files)
+        {
+            form.Add(File(file.FileName), file.Name, file.FileName);
+        }
+        return await client.PostAsync(page, form);
+    }
+
+    private static async Task<HttpResponseMessage> CreateAsync(HttpClient client, string userName, string password, params (string, string)[] files)
+        => await PostModalAsync(client, "/UserManagement/PritavikUser/CreatePritavikUser", new()
+        {
+            ["PritavikUser.UserName"] = userName, ["PritavikUser.Email"] = userName + "@lab.test", ["PritavikUser.Password"] = password,
+            ["PritavikUser.GivenName"] = "Given " + userName, ["AddionalInfo"] = "[]"
+        }, files);
+
+    private static async Task<JsonElement> ListAsync(HttpClient client, object filter)
+        => (await CallOkAsync(client, "pritavik-user/get-list", new { input = filter })).GetProperty("items");
+
+    private static async Task<JsonElement> UserAsync(HttpClient client, string userName)
+        => (await ListAsync(client, new { maxResultCount = 100 })).EnumerateArray().Single(x => x.GetProperty("userName").GetString() == userName);
+
+    private static string[] UserNames(JsonElement items) => items.EnumerateArray().Select(x => x.GetProperty("userName").GetString()).ToArray();
+
+    [Fact]
+    public async Task Lab_users_list_with_role_and_branch_filters_create_with_photo_and_document_and_edit()
+    {
+        var client = await factory.SignedInClientAsync();
+        var weak = await CreateAsync(client, "weakling", "short");
+        Assert.Equal(HttpStatusCode.BadRequest, weak.StatusCode);
+        Assert.Contains("Passwords must", (await weak.Content.ReadAsStringAsync()));
+        Assert.Equal(HttpStatusCode.OK, (await CreateAsync(client, "anna", "Secret123!", ("UserPhoto", "anna.png"), ("SignatureImage", "sign.png"), ("DocumentList", "cv.png"))).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await CreateAsync(client, "ben", "Secret123!")).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await CreateAsync(client, "anna", "Secret123!")).StatusCode);
+
+        using (var scope = factory.Services.CreateScope())
+        {
+            var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
+            await scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>().CreateAsync(new IdentityRole("phlebotomy"));
+            await users.AddToRoleAsync(await users.FindByNameAsync("ben"), "phlebotomy");
+        }
+        var branch = (await CallOkAsync(client, "branch/create", new { input = new { name = "Lab branch" } })).GetProperty("id").GetString();
+        var anna = await UserAsync(client, "anna");
+        await CallOkAsync(client, "user-branch-role/set-user-branch-roles", new { userId = anna.GetProperty("userId").GetString(), roles = new[] { new { branchId = branch, roleName = "phlebotomy" } } });
+        Assert.Contains(">phlebotomy</option>", await client.GetStringAsync("/UserManagement/PritavikUser"));
+        Assert.Equal(["ben"], UserNames(await ListAsync(client, new { roleName = "phlebotomy", maxResultCount = 10 })));
+        Assert.Equal(["anna"], UserNames(await ListAsync(client, new { branchId = branch, maxResultCount = 10 })));
+
+        var id = anna.GetProperty("id").GetString();
+        var edit = await client.GetStringAsync("/UserManagement/PritavikUser/EditPritavikUser?id=" + id);
+        Assert.Contains("\"OriginalName\":\"anna.png\"", edit);
+        var before = await CallOkAsync(client, "pritavik-user/get-update-pritavik-user", new { id });
+        Assert.Single(before.GetProperty("attachments").EnumerateArray());
+        var edited = await PostModalAsync(client, "/UserManagement/PritavikUser/EditPritavikUser?id=" + id, new()
+        {
+            ["Id"] = id, ["PritavikUser.UserName"] = "anna", ["PritavikUser.Email"] = "anna@lab.test", ["PritavikUser.LastName"] = "Berg",
+            ["PritavikUser.UserPhoto"] = before.GetProperty("userPhoto").GetString(), ["PritavikUser.SignatureImage"] = before.GetProperty("signatureImage").GetString(),
+            ["SignatureImageDeleted"] = "true", ["AttachmentIds"] = before.GetProperty("attachments")[0].GetString(), ["AddionalInfo"] = "[]"
+        }, ("UserPhotoFile", "anna2.png"), ("AttachmentList", "id.png"));
+        Assert.Equal(HttpStatusCode.OK, edited.StatusCode);
+        var after = await CallOkAsync(client, "pritavik-user/get-update-pritavik-user", new { id });
+        Assert.Equal("Berg", after.GetProperty("lastName").GetString());
+        Assert.Equal(JsonValueKind.Null, after.GetProperty("signatureImage").ValueKind);
+        Assert.NotEqual(before.GetProperty("userPhoto").GetString(), after.GetProperty("userPhoto").GetString());
+        Assert.Equal(2, after.GetProperty("attachments").GetArrayLength());
+    }
+
+    [Fact]
+    public async Task A_lab_user_may_not_edit_his_own_account()
+    {
+        var admin = await factory.SignedInClientAsync();
+        Assert.Equal(HttpStatusCode.OK, (await CreateAsync(admin, "self", "Secret123!")).StatusCode);
+        using (var scope = factory.Services.CreateScope())
+        {
+            var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
+            var role = new IdentityRole("editor");
+            await roles.CreateAsync(role);
+            await roles.AddClaimAsync(role, new Claim("Permission", "Adminpanel.PritavikUser.Update"));
+            var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
+            await users.AddToRoleAsync(await users.FindByNameAsync("self"), "editor");
+        }
+        var self = await factory.SignedInClientAsync("self", "Secret123!");
+        var id = (await UserAsync(admin, "self")).GetProperty("id").GetString();
+        var (status, body) = await CallAsync(self, "pritavik-user/update-pritavik-user", new { id, input = new { userName = "self", email = "x@lab.test" } });
+        Assert.Equal(HttpStatusCode.BadRequest, status);
+        Assert.Equal("You can't edit your own user.", body.GetProperty("error").GetProperty("message").GetString());
+    }
+
+    [Fact]
+    public async Task Reset_a_lab_users_password_then_sign_in_with_it()
+    {
+        var client = await factory.SignedInClientAsync();
+        Assert.Equal(HttpStatusCode.OK, (await CreateAsync(client, "carl", "Secret123!")).StatusCode);
+        var userId = (await UserAsync(client, "carl")).GetProperty("userId").GetString();
+        Assert.Contains($"value=\"{userId}\"", await client.GetStringAsync($"/UserManagement/PritavikUser/ResetPasswordPritavikUser?UserId={userId}&UserName=carl"));
+        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "pritavik-user/reset-password", new { input = new { id = userId, newPassword = "weak" } })).Status);
+        await CallOkAsync(client, "pritavik-user/reset-password", new { input = new { id = userId, newPassword = "Changed456!" } });
+        await factory.SignedInClientAsync("carl", "Changed456!");
+    }
+
+    [Fact]
+    public async Task Branch_roles_are_given_at_two_branches_then_one_is_removed()
+    {
+        var client = await factory.SignedInClientAsync();
+        Assert.Equal(HttpStatusCode.OK, (await CreateAsync(client, "dana", "Secret123!")).StatusCode);
+        var userId = (await UserAsync(client, "dana")).GetProperty("userId").GetString();
+        var (east, west) = ((await CallOkAsync(client, "branch/create", new { input = new { name = "East" } })).GetProperty("id").GetString(),
+            (await CallOkAsync(client, "branch/create", new { input = new { name = "West" } })).GetProperty("id").GetString());
+        async Task SetAsync(params string[] branches) => await CallOkAsync(client, "user-branch-role/set-user-branch-roles", new { userId, roles = branches.Select(b => new { branchId = b, roleName = "admin" }) });
+        await SetAsync(east, west);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(await client.GetStringAsync($"/UserManagement/PritavikUser/BranchRoleModal?UserName=dana&PritavikUserId={userId}"), "data-role=\"admin\"\\s+checked=\"checked\"").Count);
+        await SetAsync(west);
+        Assert.Empty(UserNames(await ListAsync(client, new { branchId = east, maxResultCount = 10 })));
+        Assert.Equal(["dana"], UserNames(await ListAsync(client, new { branchId = west, maxResultCount = 10 })));
+    }
+}
