@@ -141,4 +141,49 @@ public class LabUserTests(AdminPanelFactory factory) : IClassFixture<AdminPanelF
         Assert.Empty(UserNames(await ListAsync(client, new { branchId = east, maxResultCount = 10 })));
         Assert.Equal(["dana"], UserNames(await ListAsync(client, new { branchId = west, maxResultCount = 10 })));
     }
+
+    [Fact]
+    public async Task Phlebotomists_list_and_create_offers_only_lab_users_not_yet_phlebotomists()
+    {
+        var client = await factory.SignedInClientAsync();
+        foreach (var name in new[] { "ella", "finn" })
+        {
+            Assert.Equal(HttpStatusCode.OK, (await CreateAsync(client, name, "Secret123!")).StatusCode);
+        }
+        var ella = (await UserAsync(client, "ella")).GetProperty("userId").GetString();
+        Assert.Contains(">ella</option>", await client.GetStringAsync("/Phlebotomist/CreateModal"));
+        await CallOkAsync(client, "phlebotomist/create", new { userId = ella });
+        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "phlebotomist/create", new { userId = ella })).Status);
+        var modal = await client.GetStringAsync("/Phlebotomist/CreateModal");
+        Assert.DoesNotContain(">ella</option>", modal);
+        Assert.Contains(">finn</option>", modal);
+        Assert.Equal(["ella"], UserNames((await CallOkAsync(client, "phlebotomist/get-list", new { input = new { maxResultCount = 10 } })).GetProperty("items")));
+    }
+
+    [Fact]
+    public async Task Testing_units_list_create_with_two_users_and_edit_removing_one()
+    {
+        var client = await factory.SignedInClientAsync();
+        var branch = (await CallOkAsync(client, "branch/create", new { input = new { name = "Unit branch" } })).GetProperty("id").GetString();
+        var members = new List<object>();
+        foreach (var name in new[] { "gina", "hugo", "ivan" })
+        {
+            Assert.Equal(HttpStatusCode.OK, (await CreateAsync(client, name, "Secret123!")).StatusCode);
+            var userId = (await UserAsync(client, name)).GetProperty("userId").GetString();
+            if (name != "ivan")
+            {
+                await CallOkAsync(client, "user-branch-role/set-user-branch-roles", new { userId, roles = new[] { new { branchId = branch, roleName = "admin" } } });
+                members.Add(new { userId, userName = name });
+            }
+        }
+        var page = await client.GetStringAsync($"/Branch/TestingUnits/CreateUpdate?BranchId={branch}&Id=0");
+        Assert.Contains(">hugo</option>", page);
+        Assert.DoesNotContain(">ivan</option>", page);
+
+        var unit = (await CallOkAsync(client, "branch/save-branch-testing-unit", new { branchId = branch, id = 0, input = new { name = "Hematology", users = members } })).GetProperty("id").GetInt64();
+        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "branch/save-branch-testing-unit", new { branchId = branch, id = 0, input = new { name = "" } })).Status);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(await client.GetStringAsync($"/Branch/TestingUnits/CreateUpdate?BranchId={branch}&Id={unit}"), "<option selected=\"selected\"").Count);
+        await CallOkAsync(client, "branch/save-branch-testing-unit", new { branchId = branch, id = unit, input = new { name = "Hematology", users = members.Take(1) } });
+        Assert.Contains("<td>Hematology</td><td>gina</td>", await client.GetStringAsync($"/Branch/TestingUnits?BranchId={branch}&BranchName=U"));
+    }
 }
