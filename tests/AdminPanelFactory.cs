@@ -1,5 +1,6 @@
 using System.Net;
 using System.Security.Claims;
+using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.RegularExpressions;
@@ -77,6 +78,30 @@ public class AdminPanelFactory : WebApplicationFactory<Program>
         var (status, body) = await CallAsync(client, path, parameters);
         Assert.True(status is HttpStatusCode.OK or HttpStatusCode.NoContent, $"{path}: {status} {body}");
         return body;
+    }
+
+    public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4z8DwHwAFAAH/iZk9HQAAAABJRU5ErkJggg==");
+
+    public static ByteArrayContent File(string name)
+    {
+        var content = new ByteArrayContent(name == null ? [] : Png);
+        content.Headers.ContentType = new MediaTypeHeaderValue("image/png");
+        return content;
+    }
+
+    /// <summary>Posts a modal's form as its script does: the fields, the files, and the page's antiforgery token.</summary>
+    public static async Task<HttpResponseMessage> PostModalAsync(HttpClient client, string page, Dictionary<string, string> fields, params (string Name, string FileName)[] files)
+    {
+        var form = new MultipartFormDataContent { { new StringContent(AntiforgeryToken(await client.GetStringAsync(page))), "__RequestVerificationToken" } };
+        foreach (var field in fields)
+        {
+            form.Add(new StringContent(field.Value), field.Key);
+        }
+        foreach (var file in files)
+        {
+            form.Add(File(file.FileName), file.Name, file.FileName);
+        }
+        return await client.PostAsync(page, form);
     }
 
     public static string AntiforgeryToken(string html)

@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Http.Headers;
 using System.Security.Claims;
 using System.Text.Json;
 using Microsoft.AspNetCore.Identity;
@@ -11,30 +10,6 @@ namespace gardenor.lims.adminpanel.Tests;
 /// <summary>Lab users: their accounts and records through the create and edit modals, passwords and branch roles.</summary>
 public class LabUserTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFactory>
 {
-    private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4z8DwHwAFAAH/iZk9HQAAAABJRU5ErkJggg==");
-
-    private static ByteArrayContent File(string name)
-    {
-        var content = new ByteArrayContent(name == null ? [] : Png);
-        content.Headers.ContentType = new MediaTypeHeaderValue("image/png");
-        return content;
-    }
-
-    /// <summary>Posts a modal's form as its script does: the fields, the files, and the page's antiforgery token.</summary>
-    private static async Task<HttpResponseMessage> PostModalAsync(HttpClient client, string page, Dictionary<string, string> fields, params (string Name, string FileName)[] files)
-    {
-        var form = new MultipartFormDataContent { { new StringContent(AntiforgeryToken(await client.GetStringAsync(page))), "__RequestVerificationToken" } };
-        foreach (var field in fields)
-        {
-            form.Add(new StringContent(field.Value), field.Key);
-        }
-        foreach (var file in files)
-        {
-            form.Add(File(file.FileName), file.Name, file.FileName);
-        }
-        return await client.PostAsync(page, form);
-    }
-
     private static async Task<HttpResponseMessage> CreateAsync(HttpClient client, string userName, string password, params (string, string)[] files)
         => await PostModalAsync(client, "/UserManagement/PritavikUser/CreatePritavikUser", new()
         {

@@ -23,7 +23,7 @@
                 values.push({ additionalInfoTypeId: $input.data('type-id'), additionalInfoValue: value });
             }
         });
-        $widget.find('.additional-info-json').val(JSON.stringify(values));
+        $(e.target).find('input[name="AddionalInfo"]').val(JSON.stringify(values));
         if (!valid) {
             e.preventDefault();
             e.stopPropagation();

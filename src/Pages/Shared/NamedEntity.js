@@ -40,7 +40,8 @@ var adminpanel = adminpanel || {};
     // options: area (folder, form key, #<Area>Table, #New<Area>Button), service, updatePermission,
     // columns (default the name), createModal and editModal (page names, default CreateModal and
     // EditModal) with their modalClass (default NamedEntity; null for a form posted to the page) or,
-    // with pages, form pages of those names; actions, more row actions; input, the list's filters.
+    // with pages, form pages of those names; actions, more row actions; input, the list's filters;
+    // id, the table's and button's name where it is not the area.
     adminpanel.namedList = function (options) {
         var l = abp.localization.getResource('adminpanel');
         function opener(page) {
@@ -56,7 +57,7 @@ var adminpanel = adminpanel || {};
         }
         var createModal = opener(options.createModal || 'CreateModal');
         var editModal = opener(options.editModal || 'EditModal');
-        var dataTable = $('#' + options.area + 'Table').DataTable(abp.libs.datatables.normalizeConfiguration({
+        var dataTable = $('#' + (options.id || options.area) + 'Table').DataTable(abp.libs.datatables.normalizeConfiguration({
             serverSide: true,
             paging: true,
             searching: false,
@@ -77,7 +78,7 @@ var adminpanel = adminpanel || {};
         }));
         createModal.onResult(function () { dataTable.ajax.reload(); });
         editModal.onResult(function () { dataTable.ajax.reload(); });
-        $('#New' + options.area + 'Button').click(function (e) {
+        $('#New' + (options.id || options.area) + 'Button').click(function (e) {
             e.preventDefault();
             createModal.open();
         });

@@ -37,6 +37,10 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<CoveragePlan.CoveragePlan, CoveragePlan.CoveragePlanDto>();
         CreateMap<PritavikUser.CreateUpdatePritavikUserDto, PritavikUser.PritavikUser>().ForMember(x => x.Id, o => o.Ignore()).ForMember(x => x.UserId, o => o.Ignore());
         CreateMap<PritavikUser.PritavikUser, PritavikUser.UpdatePritavikUserDto>();
+        CreateMap<Patient.CreateUpdatePatientDto, Patient.Patient>().ForMember(x => x.Id, o => o.Ignore());
+        CreateMap<Patient.Patient, Patient.UpdatePatientDto>().ForMember(x => x.Address, o => o.Ignore());
+        CreateMap<Doctor.CreateUpdateDoctorDto, Doctor.Doctor>().ForMember(x => x.Id, o => o.Ignore());
+        CreateMap<Doctor.Doctor, Doctor.UpdateDoctorDto>().ForMember(x => x.Address, o => o.Ignore());
         CreateMap<Branch.Branch, Branch.BranchDto>()
             .ForMember(x => x.InsuranceProvider, o => o.MapFrom(s => s.InsuranceProviderId == null ? null : new Branch.BranchInsuranceProviderDto { InsuranceProviderId = s.InsuranceProviderId.Value }))
             .ForMember(x => x.CoveragePlan, o => o.MapFrom(s => s.CoveragePlanId == null ? null : new Branch.BranchCoveragePlanDto { CoveragePlanId = s.CoveragePlanId.Value }));

@@ -39,8 +39,10 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Doctor.EditDoctor
         /// Not marked for binding on its own; it binds only if the class or page opts in, otherwise
         /// it stays null and no new photo is uploaded.
         /// </summary>
+        [BindProperty]
         public IFormFile UserPhotoFile { get; set; }
 
+        [BindProperty]
         public IFormFile UserSignatureImageFile { get; set; }
 
 

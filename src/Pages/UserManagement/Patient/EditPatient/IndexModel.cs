@@ -38,7 +38,9 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Patient.EditPatient
         public string Address { get; set; }
         public FilesDto UserPhoto { get; set; }
         public FilesDto UserSignatureImage { get; set; }
+        [BindProperty]
         public IFormFile UserPhotoFile { get; set; }
+        [BindProperty]
         public IFormFile UserSignatureImageFile { get; set; }
         /// <summary>
         /// When true, the stored photo reference is cleared on save.

@@ -1,6 +1,7 @@
-// The lab user create and edit modals: the chosen photo, signature and documents are listed (with
-// the edit modal's current files), removing one marks it, and the form is posted with its files to
-// the page; an error (a taken user name, a weak password) is shown and the modal stays open.
+// The create and edit modals of lab users, doctors and patients: the chosen photo, signature and
+// documents are listed (with the edit modal's current files), removing one marks it, and the form is
+// posted with its files to the page; an error (a taken user name, a weak password) is shown and the
+// modal stays open.
 abp.modals.PritavikUserModal = function () {
     this.initModal = function (modalManager) {
         var $form = modalManager.getForm();
@@ -31,7 +32,7 @@ abp.modals.PritavikUserModal = function () {
                     showDocuments();
                 });
             });
-            $.each($form.find('.files')[0].files, function (i, file) {
+            $.each($form.find('.files').prop('files') || [], function (i, file) {
                 $('<tr><td></td><td>' + l('New') + '</td></tr>').appendTo($documents).find('td:first').text(file.name);
             });
         };
@@ -40,7 +41,7 @@ abp.modals.PritavikUserModal = function () {
 
         $form.on('submit', function (e) {
             e.preventDefault();
-            abp.ajax({ url: $form.attr('action'), data: new FormData($form[0]), processData: false, contentType: false, dataType: 'text' }).then(function () {
+            abp.ajax({ url: $form.attr('action') || modalManager.getArgs().viewUrl, data: new FormData($form[0]), processData: false, contentType: false, dataType: 'text' }).then(function () {
                 abp.notify.success(abp.localization.localize('SavedSuccessfully', 'adminpanel'));
                 modalManager.setResult();
                 modalManager.close();

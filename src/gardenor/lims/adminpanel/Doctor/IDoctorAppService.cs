@@ -1,3 +1,4 @@
+using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 using gardenor.lims.adminpanel.AdditionalInfo;
 using gardenor.lims.adminpanel.Enums;
@@ -12,6 +13,15 @@ public interface IDoctorAppService : IApplicationService
     Task<Result<List<Guid>>> GetDoctorPritavikUsersIdsListAsync(Guid doctorId);
     Task<Result<List<Guid>>> GetDoctorSpecialtiesIdsListAsync(Guid doctorId);
     Task<Result> UpdateDoctorAsync(Guid id, UpdateDoctorDto input, bool isExternal);
+    Task<PagedResultDto<DoctorDto>> GetListAsync(PagedAndSortedResultRequestDto input);
+}
+
+public class DoctorDto : EntityDto<Guid>
+{
+    public string UserName { get; set; }
+    public string Name { get; set; }
+    public string SurName { get; set; }
+    public string MedicalLicenseNumber { get; set; }
 }
 
 public class CreateUpdateDoctorDto

@@ -34,6 +34,8 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<Branch.BranchHISLocation> BranchHISLocations => Set<Branch.BranchHISLocation>();
     public DbSet<Branch.BranchTestingUnit> BranchTestingUnits => Set<Branch.BranchTestingUnit>();
     public DbSet<PritavikUser.PritavikUser> PritavikUsers => Set<PritavikUser.PritavikUser>();
+    public DbSet<Doctor.Doctor> Doctors => Set<Doctor.Doctor>();
+    public DbSet<Patient.Patient> Patients => Set<Patient.Patient>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {

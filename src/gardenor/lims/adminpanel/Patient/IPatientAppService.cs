@@ -1,3 +1,4 @@
+using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 using gardenor.lims.adminpanel.AdditionalInfo;
 using gardenor.lims.adminpanel.Enums;
@@ -10,6 +11,15 @@ public interface IPatientAppService : IApplicationService
     Task<Result<Guid>> CreatePatientAsync(CreatePatientDto input);
     Task<Result<UpdatePatientDto>> GetUpdatePatientAsync(Guid id);
     Task<Result> UpdatePatientAsync(Guid id, UpdatePatientDto input);
+    Task<PagedResultDto<PatientDto>> GetListAsync(PagedAndSortedResultRequestDto input);
+}
+
+public class PatientDto : EntityDto<Guid>
+{
+    public string Name { get; set; }
+    public string SurName { get; set; }
+    public string PhoneNumber { get; set; }
+    public string Email { get; set; }
 }
 
 public class CreateUpdatePatientDto
