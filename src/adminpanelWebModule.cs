@@ -166,16 +166,20 @@ public class adminpanelWebModule : AbpModule
                 bundle.AddFiles("/libs/survey-jquery/css/defaultV2.min.css");
             });
 
-            // IndexModel here is the setting management page model. The same bundle is configured
-            // again below, and both contributors are added to it.
-            options.ScriptBundles.Configure(typeof(IndexModel).FullName,
+            // The roles and users pages get their extension scripts in place of the stock ones.
+            options.ScriptBundles.Configure(typeof(Volo.Abp.Identity.Web.Pages.Identity.Roles.IndexModel).FullName,
                 bundle => { bundle.AddContributors(typeof(RulesExtensionGlobalScriptContributor)); }
+            );
+
+            options.ScriptBundles.Configure(typeof(Volo.Abp.Identity.Web.Pages.Identity.Users.IndexModel).FullName,
+                bundle => { bundle.AddContributors(typeof(UsersExtensionGlobalScriptContributor)); }
             );
 
             options.ScriptBundles.Configure(typeof(Volo.Abp.TenantManagement.Web.Pages.TenantManagement.Tenants.IndexModel).FullName,
                 bundle => { bundle.AddContributors(typeof(TenantsExtensionGlobalScriptContributor)); }
             );
 
+            // IndexModel here is the setting management page model.
             options.ScriptBundles.Configure(typeof(IndexModel).FullName,
                 bundle => { bundle.AddContributors(typeof(SettingsExtensionGlobalScriptContributor)); }
             );

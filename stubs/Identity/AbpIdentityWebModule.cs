@@ -1,6 +1,7 @@
 // Stand-in for the sign-in server (OIDC) and ABP's Identity module: ASP.NET Core Identity on its
 // own SQLite database, cookie sign-in, an "oidc" scheme whose challenge leads to the local
-// /Account/Login page, and the admin user and role seeded from configuration.
+// /Account/Login page, the admin user and role seeded from configuration, and the script bundles of
+// the users and roles pages with their stock scripts (which the panel replaces).
 using System.Text.Encodings.Web;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.AspNetCore.Http;
@@ -31,6 +32,11 @@ namespace Volo.Abp.Identity.Web
                 })
                 .AddEntityFrameworkStores<IdentityStoreDbContext>()
                 .AddDefaultTokenProviders();
+            Configure<Volo.Abp.AspNetCore.Mvc.UI.Bundling.AbpBundlingOptions>(options =>
+            {
+                options.ScriptBundles.Configure(typeof(Pages.Identity.Users.IndexModel).FullName, bundle => bundle.AddFiles("/Pages/identity/users/index.js"));
+                options.ScriptBundles.Configure(typeof(Pages.Identity.Roles.IndexModel).FullName, bundle => bundle.AddFiles("/Pages/identity/roles/index.js"));
+            });
             context.Services.AddAuthentication(o => o.DefaultChallengeScheme = OidcChallengeHandler.SchemeName)
                 .AddScheme<AuthenticationSchemeOptions, OidcChallengeHandler>(OidcChallengeHandler.SchemeName, null);
             context.Services.ConfigureApplicationCookie(o =>

@@ -1,4 +1,5 @@
-// Stand-in for ABP Identity's role application service, over ASP.NET Core Identity's role manager.
+// Stand-in for ABP Identity's role and user application services, over ASP.NET Core Identity's
+// managers, and its users and roles page models.
 // Extra properties of a role are kept as its "ExtraProperty:{name}" role claims.
 using System.Security.Claims;
 using Microsoft.AspNetCore.Identity;
@@ -44,6 +45,7 @@ namespace Volo.Abp.Identity
         Task<IdentityRoleDto> UpdateAsync(Guid id, IdentityRoleUpdateDto input);
     }
 
+    [Microsoft.AspNetCore.Authorization.Authorize]
     public class IdentityRoleAppService(RoleManager<IdentityRole> roleManager) : ApplicationService, IIdentityRoleAppService
     {
         private const string ExtraPropertyPrefix = "ExtraProperty:";
@@ -106,6 +108,65 @@ namespace Volo.Abp.Identity
                 }
             }
             return dto;
+        }
+    }
+}
+
+namespace Volo.Abp.Identity
+{
+    public class IdentityUserDto : EntityDto<Guid>
+    {
+        public string UserName { get; set; }
+        public string Email { get; set; }
+        public string PhoneNumber { get; set; }
+    }
+
+    public class GetIdentityUsersInput : PagedAndSortedResultRequestDto
+    {
+        public string Filter { get; set; }
+        public Guid? RoleId { get; set; }
+    }
+
+    public interface IIdentityUserAppService : IApplicationService
+    {
+        Task<PagedResultDto<IdentityUserDto>> GetListAsync(GetIdentityUsersInput input);
+    }
+
+    /// <summary>The accounts, over the user manager: those whose name or email holds the filter, of the role when one is given.</summary>
+    [Microsoft.AspNetCore.Authorization.Authorize(IdentityPermissions.Users.Default)]
+    public class IdentityUserAppService(UserManager<IdentityUser> userManager, RoleManager<IdentityRole> roleManager) : ApplicationService, IIdentityUserAppService
+    {
+        public async Task<PagedResultDto<IdentityUserDto>> GetListAsync(GetIdentityUsersInput input)
+        {
+            var role = input.RoleId.HasValue ? await roleManager.FindByIdAsync(input.RoleId.ToString()) : null;
+            var users = role != null ? (await userManager.GetUsersInRoleAsync(role.Name)).AsQueryable() : userManager.Users;
+            if (!string.IsNullOrWhiteSpace(input.Filter))
+            {
+                users = users.Where(x => x.UserName.Contains(input.Filter) || x.Email.Contains(input.Filter));
+            }
+            var list = users.OrderBy(x => x.UserName).ToList();
+            return new PagedResultDto<IdentityUserDto>(list.Count, list.Skip(input.SkipCount).Take(input.MaxResultCount)
+                .Select(x => new IdentityUserDto { Id = Guid.Parse(x.Id), UserName = x.UserName, Email = x.Email, PhoneNumber = x.PhoneNumber }).ToList());
+        }
+    }
+}
+
+namespace Volo.Abp.Identity.Web.Pages.Identity.Users
+{
+    /// <summary>ABP Identity's users page model; its name is the users page's script bundle (the panel brings its own page).</summary>
+    public class IndexModel : Volo.Abp.AspNetCore.Mvc.UI.RazorPages.AbpPageModel
+    {
+    }
+}
+
+namespace Volo.Abp.Identity.Web.Pages.Identity.Roles
+{
+    /// <summary>ABP Identity's roles page: a table that its script bundle fills.</summary>
+    [Microsoft.AspNetCore.Authorization.Authorize(IdentityPermissions.Roles.Default)]
+    public class IndexModel : Volo.Abp.AspNetCore.Mvc.UI.RazorPages.AbpPageModel
+    {
+        public void OnGet()
+        {
         }
     }
 }

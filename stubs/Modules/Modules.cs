@@ -46,17 +46,49 @@ namespace Volo.Abp.AspNetCore.Mvc.UI.Theme.Basic
 
 namespace Volo.Abp.TenantManagement.Web
 {
+    /// <summary>The tenants page's script bundle holds the stock script, which the panel replaces.</summary>
     [DependsOn(typeof(AbpAspNetCoreMvcModule))]
     public class AbpTenantManagementWebModule : AbpModule
     {
+        public override void ConfigureServices(ServiceConfigurationContext context)
+            => Configure<AbpBundlingOptions>(options => options.ScriptBundles.Configure(typeof(Pages.TenantManagement.Tenants.IndexModel).FullName,
+                bundle => bundle.AddFiles("/Pages/TenantManagement/Tenants/Index.js")));
+    }
+}
+
+namespace Volo.Abp.TenantManagement
+{
+    public class TenantDto
+    {
+        public string Name { get; set; }
+    }
+
+    public interface ITenantAppService : Volo.Abp.Application.Services.IApplicationService
+    {
+        Task<Volo.Abp.Application.Dtos.PagedResultDto<TenantDto>> GetListAsync(Volo.Abp.Application.Dtos.PagedAndSortedResultRequestDto input);
+    }
+
+    /// <summary>The tenants: those with a sign-in server of their own in configuration (AuthServer:Tenants).</summary>
+    [Microsoft.AspNetCore.Authorization.Authorize(TenantManagementPermissions.Tenants.Default)]
+    public class TenantAppService(IConfiguration configuration) : Volo.Abp.Application.Services.ApplicationService, ITenantAppService
+    {
+        public Task<Volo.Abp.Application.Dtos.PagedResultDto<TenantDto>> GetListAsync(Volo.Abp.Application.Dtos.PagedAndSortedResultRequestDto input)
+        {
+            var tenants = configuration.GetSection("AuthServer:Tenants").GetChildren().Select(x => new TenantDto { Name = x.Key }).OrderBy(x => x.Name).ToList();
+            return Task.FromResult(new Volo.Abp.Application.Dtos.PagedResultDto<TenantDto>(tenants.Count, tenants.Skip(input.SkipCount).Take(input.MaxResultCount).ToList()));
+        }
     }
 }
 
 namespace Volo.Abp.SettingManagement.Web
 {
+    /// <summary>The settings page's script bundle holds the stock script, which the panel replaces.</summary>
     [DependsOn(typeof(AbpAspNetCoreMvcModule))]
     public class AbpSettingManagementWebModule : AbpModule
     {
+        public override void ConfigureServices(ServiceConfigurationContext context)
+            => Configure<AbpBundlingOptions>(options => options.ScriptBundles.Configure(typeof(Pages.SettingManagement.IndexModel).FullName,
+                bundle => bundle.AddFiles("/Pages/SettingManagement/Index.js")));
     }
 }
 

@@ -22,6 +22,19 @@ namespace gardenor.lims.patientportal.Settings
                 return all[group]?.AsObject().DeepClone().AsObject() ?? new JsonObject();
             }
         }
+
+        public void Write(string group, string name, string value)
+        {
+            lock (this)
+            {
+                var all = File.Exists(FilePath) ? JsonNode.Parse(File.ReadAllText(FilePath))!.AsObject() : new JsonObject();
+                var values = all[group]?.AsObject() ?? new JsonObject();
+                values[name] = value;
+                all[group] = values.DeepClone();
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath))!);
+                File.WriteAllText(FilePath, all.ToJsonString());
+            }
+        }
     }
 
     public class BannerAdDto
@@ -32,12 +45,20 @@ namespace gardenor.lims.patientportal.Settings
     public interface IPatientportalSettingsAppService : IApplicationService
     {
         Task<BannerAdDto> GetBannerAdAsync();
+        Task UpdateBannerAdAsync(BannerAdDto input);
     }
 
     public class PatientportalSettingsAppService(ModuleSettingStore store) : ApplicationService, IPatientportalSettingsAppService
     {
         public Task<BannerAdDto> GetBannerAdAsync()
             => Task.FromResult(new BannerAdDto { ImagePath = store.Read("patientportal")["BannerAdImagePath"]?.GetValue<string>() });
+
+        [Microsoft.AspNetCore.Authorization.Authorize("Adminpanel.UpdateBannerAd")]
+        public Task UpdateBannerAdAsync(BannerAdDto input)
+        {
+            store.Write("patientportal", "BannerAdImagePath", input.ImagePath);
+            return Task.CompletedTask;
+        }
     }
 
     /// <summary>A settings group of another module: it shows the values the store keeps for the group.</summary>

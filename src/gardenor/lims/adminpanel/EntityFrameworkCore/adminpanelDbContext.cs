@@ -36,6 +36,7 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
     public DbSet<PritavikUser.PritavikUser> PritavikUsers => Set<PritavikUser.PritavikUser>();
     public DbSet<Doctor.Doctor> Doctors => Set<Doctor.Doctor>();
     public DbSet<Patient.Patient> Patients => Set<Patient.Patient>();
+    public DbSet<Settings.SettingGroup> SettingGroups => Set<Settings.SettingGroup>();
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
@@ -45,6 +46,7 @@ public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) 
         modelBuilder.Entity<Region.Region>().HasOne<City.City>().WithMany().HasForeignKey(x => x.CityId);
         modelBuilder.Entity<Service.Service>().OwnsOne(x => x.Flags);
         modelBuilder.Entity<MainPriceListService.MainPriceListService>().OwnsOne(x => x.Flags);
+        modelBuilder.Entity<Settings.SettingGroup>().HasKey(x => x.Name);
         modelBuilder.Entity<Branch.BranchTestingUnit>().OwnsMany(x => x.Users, users => users.ToJson());
     }
 }

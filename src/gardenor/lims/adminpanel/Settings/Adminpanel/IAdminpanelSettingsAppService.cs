@@ -5,6 +5,7 @@ namespace gardenor.lims.adminpanel.Settings.Adminpanel;
 public interface IAdminpanelSettingsAppService : IApplicationService
 {
     Task<AdminPanelSettingsDto> GetAdminPanelSettingsAsync();
+    Task UpdateAdminPanelSettingsAsync(AdminPanelSettingsDto input);
 }
 
 public class AdminPanelSettingsDto

@@ -5,6 +5,7 @@ namespace gardenor.lims.adminpanel.Settings.Common;
 public interface ICommonSettingsAppService : IApplicationService
 {
     Task<CommonSettingDto> GetAsync();
+    Task UpdateAsync(CommonSettingDto input);
 }
 
 public class CommonSettingDto

@@ -6,6 +6,7 @@ namespace gardenor.lims.adminpanel.Settings.Registration;
 public interface IRegistrationSettingsAppService : IApplicationService
 {
     Task<RegistrationSettingsDto> GetAsync();
+    Task UpdateAsync(RegistrationSettingsDto input);
 }
 
 public class RegistrationSettingsDto

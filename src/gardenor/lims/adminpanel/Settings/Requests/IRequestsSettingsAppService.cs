@@ -5,6 +5,7 @@ namespace gardenor.lims.adminpanel.Settings.Requests;
 public interface IRequestsSettingsAppService : IApplicationService
 {
     Task<RequestsSettingDto> GetAsync();
+    Task UpdateAsync(RequestsSettingDto input);
 }
 
 public class RequestsSettingDto
