@@ -15,7 +15,7 @@ public class BranchAppService(adminpanelDbContext db, IUserBranchRoleAppService 
 {
     /// <summary>The branches whose name holds the filter; other pages ask for up to 1000.</summary>
     [Authorize(adminpanelPermissions.Branch.Default)]
-    public new async Task<Result<PagedResultDto<BranchDto>>> GetListAsync(BranchGetListDto input)
+    public async Task<Result<PagedResultDto<BranchDto>>> GetListAsync(BranchGetListDto input)
     {
         var branches = (await Db.Branches.AsNoTracking().ToListAsync())
             .Where(x => string.IsNullOrWhiteSpace(input.Filter) || x.Name.Contains(input.Filter.Trim(), StringComparison.OrdinalIgnoreCase))
