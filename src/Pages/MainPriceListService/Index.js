@@ -7,14 +7,7 @@ $(function () {
     var uploadModal = new abp.ModalManager({ viewUrl: abp.appPath + 'MainPriceListService/Upload', modalClass: 'MainPriceListServiceUpload' });
     var yesNo = function (value) { return value ? l('Yes') : l('No'); };
 
-    // The list's id and the filters (inputs and selects marked search-filter) by their ids.
-    var filters = function () {
-        var input = { mainPriceListId: mainPriceListId };
-        $('.search-filter').each(function () {
-            input[this.id] = $(this).val() === '' ? null : $(this).val();
-        });
-        return input;
-    };
+    var filters = function () { return adminpanel.filters({ mainPriceListId: mainPriceListId }); };
 
     var dataTable = $('#mainPriceListServicesTable').DataTable(abp.libs.datatables.normalizeConfiguration({
         serverSide: true,

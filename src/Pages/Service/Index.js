@@ -5,21 +5,12 @@ $(function () {
     var editModal = new abp.ModalManager({ viewUrl: abp.appPath + 'Service/EditModal', modalClass: 'ServiceModal' });
     var yesNo = function (value) { return value ? l('Yes') : l('No'); };
 
-    // The filters (inputs and selects marked search-filter) by their ids; an empty one is left out.
-    var filters = function () {
-        var input = {};
-        $('.search-filter').each(function () {
-            input[this.id] = $(this).val() === '' ? null : $(this).val();
-        });
-        return input;
-    };
-
     var dataTable = $('#servicesTable').DataTable(abp.libs.datatables.normalizeConfiguration({
         serverSide: true,
         paging: true,
         searching: false,
         order: [[2, 'asc']],
-        ajax: abp.libs.datatables.createAjax(service.getList, filters),
+        ajax: abp.libs.datatables.createAjax(service.getList, function () { return adminpanel.filters(); }),
         columnDefs: [
             {
                 title: l('Actions'),

@@ -14,6 +14,16 @@ var adminpanel = adminpanel || {};
         });
     };
 
+    // The page's filters (inputs and selects marked search-filter) by their ids, added to input; an
+    // empty one is sent as null.
+    adminpanel.filters = function (input) {
+        input = input || {};
+        $('.search-filter').each(function () {
+            input[this.id] = $(this).val() === '' ? null : $(this).val();
+        });
+        return input;
+    };
+
     abp.modals.NamedEntity = function () {
         this.initModal = function (modalManager) {
             var options = modalManager.getArgs();
@@ -28,12 +38,12 @@ var adminpanel = adminpanel || {};
         };
     };
 
-    // A form page (not a modal) saves the same way, then goes back to its list.
+    // A form page (not a modal) saves the same way, then goes back to its list (else the page it came from).
     adminpanel.namedForm = function (form, service, key, listUrl) {
         var $form = $(form);
         $form.on('submit', function (e) {
             e.preventDefault();
-            adminpanel.save(service, key, $form).then(function () { location.href = abp.appPath + listUrl; });
+            adminpanel.save(service, key, $form).then(function () { location.href = listUrl ? abp.appPath + listUrl : document.referrer; });
         });
     };
 

@@ -9,6 +9,10 @@ public class adminpanelApplicationAutoMapperProfile : Profile
         CreateMap<Country.Country, Country.CountryDto>();
         CreateMap<State.State, State.StateDto>();
         CreateMap<City.City, City.CityDto>();
+        CreateMap<Country.CreateUpdateCountryDto, Country.Country>();
+        // A state or city keeps the parent it was created under.
+        CreateMap<State.CreateUpdateStateDto, State.State>().ForMember(x => x.CountryId, o => o.Condition((_, state) => state.CountryId == default));
+        CreateMap<City.CreateUpdateCityDto, City.City>().ForMember(x => x.StateId, o => o.Condition((_, city) => city.StateId == default));
         CreateMap<Currency.Currency, Currency.CurrencyDto>();
         CreateMap<Currency.CreateUpdateCurrencyDto, Currency.Currency>();
         CreateMap<IdentityType.IdentityType, IdentityType.IdentityTypeDto>();

@@ -1,6 +1,6 @@
 namespace gardenor.lims.adminpanel.City;
 
-public class City
+public class City : Common.INamedEntity
 {
     public Guid Id { get; set; }
     public Guid StateId { get; set; }

@@ -1,4 +1,5 @@
 using System.Linq.Dynamic.Core;
+using System.Linq.Expressions;
 using gardenor.lims.adminpanel.EntityFrameworkCore;
 using gardenor.lims.adminpanel.Localization;
 using gardenor.lims.adminpanel.PagedResultToSelectTwo;
@@ -33,9 +34,12 @@ public abstract class NamedEntityAppService<TEntity, TDto, TInput> : Application
         LocalizationResource = typeof(adminpanelResource);
     }
 
-    public virtual async Task<PagedResultDto<TDto>> GetListAsync(PagedAndSortedResultRequestDto input)
+    public virtual Task<PagedResultDto<TDto>> GetListAsync(PagedAndSortedResultRequestDto input) => ListAsync(input, x => true);
+
+    /// <summary>The records that pass the filter (the children of a parent, say), sorted and paged.</summary>
+    protected async Task<PagedResultDto<TDto>> ListAsync(PagedAndSortedResultRequestDto input, Expression<Func<TEntity, bool>> filter)
     {
-        var query = Db.Set<TEntity>().AsNoTracking().OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? nameof(INamedEntity.Name) : input.Sorting);
+        var query = Db.Set<TEntity>().AsNoTracking().Where(filter).OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? nameof(INamedEntity.Name) : input.Sorting);
         return new PagedResultDto<TDto>(
             await query.CountAsync(),
             ObjectMapper.Map<List<TEntity>, List<TDto>>(await query.PageBy(input).ToListAsync()));
@@ -46,6 +50,7 @@ public abstract class NamedEntityAppService<TEntity, TDto, TInput> : Application
     public virtual async Task<Result<TDto>> CreateAsync(TInput input)
     {
         var entity = ObjectMapper.Map(input, new TEntity { Id = Guid.NewGuid() });
+        entity.Name = entity.Name?.Trim();
         Db.Add(entity);
         await Db.SaveChangesAsync();
         return ObjectMapper.Map<TEntity, TDto>(entity);
@@ -59,6 +64,7 @@ public abstract class NamedEntityAppService<TEntity, TDto, TInput> : Application
             return Result.Fail(L[_notFound]);
         }
         ObjectMapper.Map(input, entity);
+        entity.Name = entity.Name?.Trim();
         await Db.SaveChangesAsync();
         return ObjectMapper.Map<TEntity, TDto>(entity);
     }
@@ -86,8 +92,8 @@ public abstract class NamedEntityAppService<TEntity, TDto, TInput> : Application
         => await Db.ChangeLogs.Where(x => x.EntityId == id).OrderByDescending(x => x.Time)
             .Select(x => new ChangeLogDto { Time = x.Time, UserName = x.UserName, Action = x.Action }).ToListAsync();
 
-    protected async Task<Result<List<SelectTwoDto<Guid>>>> GetSelectListAsync()
-        => await Db.Set<TEntity>().OrderBy(x => x.Name).Select(x => new SelectTwoDto<Guid> { Id = x.Id, Text = x.Name }).ToListAsync();
+    protected async Task<Result<List<SelectTwoDto<Guid>>>> GetSelectListAsync(Expression<Func<TEntity, bool>> filter = null)
+        => await Db.Set<TEntity>().Where(filter ?? (x => true)).OrderBy(x => x.Name).Select(x => new SelectTwoDto<Guid> { Id = x.Id, Text = x.Name }).ToListAsync();
 }
 
 public static class PagingExtensions

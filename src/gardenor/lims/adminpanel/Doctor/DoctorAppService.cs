@@ -40,13 +40,12 @@ public class DoctorAppService : ApplicationService, IDoctorAppService
     [Authorize("Adminpanel.Doctor.Create")]
     public async Task<Result<Guid>> CreateDoctorAsync(CreateDoctorDto input, bool isExternal)
     {
-        var account = new IdentityUser(input.UserName ?? "") { Email = input.Email?.Trim(), PhoneNumber = input.PhoneNumber, LockoutEnabled = input.LockoutEnabled };
-        var created = await users.CreateAsync(account, input.Password ?? "");
-        if (!created.Succeeded)
+        var account = await users.CreateAccountAsync(input.UserName, input.Email?.Trim(), input.PhoneNumber, input.LockoutEnabled, input.Password);
+        if (account.IsFailed)
         {
-            return Result.Fail(string.Join(" ", created.Errors.Select(e => e.Description)));
+            return account.ToResult();
         }
-        var doctor = new Doctor { Id = Guid.NewGuid(), UserId = Guid.Parse(account.Id), IsExternal = isExternal };
+        var doctor = new Doctor { Id = Guid.NewGuid(), UserId = account.Value, IsExternal = isExternal };
         db.Doctors.Add(Copy(input, doctor));
         await db.SaveChangesAsync();
         await additionalInfo.SaveAsync(EntityType, doctor.Id, input.AdditionalInfo);
@@ -82,11 +81,10 @@ public class DoctorAppService : ApplicationService, IDoctorAppService
         {
             return Result.Fail(L["Doctor:NotFound"]);
         }
-        (account.UserName, account.Email, account.PhoneNumber, account.LockoutEnabled) = (input.UserName, input.Email?.Trim(), input.PhoneNumber, input.LockoutEnabled);
-        var updated = await users.UpdateAsync(account);
-        if (!updated.Succeeded)
+        var updated = await users.UpdateAccountAsync(account, input.UserName, input.Email?.Trim(), input.PhoneNumber, input.LockoutEnabled);
+        if (updated.IsFailed)
         {
-            return Result.Fail(string.Join(" ", updated.Errors.Select(e => e.Description)));
+            return updated;
         }
         doctor.IsExternal = isExternal;
         Copy(input, doctor);

@@ -54,13 +54,12 @@ public class PritavikUserAppService : ApplicationService, IPritavikUserAppServic
     [Authorize("Adminpanel.PritavikUser.Create")]
     public async Task<Result<Guid>> CreatePritavikUserAsync(CreatePritavikUserDto input)
     {
-        var account = new IdentityUser(input.UserName) { Email = input.Email, PhoneNumber = input.PhoneNumber, LockoutEnabled = input.LockoutEnabled };
-        var created = await users.CreateAsync(account, input.Password ?? "");
-        if (!created.Succeeded)
+        var account = await users.CreateAccountAsync(input.UserName, input.Email, input.PhoneNumber, input.LockoutEnabled, input.Password);
+        if (account.IsFailed)
         {
-            return Result.Fail(string.Join(" ", created.Errors.Select(e => e.Description)));
+            return account.ToResult();
         }
-        var record = ObjectMapper.Map(input, new PritavikUser { Id = Guid.NewGuid(), UserId = Guid.Parse(account.Id) });
+        var record = ObjectMapper.Map(input, new PritavikUser { Id = Guid.NewGuid(), UserId = account.Value });
         db.PritavikUsers.Add(record);
         await db.SaveChangesAsync();
         await additionalInfo.SaveAsync(EntityType, record.Id, input.AdditionalInfo);
@@ -95,11 +94,10 @@ public class PritavikUserAppService : ApplicationService, IPritavikUserAppServic
         {
             return Result.Fail(L["PritavikUser:CannotEditOwnAccount"]);
         }
-        (account.UserName, account.Email, account.PhoneNumber, account.LockoutEnabled) = (input.UserName, input.Email, input.PhoneNumber, input.LockoutEnabled);
-        var updated = await users.UpdateAsync(account);
-        if (!updated.Succeeded)
+        var updated = await users.UpdateAccountAsync(account, input.UserName, input.Email, input.PhoneNumber, input.LockoutEnabled);
+        if (updated.IsFailed)
         {
-            return Result.Fail(string.Join(" ", updated.Errors.Select(e => e.Description)));
+            return updated;
         }
         input.UserPhoto = input.UserPhoto == Guid.Empty ? null : input.UserPhoto;
         input.SignatureImage = input.SignatureImage == Guid.Empty ? null : input.SignatureImage;
@@ -118,8 +116,7 @@ public class PritavikUserAppService : ApplicationService, IPritavikUserAppServic
         {
             return Result.Fail(L["PritavikUser:NotFound"]);
         }
-        var reset = await users.ResetPasswordAsync(account, await users.GeneratePasswordResetTokenAsync(account), input.NewPassword);
-        return reset.Succeeded ? Result.Ok() : Result.Fail(string.Join(" ", reset.Errors.Select(e => e.Description)));
+        return (await users.ResetPasswordAsync(account, await users.GeneratePasswordResetTokenAsync(account), input.NewPassword)).ToResult();
     }
 
     /// <summary>Lab users by account id.</summary>

@@ -1,6 +1,6 @@
 namespace gardenor.lims.adminpanel.State;
 
-public class State
+public class State : Common.INamedEntity
 {
     public Guid Id { get; set; }
     public Guid CountryId { get; set; }
