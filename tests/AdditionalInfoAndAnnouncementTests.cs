@@ -22,27 +22,28 @@ public class AdditionalInfoAndAnnouncementTests(AdminPanelFactory factory) : ICl
     public async Task Additional_info_types_list_create_with_obligatoriness_per_kind_and_edit()
     {
         var client = await factory.SignedInClientAsync();
-        Assert.Contains("name=\"insuranceProviderObligatoriness\" value=\"3\" checked=\"checked\"", await client.GetStringAsync("/AdditionalInfoType/CreateModal"));
+        Assert.Contains("name=\"insuranceProviderObligatoriness\" value=\"0\" checked=\"checked\"", await client.GetStringAsync("/AdditionalInfoType/CreateModal"));
         // The radios send their values as text, as the modal's script posts them.
-        var height = await CreateTypeAsync(client, "Height", new { userObligatoriness = "2", patientObligatoriness = "1", validationRegex = "^\\d+$" });
-        await CreateTypeAsync(client, "Allergies", new { doctorObligatoriness = "2" });
+        var height = await CreateTypeAsync(client, "Height", new { userObligatoriness = "1", patientObligatoriness = "2", validationRegex = "^\\d+$" });
+        await CreateTypeAsync(client, "Allergies", new { doctorObligatoriness = "1" });
         Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "additional-info-type/create", new { input = new { name = "" } })).Status);
-        await CallOkAsync(client, "additional-info-type/update", new { id = height, input = new { name = "Height (cm)", userObligatoriness = 3, patientObligatoriness = 2 } });
+        await CallOkAsync(client, "additional-info-type/update", new { id = height, input = new { name = "Height (cm)", userObligatoriness = 0, patientObligatoriness = 1 } });
 
         var edit = await client.GetStringAsync("/AdditionalInfoType/EditModal?id=" + height);
         Assert.Contains("value=\"Height (cm)\"", edit);
-        Assert.Matches("checked\\s+name=\"patientObligatoriness\"\\s+value=2", edit);
+        Assert.Matches("checked\\s+name=\"patientObligatoriness\"\\s+value=1", edit);
+        Assert.Matches(">Hidden</th>\\s*<th[^>]*>Required</th>\\s*<th[^>]*>Optional</th>", edit);
         var list = (await CallOkAsync(client, "additional-info-type/get-list", new { input = new { maxResultCount = 10 } })).GetProperty("items");
         Assert.Equal(["Allergies", "Height (cm)"], list.EnumerateArray().Select(x => x.GetProperty("name").GetString()).Where(n => n is "Allergies" or "Height (cm)"));
-        Assert.Equal(2, list[0].GetProperty("doctorObligatoriness").GetInt32());
+        Assert.Equal(1, list[0].GetProperty("doctorObligatoriness").GetInt32());
     }
 
     [Fact]
     public async Task Types_apply_to_their_record_kinds_and_stored_values_are_replaced()
     {
         var client = await factory.SignedInClientAsync();
-        var weight = await CreateTypeAsync(client, "Weight", new { patientObligatoriness = 2, doctorObligatoriness = 3 });
-        var smoker = await CreateTypeAsync(client, "Smoker", new { patientObligatoriness = 1, doctorObligatoriness = 0 });
+        var weight = await CreateTypeAsync(client, "Weight", new { patientObligatoriness = 1, doctorObligatoriness = 0 });
+        var smoker = await CreateTypeAsync(client, "Smoker", new { patientObligatoriness = 2, doctorObligatoriness = 3 });
         static string[] Texts(JsonElement list) => list.EnumerateArray().Select(x => x.GetProperty("text").GetString()).ToArray();
         Assert.Equal(["Smoker", "Weight"], Texts(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Patient" })));
         Assert.Empty(Texts(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Doctor" })));

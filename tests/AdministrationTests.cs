@@ -92,6 +92,7 @@ public class AdministrationTests(AdminPanelFactory factory) : IClassFixture<Admi
         await CallOkAsync(client, "registration-settings/update", new { input = new { paidAmountFieldDefault = "Empty", insuranceProviderDefault = provider, coveragePlanDefault = plan, defaultDateOfBirthFormat = 2 } });
         page = await client.GetStringAsync("/SettingManagement");
         Assert.Contains("/Pages/SettingManagement/gardenor-extensions.js", page);
+        Assert.Contains("class=\"nav-link active\" data-bs-toggle=\"pill\" href=\"#adminpanel_LoginImagePath\"", page);
         Assert.Contains("value=\"/img/login.png\"", page);
         Assert.Contains("<option selected=\"selected\" value=\"admin\">admin</option>", page);
         Assert.Contains($"<option selected=\"selected\" value=\"{plan}\">Setter plan</option>", page);

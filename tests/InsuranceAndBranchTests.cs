@@ -28,7 +28,7 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
     public async Task Insurance_providers_list_create_with_category_form_and_additional_info_and_edit()
     {
         var client = await factory.SignedInClientAsync();
-        var contract = Id(await CallOkAsync(client, "additional-info-type/create", new { input = new { name = "Contract", validationRegex = "^C-\\d+$", insuranceProviderObligatoriness = 2 } }));
+        var contract = Id(await CallOkAsync(client, "additional-info-type/create", new { input = new { name = "Contract", validationRegex = "^C-\\d+$", insuranceProviderObligatoriness = 1 } }));
         var create = await client.GetStringAsync("/InsuranceProvider/Create");
         Assert.Matches($"data-type-id=\"{contract}\"[^>]*required=\"required\"", create);
         Assert.Contains("name=\"AddionalInfo\"", create);
@@ -146,9 +146,10 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
         var provider = await ProviderAsync(client, "Brancher");
         Assert.Contains(">Brancher</option>", await client.GetStringAsync("/Branch/CreateModal"));
         var north = Id(await CallOkAsync(client, "branch/create", new { input = new { name = "North", insuranceProviderId = provider } }));
-        await CallOkAsync(client, "branch/create", new { input = new { name = "South" } });
+        var south = Id(await CallOkAsync(client, "branch/create", new { input = new { name = "South" } }));
+        Assert.Contains("no coverage plans are linked", await client.GetStringAsync("/Branch/EditModal?Id=" + south));
         Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "branch/create", new { input = new { name = "" } })).Status);
-        Assert.Contains("no coverage plans are linked", await client.GetStringAsync("/Branch/EditModal?Id=" + north));
+        Assert.Contains($"<option selected=\"selected\" value=\"{provider}\">Brancher</option>", await client.GetStringAsync("/Branch/EditModal?Id=" + north));
 
         var plan = await PlanAsync(client, provider, "North plan", false, north);
         await PlanAsync(client, provider, "Unlinked plan");

@@ -54,6 +54,7 @@ public class LabUserTests(AdminPanelFactory factory) : IClassFixture<AdminPanelF
         Assert.Contains("\"OriginalName\":\"anna.png\"", edit);
         var before = await CallOkAsync(client, "pritavik-user/get-update-pritavik-user", new { id });
         Assert.Single(before.GetProperty("attachments").EnumerateArray());
+        Assert.False(before.GetProperty("lockoutEnabled").GetBoolean());
         var edited = await PostModalAsync(client, "/UserManagement/PritavikUser/EditPritavikUser?id=" + id, new()
         {
             ["Id"] = id, ["PritavikUser.UserName"] = "anna", ["PritavikUser.Email"] = "anna@lab.test", ["PritavikUser.LastName"] = "Berg",

@@ -47,7 +47,7 @@ public class PersonTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFa
         var client = await factory.SignedInClientAsync();
         var (_, region) = await AddressAsync(client, "Peru");
         var specialty = Id(await CallOkAsync(client, "specialty/create", new { input = new { name = "Cardiology" } }));
-        var hours = Id(await CallOkAsync(client, "additional-info-type/create", new { input = new { name = "Hours", doctorObligatoriness = 2 } }));
+        var hours = Id(await CallOkAsync(client, "additional-info-type/create", new { input = new { name = "Hours", doctorObligatoriness = 1 } }));
         Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/PritavikUser/CreatePritavikUser", new()
         {
             ["PritavikUser.UserName"] = "nurse", ["PritavikUser.Email"] = "nurse@lab.test", ["PritavikUser.Password"] = "Secret123!", ["AddionalInfo"] = "[]"
@@ -69,11 +69,13 @@ public class PersonTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFa
         Assert.Contains($"<option selected=\"selected\" value=\"{nurse}\">nurse</option>", edit);
         Assert.Contains(">photo.png</a>", edit);
         Assert.Contains("value=\"9-5\"", edit);
+        Assert.Contains("<input name=\"Doctor.IsActive\" type=\"hidden\" value=\"false\"", edit);
 
         fields.Remove("Doctor.Password");
-        (fields["Id"], fields["Doctor.SurName"], fields["UserPhotoDeleted"], fields["Specialties"]) = (id, "House", "true", "[]");
+        (fields["Id"], fields["Doctor.SurName"], fields["UserPhotoDeleted"], fields["Specialties"], fields["Doctor.IsActive"]) = (id, "House", "true", "[]", "false");
         Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Doctor/EditDoctor?Id=" + id, fields)).StatusCode);
         var doctor = await CallOkAsync(client, "doctor/get-update-doctor", new { id });
+        Assert.False(doctor.GetProperty("isActive").GetBoolean());
         Assert.Equal(("House", JsonValueKind.Null, 0, 3), (doctor.GetProperty("surName").GetString(), doctor.GetProperty("userPhoto").ValueKind,
             (await CallOkAsync(client, "doctor/get-doctor-specialties-ids-list", new { doctorId = id })).GetArrayLength(), doctor.GetProperty("financialDisclosureType").GetInt32()));
     }

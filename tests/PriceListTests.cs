@@ -47,7 +47,7 @@ public class PriceListTests(AdminPanelFactory factory) : IClassFixture<AdminPane
         var glucose = await CreateServiceAsync(client, "Glucose", "S-GLU", 12.5m, new[] { new { questionId = Fasting } });
         var panel = await CreateServiceAsync(client, "Metabolic panel", "S-MET", 40, Array.Empty<object>());
         Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "service-service/create", new { input = new { name = "No code" } })).Status);
-        Assert.Equal(["Metabolic panel"], Names(await CallOkAsync(client, "service-service/get-list", new { input = new { code = "s-met", maxResultCount = 10 } })));
+        Assert.Equal(["Metabolic panel"], Names(await CallOkAsync(client, "service-service/get-list", new { input = new { code = "s-met", isActive = "true", maxResultCount = 10 } })));
 
         var systemDefault = Id(await CallOkAsync(client, "main-price-list/get-main-price-list-by-name", new { name = "System Default" }));
         Assert.Contains(12.5m, (await ListServicesAsync(client, systemDefault, new { code = "S-GLU" })).GetProperty("items").EnumerateArray().Select(x => x.GetProperty("price").GetDecimal()));
@@ -125,6 +125,7 @@ public class PriceListTests(AdminPanelFactory factory) : IClassFixture<AdminPane
         var list = await CreateListAsync(client, "Test services");
         var ldl = await CreateServiceAsync(client, "LDL", "S-LDL", 1, Array.Empty<object>());
         var hdl = await CreateServiceAsync(client, "HDL", "S-HDL", 1, Array.Empty<object>());
+        await CallOkAsync(client, "service-service/update", new { id = hdl, input = new { name = "HDL", code = "S-HDL", flags = new { serviceType = 2 } } });
         Assert.Contains(">LDL</option>", await client.GetStringAsync("/MainPriceListService/CreateServiceModal?MainPriceListId=" + list));
         var row = Id(await CallOkAsync(client, "main-price-list-service/create", new { input = new { mainPriceListId = list, serviceId = ldl, price = 25, flags = new { taxable = true } } }));
         await CallOkAsync(client, "main-price-list-service/create", new { input = new { mainPriceListId = list, serviceId = hdl, price = 5 } });
@@ -134,7 +135,8 @@ public class PriceListTests(AdminPanelFactory factory) : IClassFixture<AdminPane
         Assert.Contains("value=\"25", await client.GetStringAsync("/MainPriceListService/EditServicePriceModal?Id=" + row));
         await CallOkAsync(client, "main-price-list-service/update-service-price", new { id = row, price = 30 });
         Assert.Equal(["LDL"], Names(await ListServicesAsync(client, list, new { priceFrom = 10, priceTo = 30 }), "serviceName"));
-        Assert.Equal(["LDL"], Names(await ListServicesAsync(client, list, new { taxable = true }), "serviceName"));
+        Assert.Equal(["LDL"], Names(await ListServicesAsync(client, list, new { taxable = "true" }), "serviceName"));
+        Assert.Equal(["HDL"], Names(await ListServicesAsync(client, list, new { serviceType = "2" }), "serviceName"));
         Assert.Equal(["HDL", "LDL"], Names(await ListServicesAsync(client, list), "serviceName"));
     }
 

@@ -44,7 +44,7 @@ namespace Volo.Abp.SettingManagement.Web.Pages.SettingManagement
         public List<SettingPageGroup> Groups { get; } = new();
     }
 
-    public class SettingPageGroup(string id, string displayName, Type componentType, object parameter = null, int order = 0)
+    public class SettingPageGroup(string id, string displayName, Type componentType, object parameter = null, int order = 1000)
     {
         public string Id { get; } = id;
         public string DisplayName { get; } = displayName;

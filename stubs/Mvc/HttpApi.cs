@@ -24,7 +24,7 @@ namespace Volo.Abp.AspNetCore.Mvc.Conventions;
 
 public class AppServiceEndpoints(IEnumerable<Type> interfaces)
 {
-    public static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web) { Converters = { new StringToEnumFactory(), new NullableGuidConverter() } };
+    public static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web) { Converters = { new StringToEnumFactory(), new NullableGuidConverter(), new BooleanFromTextConverter() } };
 
     /// <summary>As ABP's: an enum is read from its number or its name (a select's value) and written as its number.</summary>
     private sealed class StringToEnumFactory : JsonConverterFactory
@@ -52,6 +52,15 @@ public class AppServiceEndpoints(IEnumerable<Type> interfaces)
                 writer.WriteNullValue();
             }
         }
+    }
+
+    /// <summary>As ABP's: a bool is read from its text too (a Yes/No select's value).</summary>
+    private sealed class BooleanFromTextConverter : JsonConverter<bool>
+    {
+        public override bool Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+            => reader.TokenType == JsonTokenType.String ? bool.Parse(reader.GetString()!) : reader.GetBoolean();
+
+        public override void Write(Utf8JsonWriter writer, bool value, JsonSerializerOptions options) => writer.WriteBooleanValue(value);
     }
 
     private sealed class StringToEnumConverter<T> : JsonConverter<T> where T : struct, Enum

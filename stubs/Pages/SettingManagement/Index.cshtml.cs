@@ -20,6 +20,9 @@ public class IndexModel(IOptions<SettingManagementPageOptions> options) : AbpPag
                 await contributor.ConfigureAsync(SettingPageCreationContext);
             }
         }
-        SettingPageCreationContext.Groups.Sort((a, b) => a.Order.CompareTo(b.Order));
+        // A stable ordering: groups of one order keep the contributors' order.
+        var ordered = SettingPageCreationContext.Groups.OrderBy(g => g.Order).ToList();
+        SettingPageCreationContext.Groups.Clear();
+        SettingPageCreationContext.Groups.AddRange(ordered);
     }
 }

@@ -48,8 +48,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.CoveragePlan.Create
         private readonly IInsuranceProviderAppService InsuranceProviderAppService;
         private readonly IQuestionnaireAppService QuestionnaireAppService;
         /// <summary>
-        /// A constructor that sets only the currency service; every other service field stays null
-        /// under it, and OnGetAsync dereferences them.
+        /// A constructor that sets only the currency service; the page is built with the full one below.
         /// </summary>
         public IndexModel(ICurrencyAppService currencyAppService)
         {

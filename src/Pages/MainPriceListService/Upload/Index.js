@@ -1,4 +1,5 @@
-// The upload modal: shows the chosen file's name and posts the form (with or without a file) to the page.
+// The upload modal: shows the chosen file's name and posts the form (with or without a file) to the page;
+// an error is shown and the modal stays open.
 abp.modals.MainPriceListServiceUpload = function () {
     this.initModal = function (modalManager) {
         var $form = modalManager.getForm();
@@ -7,7 +8,7 @@ abp.modals.MainPriceListServiceUpload = function () {
         });
         $form.on('submit', function (e) {
             e.preventDefault();
-            $.ajax({ url: $form.attr('action'), type: 'POST', data: new FormData($form[0]), processData: false, contentType: false }).then(function () {
+            abp.ajax({ url: $form.attr('action'), data: new FormData($form[0]), processData: false, contentType: false, dataType: 'text' }).then(function () {
                 abp.notify.success(abp.localization.localize('SavedSuccessfully', 'adminpanel'));
                 modalManager.setResult();
                 modalManager.close();

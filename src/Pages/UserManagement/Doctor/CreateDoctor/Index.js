@@ -9,10 +9,6 @@
     $(document).on('change', 'input[name=financialDisclosureType]', function () {
         $('#financialDisclosureValueDiv').prop('hidden', this.value === '0');
     });
-    $(document).on('click', '#PasswordVisibilityButton', function () {
-        var $password = $('#Doctor_Password');
-        $password.attr('type', $password.attr('type') === 'password' ? 'text' : 'password');
-    });
     document.addEventListener('submit', function (e) {
         var $form = $(e.target);
         if (!$form.find('#specialtiesValues').length) {

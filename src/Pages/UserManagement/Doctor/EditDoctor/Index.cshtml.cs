@@ -36,8 +36,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Doctor.EditDoctor
         public FilesDto UserSignatureImage { get; set; }
 
         /// <summary>
-        /// Not marked for binding on its own; it binds only if the class or page opts in, otherwise
-        /// it stays null and no new photo is uploaded.
+        /// Bound from the posted form; with no file chosen it stays null and no new photo is uploaded.
         /// </summary>
         [BindProperty]
         public IFormFile UserPhotoFile { get; set; }

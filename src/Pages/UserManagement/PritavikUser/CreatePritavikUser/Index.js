@@ -1,7 +1,7 @@
 // The create and edit modals of lab users, doctors and patients: the chosen photo, signature and
-// documents are listed (with the edit modal's current files), removing one marks it, and the form is
-// posted with its files to the page; an error (a taken user name, a weak password) is shown and the
-// modal stays open.
+// documents are listed (with the edit modal's current files), removing one marks it, the password can be
+// shown, and the form is posted with its files to the page; an error (a taken user name, a weak
+// password) is shown and the modal stays open.
 abp.modals.PritavikUserModal = function () {
     this.initModal = function (modalManager) {
         var $form = modalManager.getForm();
@@ -38,6 +38,10 @@ abp.modals.PritavikUserModal = function () {
         };
         $form.find('.files').change(showDocuments);
         showDocuments();
+        $form.find('#PasswordVisibilityButton').click(function () {
+            var $password = $(this).siblings('input');
+            $password.attr('type', $password.attr('type') === 'password' ? 'text' : 'password');
+        });
 
         $form.on('submit', function (e) {
             e.preventDefault();

@@ -33,8 +33,9 @@ public class BranchAppService(adminpanelDbContext db, IUserBranchRoleAppService 
     private IQueryable<CoveragePlan.CoveragePlan> LinkedPlans(Guid branchId)
         => Db.CoveragePlans.Where(p => p.BranchIds.Contains(branchId) || Db.Branches.Any(b => b.Id == branchId && b.LinkToAllPricePlans));
 
+    /// <summary>The providers of the plans linked to the branch, and the branch's own default provider.</summary>
     public async Task<Result<List<SelectTwoDto<Guid>>>> GetBranchInsuranceProvidersSelectTwoListAsync(Guid branchId)
-        => await Db.InsuranceProviders.Where(x => LinkedPlans(branchId).Any(p => p.InsuranceProviderId == x.Id))
+        => await Db.InsuranceProviders.Where(x => LinkedPlans(branchId).Any(p => p.InsuranceProviderId == x.Id) || Db.Branches.Any(b => b.Id == branchId && b.InsuranceProviderId == x.Id))
             .OrderBy(x => x.Name).Select(x => new SelectTwoDto<Guid> { Id = x.Id, Text = x.Name }).ToListAsync();
 
     public async Task<Result<List<SelectTwoDto<Guid>>>> GetBranchCoveragePlansSelectTwoListByProviderIdAsync(Guid branchId, Guid insuranceProviderId)

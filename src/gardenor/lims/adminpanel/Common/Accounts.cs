@@ -12,6 +12,11 @@ public static class Accounts
     {
         var account = new IdentityUser(userName ?? "") { Email = email, PhoneNumber = phoneNumber, LockoutEnabled = lockoutEnabled };
         var created = (await users.CreateAsync(account, password ?? "")).ToResult();
+        if (created.IsSuccess)
+        {
+            // CreateAsync switches lockout on for every new account: the account keeps the value given.
+            await users.SetLockoutEnabledAsync(account, lockoutEnabled);
+        }
         return created.IsSuccess ? Guid.Parse(account.Id) : created;
     }
 

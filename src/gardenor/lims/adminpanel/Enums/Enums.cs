@@ -2,10 +2,10 @@ namespace gardenor.lims.adminpanel.Enums;
 
 public enum ObligatorinessEnum : byte
 {
-    NotRequired = 0,
-    Optional = 1,
-    Required = 2,
-    Hidden = 3
+    Hidden = 0,
+    Required = 1,
+    Optional = 2,
+    NotRequired = 3
 }
 
 public enum FinancialDisclosureTypeEnum : byte

@@ -2,6 +2,7 @@ using gardenor.lims.adminpanel.Common;
 using gardenor.lims.adminpanel.EntityFrameworkCore;
 using gardenor.lims.adminpanel.Localization;
 using gardenor.lims.adminpanel.PagedResultToSelectTwo;
+using gardenor.lims.adminpanel.Service;
 using Microsoft.EntityFrameworkCore;
 using MiniExcelLibs;
 using Volo.Abp.Application.Dtos;
@@ -27,7 +28,13 @@ public class MainPriceListServiceAppService : ApplicationService, IMainPriceList
            select new MainPriceListServiceDto
            {
                Id = row.Id, MainPriceListId = row.MainPriceListId, ServiceId = service.Id, ServiceName = service.Name,
-               Code = service.Code, HISCode = service.HISCode, Price = row.Price, Flags = row.Flags
+               Code = service.Code, HISCode = service.HISCode, Price = row.Price,
+               // The row's own flags, with the service's type and profile.
+               Flags = new ServiceFlags
+               {
+                   ServiceType = service.Flags.ServiceType, IsProfile = service.Flags.IsProfile, IsActive = row.Flags.IsActive, Taxable = row.Flags.Taxable,
+                   Discountable = row.Flags.Discountable, PreAuthorization = row.Flags.PreAuthorization, Refundable = row.Flags.Refundable, IsPrintable = row.Flags.IsPrintable
+               }
            };
 
     /// <summary>The list's rows that pass the filters, prices compared in memory (SQLite keeps decimals as text).</summary>
