@@ -134,7 +134,7 @@ public class GeographyTests(AdminPanelFactory factory) : IClassFixture<AdminPane
     {
         var client = await factory.SignedInWithPermissionAsync("viewer", "Adminpanel.Country");
         var page = await client.GetStringAsync("/Country");
-        Assert.Contains("id=\"CountriesTable\"", page);
+        Assert.Contains("id=\"CountryTable\"", page);
         Assert.DoesNotContain("NewCountryButton", page);
         Assert.Equal(HttpStatusCode.Forbidden, (await CallAsync(client, "country/create", new { input = new { name = "Fiji" } })).Status);
         Assert.Equal(HttpStatusCode.OK, (await CallAsync(client, "country/get-list", new { input = new { maxResultCount = 10 } })).Status);

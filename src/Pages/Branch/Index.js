@@ -1,15 +1,7 @@
 $(function () {
     var l = abp.localization.getResource('adminpanel');
     var service = gardenor.lims.adminpanel.branch.branch;
-    var page = function (path, permission) {
-        return {
-            text: l('Branch:' + path),
-            visible: abp.auth.isGranted(permission),
-            action: function (data) {
-                location.href = abp.appPath + 'Branch/' + path + '?' + $.param({ BranchId: data.record.id, BranchName: data.record.name });
-            }
-        };
-    };
+    var page = function (path, permission) { return adminpanel.childPage('Branch/' + path, l('Branch:' + path), permission, 'Branch'); };
     adminpanel.namedList({
         area: 'Branch',
         service: service,

@@ -47,11 +47,27 @@ var adminpanel = adminpanel || {};
         });
     };
 
+    // A row action that opens a child list (the states of a country, say) with the parent's ids and
+    // names and the row's as <key>Id and <key>Name in the query string.
+    adminpanel.childPage = function (page, text, permission, key, parent) {
+        return {
+            text: text,
+            visible: abp.auth.isGranted(permission),
+            action: function (data) {
+                var args = $.extend({}, parent);
+                args[key + 'Id'] = data.record.id;
+                args[key + 'Name'] = data.record.name;
+                location.href = abp.appPath + page + '?' + $.param(args);
+            }
+        };
+    };
+
     // options: area (folder, form key, #<Area>Table, #New<Area>Button), service, updatePermission,
     // columns (default the name), createModal and editModal (page names, default CreateModal and
     // EditModal) with their modalClass (default NamedEntity; null for a form posted to the page) or,
     // with pages, form pages of those names; actions, more row actions; input, the list's filters;
-    // id, the table's and button's name where it is not the area.
+    // parent, a child list's parent (its ids and names: the list's filter, the create modal's
+    // arguments); id, the table's and button's name where it is not the area.
     adminpanel.namedList = function (options) {
         var l = abp.localization.getResource('adminpanel');
         function opener(page) {
@@ -72,7 +88,7 @@ var adminpanel = adminpanel || {};
             paging: true,
             searching: false,
             order: [[1, 'asc']],
-            ajax: abp.libs.datatables.createAjax(options.service.getList, options.input),
+            ajax: abp.libs.datatables.createAjax(options.service.getList, options.input || function () { return $.extend({}, options.parent); }),
             columnDefs: [
                 {
                     title: l('Actions'),
@@ -90,7 +106,7 @@ var adminpanel = adminpanel || {};
         editModal.onResult(function () { dataTable.ajax.reload(); });
         $('#New' + (options.id || options.area) + 'Button').click(function (e) {
             e.preventDefault();
-            createModal.open();
+            createModal.open(options.parent);
         });
         return dataTable;
     };
