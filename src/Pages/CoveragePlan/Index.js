@@ -10,18 +10,8 @@ $(function () {
         createModal: 'Create?ProviderId=' + provider.InsuranceProviderId,
         editModal: 'Edit',
         actions: [
-            {
-                text: l('Services'),
-                visible: abp.auth.isGranted('Adminpanel.CoveragePlan.ManageCoveragePlanServices'),
-                action: function (data) {
-                    location.href = abp.appPath + 'CoveragePlan/Services?' + $.param($.extend({ CoveragePlanId: data.record.id, CoveragePlanName: data.record.name }, provider));
-                }
-            },
-            {
-                text: l('Logs'),
-                visible: abp.auth.isGranted('Adminpanel.CoveragePlan.ViewLogs'),
-                action: function (data) { location.href = abp.appPath + 'CoveragePlan/CoveragePlanLogs?' + $.param({ Id: data.record.id, Name: data.record.name }); }
-            }
+            adminpanel.childPage('CoveragePlan/Services', l('Services'), 'Adminpanel.CoveragePlan.ManageCoveragePlanServices', 'CoveragePlan', provider),
+            adminpanel.childPage('CoveragePlan/CoveragePlanLogs', l('Logs'), 'Adminpanel.CoveragePlan.ViewLogs', '')
         ]
     });
     uploadModal.onResult(function () { table.ajax.reload(); });

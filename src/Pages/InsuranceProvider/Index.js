@@ -13,17 +13,8 @@ $(function () {
             { title: l('InsuranceProvider:RequirementsForm'), data: 'linkedRequirementsForm.text', defaultContent: '', orderable: false }
         ],
         actions: [
-            {
-                text: l('CoveragePlans'),
-                visible: abp.auth.isGranted('Adminpanel.CoveragePlan'),
-                action: function (data) {
-                    location.href = abp.appPath + 'CoveragePlan?' + $.param({ InsuranceProviderId: data.record.id, InsuranceProviderName: data.record.name });
-                }
-            },
-            {
-                text: l('Logs'),
-                action: function (data) { location.href = abp.appPath + 'InsuranceProvider/Logs?' + $.param({ Id: data.record.id, Name: data.record.name }); }
-            }
+            adminpanel.childPage('CoveragePlan', l('CoveragePlans'), 'Adminpanel.CoveragePlan', 'InsuranceProvider'),
+            adminpanel.childPage('InsuranceProvider/Logs', l('Logs'), null, '')
         ]
     });
 });

@@ -47,12 +47,13 @@ var adminpanel = adminpanel || {};
         });
     };
 
-    // A row action that opens a child list (the states of a country, say) with the parent's ids and
-    // names and the row's as <key>Id and <key>Name in the query string.
+    // A row action that opens a child page (the states of a country, a record's logs) with the
+    // parent's ids and names and the row's as <key>Id and <key>Name in the query string; with no
+    // permission it is always shown.
     adminpanel.childPage = function (page, text, permission, key, parent) {
         return {
             text: text,
-            visible: abp.auth.isGranted(permission),
+            visible: !permission || abp.auth.isGranted(permission),
             action: function (data) {
                 var args = $.extend({}, parent);
                 args[key + 'Id'] = data.record.id;
@@ -67,7 +68,8 @@ var adminpanel = adminpanel || {};
     // EditModal) with their modalClass (default NamedEntity; null for a form posted to the page) or,
     // with pages, form pages of those names; actions, more row actions; input, the list's filters;
     // parent, a child list's parent (its ids and names: the list's filter, the create modal's
-    // arguments); id, the table's and button's name where it is not the area.
+    // arguments); editArgs, the edit modal's arguments from a row (default its id); id, the table's
+    // and button's name where it is not the area.
     adminpanel.namedList = function (options) {
         var l = abp.localization.getResource('adminpanel');
         function opener(page) {
@@ -96,7 +98,7 @@ var adminpanel = adminpanel || {};
                         items: [{
                             text: l('Edit'),
                             visible: !options.updatePermission || abp.auth.isGranted(options.updatePermission),
-                            action: function (data) { editModal.open({ id: data.record.id }); }
+                            action: function (data) { editModal.open(options.editArgs ? options.editArgs(data.record) : { id: data.record.id }); }
                         }].concat(options.actions || [])
                     }
                 }

@@ -1,54 +1,37 @@
 $(function () {
     var l = abp.localization.getResource('adminpanel');
     var page = function (path) { return abp.appPath + 'UserManagement/PritavikUser/' + path; };
-    var createModal = new abp.ModalManager({ viewUrl: page('CreatePritavikUser'), modalClass: 'PritavikUserModal' });
-    var editModal = new abp.ModalManager({ viewUrl: page('EditPritavikUser'), modalClass: 'PritavikUserModal' });
     var passwordModal = new abp.ModalManager({ viewUrl: page('ResetPasswordPritavikUser'), modalClass: 'PritavikUserPassword' });
     var branchRoleModal = new abp.ModalManager({ viewUrl: page('BranchRoleModal'), modalClass: 'PritavikUserBranchRoles' });
-
-    var dataTable = $('#PritavikUsersTable').DataTable(abp.libs.datatables.normalizeConfiguration({
-        serverSide: true,
-        paging: true,
-        searching: false,
-        order: [[1, 'asc']],
-        ajax: abp.libs.datatables.createAjax(gardenor.lims.adminpanel.pritavikUser.pritavikUser.getList, function () {
-            return { roleName: $('#RoleName').val() || null, branchId: $('#BranchId').val() || null };
-        }),
-        columnDefs: [
+    var dataTable = adminpanel.namedList({
+        area: 'UserManagement/PritavikUser',
+        id: 'PritavikUser',
+        service: gardenor.lims.adminpanel.pritavikUser.pritavikUser,
+        updatePermission: 'Adminpanel.PritavikUser.Update',
+        modalClass: 'PritavikUserModal',
+        createModal: 'CreatePritavikUser',
+        editModal: 'EditPritavikUser',
+        input: function () { return adminpanel.filters(); },
+        actions: [
             {
-                title: l('Actions'),
-                rowAction: {
-                    items: [
-                        {
-                            text: l('Edit'),
-                            visible: abp.auth.isGranted('Adminpanel.PritavikUser.Update'),
-                            action: function (data) { editModal.open({ id: data.record.id }); }
-                        },
-                        {
-                            text: l('PritavikUsers:ResetPassword'),
-                            visible: abp.auth.isGranted('Adminpanel.PritavikUser.Update'),
-                            action: function (data) { passwordModal.open({ userId: data.record.userId, userName: data.record.userName }); }
-                        },
-                        {
-                            text: l('PritavikUsers:BranchRoles'),
-                            visible: abp.auth.isGranted('Adminpanel.PritavikUser.AssignUserBranchRoles'),
-                            action: function (data) { branchRoleModal.open({ userName: data.record.userName, pritavikUserId: data.record.userId }); }
-                        }
-                    ]
-                }
+                text: l('PritavikUsers:ResetPassword'),
+                visible: abp.auth.isGranted('Adminpanel.PritavikUser.Update'),
+                action: function (data) { passwordModal.open({ userId: data.record.userId, userName: data.record.userName }); }
             },
+            {
+                text: l('PritavikUsers:BranchRoles'),
+                visible: abp.auth.isGranted('Adminpanel.PritavikUser.AssignUserBranchRoles'),
+                action: function (data) { branchRoleModal.open({ userName: data.record.userName, pritavikUserId: data.record.userId }); }
+            }
+        ],
+        columns: [
             { title: l('PritavikUsers:Create:UserName'), data: 'userName' },
             { title: l('PritavikUsers:Create:GivenName'), data: 'givenName' },
             { title: l('PritavikUsers:Create:LastName'), data: 'lastName' },
             { title: l('PritavikUsers:Create:Email'), data: 'email' }
         ]
-    }));
-    [createModal, editModal].forEach(function (modal) { modal.onResult(function () { dataTable.ajax.reload(); }); });
-    $('.user-filter').change(function () { dataTable.ajax.reload(); });
-    $('#NewPritavikUserButton').click(function (e) {
-        e.preventDefault();
-        createModal.open();
     });
+    $('.search-filter').change(function () { dataTable.ajax.reload(); });
 });
 
 // Saves a new password for a lab user's account.
