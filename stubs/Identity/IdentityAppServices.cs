@@ -27,7 +27,6 @@ namespace Volo.Abp.Identity
     {
         public string Name { get; set; }
         public bool IsDefault { get; set; }
-        public bool IsStatic { get; set; }
         public bool IsPublic { get; set; }
     }
 
@@ -99,7 +98,7 @@ namespace Volo.Abp.Identity
 
         private async Task<IdentityRoleDto> MapAsync(IdentityRole role)
         {
-            var dto = new IdentityRoleDto { Id = Guid.Parse(role.Id), Name = role.Name, IsStatic = role.Name == "admin" };
+            var dto = new IdentityRoleDto { Id = Guid.Parse(role.Id), Name = role.Name };
             foreach (var claim in await roleManager.GetClaimsAsync(role))
             {
                 if (claim.Type.StartsWith(ExtraPropertyPrefix))

@@ -154,21 +154,7 @@ namespace Volo.Abp.Data
     public static class HasExtraPropertiesExtensions
     {
         public static TProperty GetProperty<TProperty>(this IHasExtraProperties source, string name, TProperty defaultValue = default)
-        {
-            if (!source.ExtraProperties.TryGetValue(name, out var value) || value == null)
-            {
-                return defaultValue;
-            }
-            if (value is TProperty typed)
-            {
-                return typed;
-            }
-            if (value is System.Text.Json.JsonElement json)
-            {
-                return System.Text.Json.JsonSerializer.Deserialize<TProperty>(json.GetRawText());
-            }
-            return (TProperty)Convert.ChangeType(value, typeof(TProperty));
-        }
+            => source.ExtraProperties.TryGetValue(name, out var value) && value is TProperty typed ? typed : defaultValue;
 
         public static TSource SetProperty<TSource>(this TSource source, string name, object value)
             where TSource : IHasExtraProperties

@@ -1,5 +1,5 @@
-// Stand-in for ABP's application configuration script: the current user, the policies granted to
-// them and the localization texts, for abp.js. The known permissions are the policy names of the
+// Stand-in for ABP's application configuration script: the policies granted to the current user
+// and the localization texts, for abp.js. The known permissions are the policy names of the
 // [Authorize] attributes and the constants of the *Permissions classes in the loaded assemblies.
 using System.Reflection;
 using System.Text.Json;
@@ -10,7 +10,6 @@ using Microsoft.Extensions.Localization;
 using Volo.Abp.AspNetCore.Mvc.Conventions;
 using Volo.Abp.Authorization.Permissions;
 using Volo.Abp.Localization;
-using Volo.Abp.Users;
 
 namespace Volo.Abp.AspNetCore.Mvc.ApplicationConfigurations;
 
@@ -46,7 +45,7 @@ public static class ApplicationConfigurationScript
 {
     public static void Map(WebApplication app)
     {
-        app.MapGet("/Abp/ApplicationConfigurationScript", (HttpContext http, ICurrentUser currentUser, PermissionDefinitions permissions, IStringLocalizerFactory localizers) =>
+        app.MapGet("/Abp/ApplicationConfigurationScript", (HttpContext http, PermissionDefinitions permissions, IStringLocalizerFactory localizers) =>
         {
             var granted = permissions.Names.Concat(http.User.FindAll(AbpPermissionClaims.Permission).Select(c => c.Value))
                 .Where(http.User.IsGranted)
@@ -54,10 +53,8 @@ public static class ApplicationConfigurationScript
                 .ToDictionary(n => n, _ => true);
             var resources = ((JsonStringLocalizerFactory)localizers).GetAllTexts()
                 .ToDictionary(r => ResourceName(r.Key), r => new { texts = r.Value, baseResources = Array.Empty<string>() });
-            var user = new { isAuthenticated = currentUser.IsAuthenticated, id = currentUser.Id, userName = currentUser.UserName, roles = currentUser.Roles };
             var json = AppServiceEndpoints.JsonOptions;
             var script = "(function () {\n" +
-                         $"  abp.currentUser = {JsonSerializer.Serialize(user, json)};\n" +
                          $"  abp.auth.grantedPolicies = {JsonSerializer.Serialize(granted, json)};\n" +
                          $"  abp.localization.resources = {JsonSerializer.Serialize(resources, json)};\n" +
                          "  abp.localization.defaultResourceName = 'adminpanel';\n" +

@@ -179,19 +179,7 @@ public class AppServiceEndpoints(IEnumerable<Type> interfaces)
     private static async Task<object[]> BindAsync(HttpContext http, ParameterInfo[] parameters)
     {
         var values = new Dictionary<string, Func<Type, object>>(StringComparer.OrdinalIgnoreCase);
-        if (http.Request.HasFormContentType)
-        {
-            var form = await http.Request.ReadFormAsync();
-            foreach (var file in form.Files)
-            {
-                values[file.Name] = _ => new RemoteStreamContent(file.OpenReadStream(), file.FileName, file.ContentType);
-            }
-            foreach (var field in form)
-            {
-                values[field.Key] = type => type == typeof(string) ? field.Value.ToString() : JsonSerializer.Deserialize(field.Value.ToString(), type, JsonOptions);
-            }
-        }
-        else if (http.Request.ContentLength is > 0 || http.Request.Headers.TransferEncoding.Count > 0)
+        if (http.Request.ContentLength is > 0 || http.Request.Headers.TransferEncoding.Count > 0)
         {
             using var body = await JsonDocument.ParseAsync(http.Request.Body);
             if (body.RootElement.ValueKind == JsonValueKind.Object)
@@ -216,7 +204,7 @@ public class AppServiceEndpoints(IEnumerable<Type> interfaces)
         for (var i = 0; i < parameters.Length; i++)
         {
             var type = parameters[i].ParameterType;
-            if (type.IsValueType || type == typeof(string) || typeof(IRemoteStreamContent).IsAssignableFrom(type))
+            if (type.IsValueType || type == typeof(string))
             {
                 continue;
             }

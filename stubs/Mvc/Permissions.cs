@@ -61,7 +61,6 @@ namespace Volo.Abp.Users
         bool IsAuthenticated { get; }
         Guid? Id { get; }
         string UserName { get; }
-        string[] Roles { get; }
     }
 
     public class CurrentUser(IHttpContextAccessor httpContextAccessor) : ICurrentUser, Volo.Abp.DependencyInjection.ITransientDependency
@@ -70,7 +69,6 @@ namespace Volo.Abp.Users
         public bool IsAuthenticated => User?.Identity?.IsAuthenticated == true;
         public Guid? Id => Guid.TryParse(User?.FindFirstValue(ClaimTypes.NameIdentifier), out var id) ? id : null;
         public string UserName => IsAuthenticated ? User.Identity.Name : null;
-        public string[] Roles => User?.FindAll(ClaimTypes.Role).Select(c => c.Value).ToArray() ?? [];
     }
 }
 

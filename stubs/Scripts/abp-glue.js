@@ -1,51 +1,26 @@
-// Stand-in for ABP's client glue that npm does not serve: abp.message (SweetAlert2), abp.notify
-// (Bootstrap toasts), $.fn.serializeFormToObject, abp.ModalManager and abp.libs.datatables.
+// Stand-in for ABP's client glue that npm does not serve: abp.message.error (SweetAlert2),
+// abp.notify.success (a Bootstrap toast), $.fn.serializeFormToObject, abp.ModalManager and
+// abp.libs.datatables.
 (function ($) {
     abp.modals = abp.modals || {};
 
-    // MESSAGE ////////////////////////////////////////////////////////////////
-    function showMessage(icon) {
-        return function (message, title) {
-            return Swal.fire({ icon: icon, title: title || '', text: message || '' });
-        };
-    }
-
-    abp.message.info = showMessage('info');
-    abp.message.success = showMessage('success');
-    abp.message.warn = showMessage('warning');
-    abp.message.error = showMessage('error');
-    abp.message.confirm = function (message, titleOrCallback, callback) {
-        var title = typeof titleOrCallback === 'string' ? titleOrCallback : '';
-        callback = typeof titleOrCallback === 'function' ? titleOrCallback : callback;
-        return Swal.fire({ icon: 'warning', title: title, text: message, showCancelButton: true })
-            .then(function (result) {
-                callback && callback(result.isConfirmed);
-                return result.isConfirmed;
-            });
+    abp.message.error = function (message, title) {
+        return Swal.fire({ icon: 'error', title: title || '', text: message || '' });
     };
 
-    // NOTIFY /////////////////////////////////////////////////////////////////
-    function notify(type) {
-        return function (message, title) {
-            var $container = $('#abp-toasts');
-            if (!$container.length) {
-                $container = $('<div id="abp-toasts" class="toast-container position-fixed top-0 end-0 p-3"></div>').appendTo('body');
-            }
-            var $toast = $('<div class="toast align-items-center border-0" role="alert"><div class="d-flex"><div class="toast-body"></div>' +
-                '<button type="button" class="btn-close me-2 m-auto" data-bs-dismiss="toast"></button></div></div>');
-            $toast.addClass('text-bg-' + type).find('.toast-body').text((title ? title + ': ' : '') + message);
-            $container.append($toast);
-            $toast.on('hidden.bs.toast', function () { $toast.remove(); });
-            new bootstrap.Toast($toast[0]).show();
-        };
-    }
+    abp.notify.success = function (message) {
+        var $container = $('#abp-toasts');
+        if (!$container.length) {
+            $container = $('<div id="abp-toasts" class="toast-container position-fixed top-0 end-0 p-3"></div>').appendTo('body');
+        }
+        var $toast = $('<div class="toast align-items-center border-0 text-bg-success" role="alert"><div class="d-flex"><div class="toast-body"></div>' +
+            '<button type="button" class="btn-close me-2 m-auto" data-bs-dismiss="toast"></button></div></div>');
+        $toast.find('.toast-body').text(message);
+        $container.append($toast);
+        $toast.on('hidden.bs.toast', function () { $toast.remove(); });
+        new bootstrap.Toast($toast[0]).show();
+    };
 
-    abp.notify.success = notify('success');
-    abp.notify.info = notify('info');
-    abp.notify.warn = notify('warning');
-    abp.notify.error = notify('danger');
-
-    // FORMS //////////////////////////////////////////////////////////////////
     // Field names such as "Country.Name" become nested camelCase properties: { country: { name } }.
     $.fn.serializeFormToObject = function () {
         var data = {};
@@ -79,28 +54,18 @@
         return data;
     };
 
-    // MODAL MANAGER //////////////////////////////////////////////////////////
     // Loads a modal page (viewUrl) with the arguments as query string and shows its .modal. A modal
-    // class (abp.modals[modalClass], defined by the modal's own script) gets initModal(manager, args);
+    // class (abp.modals[modalClass], defined by the modal's own script) gets initModal(manager);
     // a form marked data-ajax-form="true" is posted to its action by AJAX.
     abp.ModalManager = function (options) {
-        if (typeof options === 'string') {
-            options = { viewUrl: options };
-        }
         var resultCallbacks = [];
-        var openCallbacks = [];
         var $container = null;
         var $modal = null;
         var modalInstance = null;
         var manager = this;
 
-        function getUrl() {
-            return typeof options.viewUrl === 'function' ? options.viewUrl() : options.viewUrl;
-        }
-
         manager.open = function (args) {
-            args = args || {};
-            return $.get(getUrl(), args).then(function (html) {
+            return $.get(options.viewUrl, args).then(function (html) {
                 if ($container) {
                     $container.remove();
                 }
@@ -117,13 +82,13 @@
                     $form.on('submit', function (e) {
                         e.preventDefault();
                         $.ajax({
-                            url: $form.attr('action') || getUrl(),
+                            url: $form.attr('action') || options.viewUrl,
                             type: 'POST',
                             data: new FormData($form[0]),
                             processData: false,
                             contentType: false
-                        }).then(function (response) {
-                            manager.setResult(response);
+                        }).then(function () {
+                            manager.setResult();
                             manager.close();
                         }, function (xhr) {
                             abp.message.error(xhr.responseJSON && xhr.responseJSON.error ? xhr.responseJSON.error.message : (xhr.statusText || 'Error'));
@@ -132,28 +97,23 @@
                 }
                 if (options.modalClass && abp.modals[options.modalClass]) {
                     var modalObject = new abp.modals[options.modalClass]();
-                    modalObject.initModal && modalObject.initModal(manager, args);
+                    modalObject.initModal(manager);
                 }
                 modalInstance.show();
-                openCallbacks.forEach(function (callback) { callback(); });
             });
         };
 
-        manager.onOpen = function (callback) { openCallbacks.push(callback); };
         manager.onResult = function (callback) { resultCallbacks.push(callback); };
-        manager.getModal = function () { return $modal; };
         manager.getForm = function () {
             return $container ? ($container.children('form').first().length ? $container.children('form').first() : $modal.find('form').first()) : $();
         };
         manager.getArgs = function () { return options; };
         manager.close = function () { modalInstance && modalInstance.hide(); };
         manager.setResult = function () {
-            var args = arguments;
-            resultCallbacks.forEach(function (callback) { callback.apply(manager, args); });
+            resultCallbacks.forEach(function (callback) { callback(); });
         };
     };
 
-    // DATATABLES /////////////////////////////////////////////////////////////
     abp.libs = abp.libs || {};
     abp.libs.datatables = {
         // Columns with a rowAction get a dropdown of their visible items; an item's action gets { record }.

@@ -154,13 +154,12 @@ namespace Volo.Abp.AspNetCore.Mvc.UI.Bootstrap.TagHelpers.Tab
     public class AbpTabTagHelper : TagHelper
     {
         public string Title { get; set; }
-        public string Name { get; set; }
 
         public override async Task ProcessAsync(TagHelperContext context, TagHelperOutput output)
         {
             var tabs = (List<(string Id, string Title, string Content)>)context.Items[typeof(AbpTabsTagHelper)];
             var content = (await output.GetChildContentAsync()).GetContent();
-            tabs.Add((Name ?? "tab-" + Guid.NewGuid().ToString("N")[..8], Title, content));
+            tabs.Add(("tab-" + Guid.NewGuid().ToString("N")[..8], Title, content));
             output.SuppressOutput();
         }
     }
