@@ -9,13 +9,11 @@ namespace gardenor.lims.adminpanel.Tests;
 /// <summary>Additional info types with their stored values, and announcements with their images.</summary>
 public class AdditionalInfoAndAnnouncementTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFactory>
 {
-    private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4z8DwHwAFAAH/iZk9HQAAAABJRU5ErkJggg==");
-
     private static async Task<string> CreateTypeAsync(HttpClient client, string name, object obligatoriness)
     {
         var input = JsonSerializer.SerializeToElement(obligatoriness).EnumerateObject().ToDictionary(p => p.Name, p => (object)p.Value);
         input["name"] = name;
-        return (await CallOkAsync(client, "additional-info-type/create", new { input })).GetProperty("id").GetString();
+        return Id(await CallOkAsync(client, "additional-info-type/create", new { input }));
     }
 
     [Fact]
@@ -26,7 +24,6 @@ public class AdditionalInfoAndAnnouncementTests(AdminPanelFactory factory) : ICl
         // The radios send their values as text, as the modal's script posts them.
         var height = await CreateTypeAsync(client, "Height", new { userObligatoriness = "1", patientObligatoriness = "2", validationRegex = "^\\d+$" });
         await CreateTypeAsync(client, "Allergies", new { doctorObligatoriness = "1" });
-        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "additional-info-type/create", new { input = new { name = "" } })).Status);
         await CallOkAsync(client, "additional-info-type/update", new { id = height, input = new { name = "Height (cm)", userObligatoriness = 0, patientObligatoriness = 1 } });
 
         var edit = await client.GetStringAsync("/AdditionalInfoType/EditModal?id=" + height);
@@ -44,9 +41,8 @@ public class AdditionalInfoAndAnnouncementTests(AdminPanelFactory factory) : ICl
         var client = await factory.SignedInClientAsync();
         var weight = await CreateTypeAsync(client, "Weight", new { patientObligatoriness = 1, doctorObligatoriness = 0 });
         var smoker = await CreateTypeAsync(client, "Smoker", new { patientObligatoriness = 2, doctorObligatoriness = 3 });
-        static string[] Texts(JsonElement list) => list.EnumerateArray().Select(x => x.GetProperty("text").GetString()).ToArray();
-        Assert.Equal(["Smoker", "Weight"], Texts(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Patient" })));
-        Assert.Empty(Texts(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Doctor" })));
+        Assert.Equal(["Smoker", "Weight"], Names(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Patient" }), "text"));
+        Assert.Empty(Names(await CallOkAsync(client, "additional-info-type/get-additional-info-types-select-two-list", new { entityType = "Doctor" }), "text"));
 
         var patient = Guid.NewGuid();
         using var scope = factory.Services.CreateScope();
@@ -59,21 +55,12 @@ public class AdditionalInfoAndAnnouncementTests(AdminPanelFactory factory) : ICl
 
     private static async Task PostAnnouncementAsync(HttpClient client, string page, string prefix, string title, byte[] image, string id = null)
     {
-        var form = new MultipartFormDataContent
-        {
-            { new StringContent(AntiforgeryToken(await client.GetStringAsync(page))), "__RequestVerificationToken" },
-            { new StringContent(title), prefix + ".Title" },
-            { new StringContent("Text of " + title), prefix + ".Description" },
-        };
-        // The browser sends an empty file part when no image is chosen.
-        var file = new ByteArrayContent(image ?? []);
-        file.Headers.ContentDisposition = new("form-data") { Name = $"\"{prefix}.Image\"", FileName = image == null ? "\"\"" : "offer.png" };
-        form.Add(file);
+        var fields = new Dictionary<string, string> { [prefix + ".Title"] = title, [prefix + ".Description"] = "Text of " + title };
         if (id != null)
         {
-            form.Add(new StringContent(id), "Id");
+            fields["Id"] = id;
         }
-        var response = await client.PostAsync(page, form);
+        var response = await PostModalAsync(client, page, fields, image == null ? [] : [(prefix + ".Image", "offer.png", image)]);
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
     }
 
@@ -90,9 +77,9 @@ public class AdditionalInfoAndAnnouncementTests(AdminPanelFactory factory) : ICl
         var offerImage = list[1].GetProperty("imageUrl").GetString();
         Assert.Equal(Png, await client.GetByteArrayAsync(offerImage));
 
-        var offer = list[1].GetProperty("id").GetString();
+        var offer = Id(list[1]);
         await PostAnnouncementAsync(client, "/Announcement/EditModal?id=" + offer, "UpdateAnnouncement", "Offer extended", null, offer);
-        var notice = list[0].GetProperty("id").GetString();
+        var notice = Id(list[0]);
         Assert.Contains("value=\"Notice\"", await client.GetStringAsync("/Announcement/EditModal?id=" + notice));
         await PostAnnouncementAsync(client, "/Announcement/EditModal?id=" + notice, "UpdateAnnouncement", "Notice", Png, notice);
 

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace gardenor.lims.adminpanel.Tests;
@@ -36,20 +37,34 @@ public class AdminPanelFactory : WebApplicationFactory<Program>
         return client;
     }
 
+    /// <summary>A role holding the permissions, given to the users (made with the password Secret123! where missing); answers its id.</summary>
+    public async Task<string> RoleAsync(string name, string[] permissions, params string[] userNames)
+    {
+        using var scope = Services.CreateScope();
+        var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
+        var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
+        var role = new IdentityRole(name);
+        await roles.CreateAsync(role);
+        foreach (var permission in permissions)
+        {
+            await roles.AddClaimAsync(role, new Claim("Permission", permission));
+        }
+        foreach (var userName in userNames)
+        {
+            var user = await users.FindByNameAsync(userName);
+            if (user == null)
+            {
+                await users.CreateAsync(user = new IdentityUser(userName), "Secret123!");
+            }
+            await users.AddToRoleAsync(user, name);
+        }
+        return role.Id;
+    }
+
     /// <summary>A user whose only role holds the one permission, signed in.</summary>
     public async Task<HttpClient> SignedInWithPermissionAsync(string userName, string permission)
     {
-        using (var scope = Services.CreateScope())
-        {
-            var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
-            var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
-            var role = new IdentityRole(userName + "-role");
-            await roles.CreateAsync(role);
-            await roles.AddClaimAsync(role, new Claim("Permission", permission));
-            var user = new IdentityUser(userName);
-            await users.CreateAsync(user, "Secret123!");
-            await users.AddToRoleAsync(user, role.Name);
-        }
+        await RoleAsync(userName + "-role", [permission], userName);
         return await SignedInClientAsync(userName, "Secret123!");
     }
 
@@ -80,17 +95,16 @@ public class AdminPanelFactory : WebApplicationFactory<Program>
         return body;
     }
 
+    public static string Id(JsonElement element) => element.GetProperty("id").GetString();
+
+    /// <summary>A property of each record of a list, or of a page's items.</summary>
+    public static string[] Names(JsonElement list, string property = "name")
+        => (list.ValueKind == JsonValueKind.Object ? list.GetProperty("items") : list).EnumerateArray().Select(x => x.GetProperty(property).GetString()).ToArray();
+
     public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4z8DwHwAFAAH/iZk9HQAAAABJRU5ErkJggg==");
 
-    public static ByteArrayContent File(string name)
-    {
-        var content = new ByteArrayContent(name == null ? [] : Png);
-        content.Headers.ContentType = new MediaTypeHeaderValue("image/png");
-        return content;
-    }
-
     /// <summary>Posts a modal's form as its script does: the fields, the files, and the page's antiforgery token.</summary>
-    public static async Task<HttpResponseMessage> PostModalAsync(HttpClient client, string page, Dictionary<string, string> fields, params (string Name, string FileName)[] files)
+    public static async Task<HttpResponseMessage> PostModalAsync(HttpClient client, string page, Dictionary<string, string> fields, params (string Name, string FileName, byte[] Content)[] files)
     {
         var form = new MultipartFormDataContent { { new StringContent(AntiforgeryToken(await client.GetStringAsync(page))), "__RequestVerificationToken" } };
         foreach (var field in fields)
@@ -99,7 +113,10 @@ public class AdminPanelFactory : WebApplicationFactory<Program>
         }
         foreach (var file in files)
         {
-            form.Add(File(file.FileName), file.Name, file.FileName);
+            var content = new ByteArrayContent(file.Content);
+            new FileExtensionContentTypeProvider().TryGetContentType(file.FileName, out var type);
+            content.Headers.ContentType = new MediaTypeHeaderValue(type);
+            form.Add(content, file.Name, file.FileName);
         }
         return await client.PostAsync(page, form);
     }

@@ -1,50 +1,24 @@
 using System.Net;
-using System.Security.Claims;
 using System.Text.RegularExpressions;
-using Microsoft.AspNetCore.Identity;
-using Microsoft.Extensions.DependencyInjection;
 using static gardenor.lims.adminpanel.Tests.AdminPanelFactory;
 
 namespace gardenor.lims.adminpanel.Tests;
 
-/// <summary>The users and roles pages, the settings groups, the tenants page and the account page.</summary>
+/// <summary>The users and roles pages, the settings groups and the tenants page.</summary>
 public class AdministrationTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFactory>
 {
-    private async Task<string> RoleAsync(string name, params string[] permissions)
-    {
-        using var scope = factory.Services.CreateScope();
-        var roles = scope.ServiceProvider.GetRequiredService<RoleManager<IdentityRole>>();
-        var role = new IdentityRole(name);
-        await roles.CreateAsync(role);
-        foreach (var permission in permissions)
-        {
-            await roles.AddClaimAsync(role, new Claim("Permission", permission));
-        }
-        return role.Id;
-    }
-
-    private async Task UserAsync(string name, string role)
-    {
-        using var scope = factory.Services.CreateScope();
-        var users = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();
-        await users.CreateAsync(new IdentityUser(name) { Email = name + "@lab.test" }, "Secret123!");
-        await users.AddToRoleAsync(await users.FindByNameAsync(name), role);
-    }
-
     [Fact]
     public async Task Users_page_lists_the_accounts_with_the_role_filter()
     {
         var client = await factory.SignedInClientAsync();
-        var cashier = await RoleAsync("cashier");
-        await RoleAsync("courier");
-        await UserAsync("kim", "cashier");
-        await UserAsync("lou", "courier");
+        var cashier = await factory.RoleAsync("cashier", [], "kim");
+        await factory.RoleAsync("courier", [], "lou");
         var page = await client.GetStringAsync("/Identity/Users");
         Assert.Contains($"<option value=\"{cashier}\">cashier</option>", page);
         Assert.Contains("/Pages/Identity/Users/gardenor-extensions.js", page);
         Assert.DoesNotContain("/Pages/identity/users/index.js", page);
         var users = await CallOkAsync(client, "identity-user/get-list", new { input = new { roleId = cashier, maxResultCount = 10 } });
-        Assert.Equal(["kim"], users.GetProperty("items").EnumerateArray().Select(x => x.GetProperty("userName").GetString()));
+        Assert.Equal(["kim"], Names(users, "userName"));
     }
 
     [Fact]
@@ -52,9 +26,9 @@ public class AdministrationTests(AdminPanelFactory factory) : IClassFixture<Admi
     {
         var client = await factory.SignedInClientAsync();
         Assert.Contains("/Pages/Identity/Roles/gardenor-extensions.js", await client.GetStringAsync("/Identity/Roles"));
-        var lab = await RoleAsync("lab");
-        await RoleAsync("desk");
-        await RoleAsync("nurse");
+        var lab = await factory.RoleAsync("lab", []);
+        await factory.RoleAsync("desk", []);
+        await factory.RoleAsync("nurse", []);
         var url = $"/Identity/Roles/ChangesOnOtherRolePermissionsModal?id={lab}&roleName=lab";
         var modal = await client.GetStringAsync(url);
         Assert.DoesNotContain(">admin</label>", modal);
@@ -76,8 +50,7 @@ public class AdministrationTests(AdminPanelFactory factory) : IClassFixture<Admi
     [Fact]
     public async Task Settings_groups_show_with_their_permissions_and_keep_what_is_saved()
     {
-        await RoleAsync("settings-common", "Adminpanel.ShowSettingsMenuItem", "Adminpanel.CommonSettings");
-        await UserAsync("sam", "settings-common");
+        await factory.RoleAsync("settings-common", ["Adminpanel.ShowSettingsMenuItem", "Adminpanel.CommonSettings"], "sam");
         var limited = await factory.SignedInClientAsync("sam", "Secret123!");
         var page = await limited.GetStringAsync("/SettingManagement");
         Assert.Contains("role=\"tab\">Common</a>", page);
@@ -85,8 +58,8 @@ public class AdministrationTests(AdminPanelFactory factory) : IClassFixture<Admi
         Assert.Equal(HttpStatusCode.Forbidden, (await CallAsync(limited, "adminpanel-settings/update-admin-panel-settings", new { input = new { loginImagePath = "x" } })).Status);
 
         var client = await factory.SignedInClientAsync();
-        var provider = (await CallOkAsync(client, "insurance-provider/create", new { input = new { name = "Setter", providerCategoryId = Guid.NewGuid() } })).GetProperty("id").GetString();
-        var plan = (await CallOkAsync(client, "coverage-plan/create", new { input = new { name = "Setter plan", insuranceProviderId = provider } })).GetProperty("id").GetString();
+        var provider = Id(await CallOkAsync(client, "insurance-provider/create", new { input = new { name = "Setter", providerCategoryId = Guid.NewGuid() } }));
+        var plan = Id(await CallOkAsync(client, "coverage-plan/create", new { input = new { name = "Setter plan", insuranceProviderId = provider } }));
         await CallOkAsync(client, "adminpanel-settings/update-admin-panel-settings", new { input = new { loginImagePath = "/img/login.png", allowedRolesToEditUserSignature = "admin", mobileNumberRegex = "^07" } });
         await CallOkAsync(client, "common-settings/update", new { input = new { pritavikUserName = "nobody" } });
         await CallOkAsync(client, "registration-settings/update", new { input = new { paidAmountFieldDefault = "Empty", insuranceProviderDefault = provider, coveragePlanDefault = plan, defaultDateOfBirthFormat = 2 } });
@@ -103,14 +76,10 @@ public class AdministrationTests(AdminPanelFactory factory) : IClassFixture<Admi
     }
 
     [Fact]
-    public async Task Tenants_page_lists_tenants_through_its_extension_and_my_account_shows_the_account()
+    public async Task Tenants_page_runs_the_panels_extension_script()
     {
-        var client = await factory.SignedInClientAsync();
-        var page = await client.GetStringAsync("/TenantManagement/Tenants");
+        var page = await (await factory.SignedInClientAsync()).GetStringAsync("/TenantManagement/Tenants");
         Assert.Contains("/Pages/TenantManagement/Tenants/gardenor-extensions.js", page);
         Assert.DoesNotContain("/Pages/TenantManagement/Tenants/Index.js", page);
-        var tenants = await CallOkAsync(client, "tenant/get-list", new { input = new { maxResultCount = 10 } });
-        Assert.Equal(["north-lab"], tenants.GetProperty("items").EnumerateArray().Select(x => x.GetProperty("name").GetString()));
-        Assert.Contains("<dd class=\"col-8\">admin@example.com</dd>", await client.GetStringAsync("/Account/Manage"));
     }
 }

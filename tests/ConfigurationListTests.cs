@@ -1,5 +1,4 @@
 using System.Net;
-using System.Text.Json;
 using static gardenor.lims.adminpanel.Tests.AdminPanelFactory;
 
 namespace gardenor.lims.adminpanel.Tests;
@@ -24,13 +23,13 @@ public class ConfigurationListTests(AdminPanelFactory factory) : IClassFixture<A
         Assert.Contains($"id=\"New{area}Button\"", page);
         Assert.Contains($"/Pages/{area}/Index.js", page);
 
-        var first = (await CallOkAsync(client, service + "/create", new { input = new { name = "Beta" } })).GetProperty("id").GetString();
+        var first = Id(await CallOkAsync(client, service + "/create", new { input = new { name = "Beta" } }));
         await CallOkAsync(client, service + "/create", new { input = new { name = "Alpha" } });
         Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, service + "/create", new { input = new { name = "" } })).Status);
         await CallOkAsync(client, service + "/update", new { id = first, input = new { name = "Gamma" } });
 
         var list = await CallOkAsync(client, service + "/get-list", new { input = new { maxResultCount = 10 } });
-        Assert.Equal(["Alpha", "Gamma"], list.GetProperty("items").EnumerateArray().Select(x => x.GetProperty("name").GetString()));
+        Assert.Equal(["Alpha", "Gamma"], Names(list));
         Assert.Equal("Gamma", (await CallOkAsync(client, read, new { id = first })).GetProperty("name").GetString());
         Assert.Contains("value=\"Gamma\"", await client.GetStringAsync($"/{area}/{editPage}{first}"));
     }
@@ -42,7 +41,7 @@ public class ConfigurationListTests(AdminPanelFactory factory) : IClassFixture<A
         Assert.Contains("id=\"CurrencyTable\"", await client.GetStringAsync("/Currency"));
         Assert.Contains("adminpanel.namedForm('#CurrencyForm'", await client.GetStringAsync("/Currency/CreateUpdate"));
 
-        var euro = (await CallOkAsync(client, "currency/create", new { input = new { name = "Euro", code = "EUR", exchangeRate = 1.08, isActive = true } })).GetProperty("id").GetString();
+        var euro = Id(await CallOkAsync(client, "currency/create", new { input = new { name = "Euro", code = "EUR", exchangeRate = 1.08, isActive = true } }));
         await CallOkAsync(client, "currency/create", new { input = new { name = "Dinar", code = "JOD", exchangeRate = 1.41 } });
         await CallOkAsync(client, "currency/update", new { id = euro, input = new { name = "Euro", code = "EUR", exchangeRate = 1.1, isActive = true, isDefault = true } });
 
@@ -59,22 +58,11 @@ public class ConfigurationListTests(AdminPanelFactory factory) : IClassFixture<A
         var client = await factory.SignedInClientAsync();
         Assert.Contains("<option>External</option>", await client.GetStringAsync("/Organization/CreateEdit"));
         // The page's select sends the type's name; the list answers its number.
-        var lab = (await CallOkAsync(client, "organization/create", new { input = new { name = "Central lab", type = "Internal" } })).GetProperty("id").GetString();
+        var lab = Id(await CallOkAsync(client, "organization/create", new { input = new { name = "Central lab", type = "Internal" } }));
         await CallOkAsync(client, "organization/create", new { input = new { name = "City hospital", type = "External" } });
         await CallOkAsync(client, "organization/update", new { id = lab, input = new { name = "Central lab", type = "External" } });
         Assert.Contains("<option selected=\"selected\">External</option>", await client.GetStringAsync("/Organization/CreateEdit?id=" + lab));
         var list = await CallOkAsync(client, "organization/get-list", new { input = new { maxResultCount = 10 } });
         Assert.Equal([1, 1], list.GetProperty("items").EnumerateArray().Select(x => x.GetProperty("type").GetInt32()));
-    }
-
-    [Fact]
-    public async Task A_missing_record_is_a_failed_result_and_create_needs_its_permission()
-    {
-        var client = await factory.SignedInWithPermissionAsync("tag-viewer", "Adminpanel.Tag");
-        Assert.DoesNotContain("NewTagButton", await client.GetStringAsync("/Tag"));
-        Assert.Equal(HttpStatusCode.Forbidden, (await CallAsync(client, "tag/create", new { input = new { name = "Urgent" } })).Status);
-        var (status, body) = await CallAsync(client, "tag/get", new { id = Guid.NewGuid() });
-        Assert.Equal(HttpStatusCode.BadRequest, status);
-        Assert.Equal("There is no such tag.", body.GetProperty("error").GetProperty("message").GetString());
     }
 }

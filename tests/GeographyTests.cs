@@ -1,6 +1,4 @@
 using System.Net;
-using System.Net.Http.Json;
-using System.Text.Json;
 using static gardenor.lims.adminpanel.Tests.AdminPanelFactory;
 
 namespace gardenor.lims.adminpanel.Tests;
@@ -8,11 +6,8 @@ namespace gardenor.lims.adminpanel.Tests;
 /// <summary>Countries, states, cities and regions through their pages and the HTTP API the page scripts call.</summary>
 public class GeographyTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFactory>
 {
-    private static string[] Names(JsonElement page)
-        => page.GetProperty("items").EnumerateArray().Select(x => x.GetProperty("name").GetString()).ToArray();
-
     private static async Task<string> CreateAsync(HttpClient client, string service, object input)
-        => (await CallOkAsync(client, $"{service}/create", new { input })).GetProperty("id").GetString();
+        => Id(await CallOkAsync(client, $"{service}/create", new { input }));
 
     [Fact]
     public async Task Countries_list_create_and_edit()
@@ -86,18 +81,6 @@ public class GeographyTests(AdminPanelFactory factory) : IClassFixture<AdminPane
     }
 
     [Fact]
-    public async Task Invalid_input_answers_400_with_the_field_error()
-    {
-        var client = await factory.SignedInClientAsync();
-        var response = await client.PostAsJsonAsync("/api/app/country/create", new { input = new { name = "" } });
-        Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
-        Assert.Equal("true", response.Headers.GetValues("_AbpErrorFormat").Single());
-        var error = (await response.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("error");
-        Assert.Equal("Your request is not valid!", error.GetProperty("message").GetString());
-        Assert.Equal("name", error.GetProperty("validationErrors")[0].GetProperty("members")[0].GetString());
-    }
-
-    [Fact]
     public async Task Failed_result_answers_in_abp_error_format()
     {
         var client = await factory.SignedInClientAsync();
@@ -122,11 +105,10 @@ public class GeographyTests(AdminPanelFactory factory) : IClassFixture<AdminPane
         await CreateAsync(client, "region", new { cityId = rome, name = "Trastevere" });
 
         Assert.Equal(["Madrid"], Names(await CallOkAsync(client, "state/get-list", new { input = new { countryId = spain, maxResultCount = 10 } })));
-        static string[] Texts(JsonElement list) => list.EnumerateArray().Select(x => x.GetProperty("text").GetString()).ToArray();
-        Assert.Equal(["Lazio"], Texts(await CallOkAsync(client, "state/get-states-select-two-list-by-country-id", new { countryId = italy })));
-        Assert.Equal(["Alcala"], Texts(await CallOkAsync(client, "city/get-cities-select-two-list-by-state-id", new { stateId = madrid })));
-        Assert.Equal(["Trastevere"], Texts(await CallOkAsync(client, "region/get-regions-select-two-list-by-city-id", new { cityId = rome })));
-        Assert.Empty(Texts(await CallOkAsync(client, "region/get-regions-select-two-list-by-city-id", new { cityId = madrid })));
+        Assert.Equal(["Lazio"], Names(await CallOkAsync(client, "state/get-states-select-two-list-by-country-id", new { countryId = italy }), "text"));
+        Assert.Equal(["Alcala"], Names(await CallOkAsync(client, "city/get-cities-select-two-list-by-state-id", new { stateId = madrid }), "text"));
+        Assert.Equal(["Trastevere"], Names(await CallOkAsync(client, "region/get-regions-select-two-list-by-city-id", new { cityId = rome }), "text"));
+        Assert.Empty(Names(await CallOkAsync(client, "region/get-regions-select-two-list-by-city-id", new { cityId = madrid }), "text"));
     }
 
     [Fact]

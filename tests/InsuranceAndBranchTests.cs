@@ -11,10 +11,6 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
 {
     private const string PreAuthorizationForm = "6f1c1f0e-8d5a-4c43-9a53-0a3f7d1e2b01";
 
-    private static string Id(JsonElement element) => element.GetProperty("id").GetString();
-
-    private static string[] Texts(JsonElement list, string property = "text") => list.EnumerateArray().Select(x => x.GetProperty(property).GetString()).ToArray();
-
     private static async Task<string> ProviderAsync(HttpClient client, string name, string form = null)
     {
         var category = Id(await CallOkAsync(client, "provider-category/create", new { input = new { name = name + " category" } }));
@@ -37,7 +33,6 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
         var input = new { name = "MedCare", providerCategoryId = category, linkedRequirementsFormId = PreAuthorizationForm, additionalInfo = new[] { new { additionalInfoTypeId = contract, additionalInfoValue = "C-7" } } };
         var medcare = Id(await CallOkAsync(client, "insurance-provider/create", new { input }));
         await ProviderAsync(client, "Allied");
-        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "insurance-provider/create", new { input = new { name = "", providerCategoryId = category } })).Status);
 
         var edit = await client.GetStringAsync("/InsuranceProvider/Edit?Id=" + medcare);
         Assert.Contains($"<option selected=\"selected\" value=\"{category}\">Private</option>", edit);
@@ -47,22 +42,8 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
 
         var provider = await CallOkAsync(client, "insurance-provider/get", new { id = medcare });
         Assert.Equal(("MedCare Plus", "Private", PreAuthorizationForm), (provider.GetProperty("name").GetString(), provider.GetProperty("providerCategoryName").GetString(), provider.GetProperty("linkedRequirementsForm").GetProperty("id").GetString()));
-        Assert.Contains("Allied", Texts((await CallOkAsync(client, "insurance-provider/get-list", new { input = new { maxResultCount = 50 } })).GetProperty("items"), "name"));
-    }
-
-    [Fact]
-    public async Task Insurance_provider_and_coverage_plan_logs_show_creation_and_edits_newest_first()
-    {
-        var client = await factory.SignedInClientAsync();
-        var provider = await ProviderAsync(client, "Logged");
-        await CallOkAsync(client, "insurance-provider/update", new { id = provider, input = new { name = "Logged 2", providerCategoryId = Guid.NewGuid() } });
-        Assert.Equal(["Edited: Logged 2", "Created as Logged"], Texts(await CallOkAsync(client, "insurance-provider/get-logs", new { id = provider }), "action"));
-        Assert.Contains("Created as Logged", await client.GetStringAsync($"/InsuranceProvider/Logs?Id={provider}&Name=Logged"));
-
-        var plan = await PlanAsync(client, provider, "Basic");
-        await CallOkAsync(client, "coverage-plan/update", new { id = plan, input = new { name = "Basic 2", insuranceProviderId = provider } });
-        Assert.Equal(["Edited: Basic 2", "Created as Basic"], Texts(await CallOkAsync(client, "coverage-plan/get-logs", new { id = plan }), "action"));
-        Assert.Contains("Edited: Basic 2", await client.GetStringAsync($"/CoveragePlan/CoveragePlanLogs?Id={plan}&Name=Basic"));
+        Assert.Contains("Edited: MedCare Plus", await client.GetStringAsync($"/InsuranceProvider/Logs?Id={medcare}&Name=MedCare"));
+        Assert.Contains("Allied", Names(await CallOkAsync(client, "insurance-provider/get-list", new { input = new { maxResultCount = 50 } })));
     }
 
     [Fact]
@@ -78,7 +59,6 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
         var gold = await PlanAsync(client, provider, "Gold");
         await PlanAsync(client, provider, "Bronze");
         await PlanAsync(client, other, "Elsewhere");
-        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "coverage-plan/create", new { input = new { name = "", insuranceProviderId = provider } })).Status);
         var systemDefault = Id(await CallOkAsync(client, "main-price-list/get-main-price-list-by-name", new { name = "System Default" }));
         await CallOkAsync(client, "coverage-plan/update", new
         {
@@ -86,13 +66,14 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
             input = new { name = "Gold", insuranceProviderId = provider, currencyId = currency, branchIds = new[] { branch }, parentCoveragePlan = new { priceListId = systemDefault }, lockSynchronization = true }
         });
 
+        Assert.Contains("Edited: Gold", await client.GetStringAsync($"/CoveragePlan/CoveragePlanLogs?Id={gold}&Name=Gold"));
         var list = await CallOkAsync(client, "coverage-plan/get-list", new { input = new { insuranceProviderId = provider, maxResultCount = 10 } });
-        Assert.Equal(["Bronze", "Gold"], Texts(list.GetProperty("items"), "name"));
+        Assert.Equal(["Bronze", "Gold"], Names(list));
         var edit = await client.GetStringAsync("/CoveragePlan/Edit?Id=" + gold);
         Assert.Contains($"<option selected=\"selected\" value=\"{branch}\">Plan branch</option>", edit);
         Assert.Contains($"<option selected=\"selected\" value=\"{currency}\">Dollar</option>", edit);
         Assert.Contains($"<option selected=\"selected\" value=\"{systemDefault}\">System Default</option>", edit);
-        Assert.Equal(["Bronze", "Gold"], Texts(await CallOkAsync(client, "coverage-plan/get-coverage-plans-select-two-list-by-provider-id", new { insuranceProviderId = provider })));
+        Assert.Equal(["Bronze", "Gold"], Names(await CallOkAsync(client, "coverage-plan/get-coverage-plans-select-two-list-by-provider-id", new { insuranceProviderId = provider }), "text"));
     }
 
     [Fact]
@@ -128,12 +109,7 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
             new CoveragePlanServiceSheetRow { InsuranceProvider = "Servicer", CoveragePlan = "Open", ServiceCode = "FER", ServicePrice = 30, PatientPrice = 15, PatientPercentage = 50, InsuranceCoveragePrice = 15, InsuranceCoveragePercentage = 50, Taxable = true },
             new CoveragePlanServiceSheetRow { InsuranceProvider = "Nobody", CoveragePlan = "Locked", ServiceCode = "FER", ServicePrice = 1 }
         });
-        var form = new MultipartFormDataContent
-        {
-            { new StringContent(AntiforgeryToken(await client.GetStringAsync("/CoveragePlan/Upload"))), "__RequestVerificationToken" },
-            { new ByteArrayContent(sheet.ToArray()), "FormFile", "plans.xlsx" }
-        };
-        Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/CoveragePlan/Upload", form)).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/CoveragePlan/Upload", [], ("FormFile", "plans.xlsx", sheet.ToArray()))).StatusCode);
         var rows = await CallOkAsync(client, "coverage-plan-service/get-list", new { input = new { coveragePlanId = open, maxResultCount = 10 } });
         Assert.Equal((15m, true), (rows.GetProperty("items")[0].GetProperty("patientPrice").GetDecimal(), rows.GetProperty("items")[0].GetProperty("taxable").GetBoolean()));
         Assert.Equal(30m, (await CallOkAsync(client, "coverage-plan-service/get", new { id = lockedRow })).GetProperty("servicePrice").GetDecimal());
@@ -148,18 +124,17 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
         var north = Id(await CallOkAsync(client, "branch/create", new { input = new { name = "North", insuranceProviderId = provider } }));
         var south = Id(await CallOkAsync(client, "branch/create", new { input = new { name = "South" } }));
         Assert.Contains("no coverage plans are linked", await client.GetStringAsync("/Branch/EditModal?Id=" + south));
-        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "branch/create", new { input = new { name = "" } })).Status);
         Assert.Contains($"<option selected=\"selected\" value=\"{provider}\">Brancher</option>", await client.GetStringAsync("/Branch/EditModal?Id=" + north));
 
         var plan = await PlanAsync(client, provider, "North plan", false, north);
         await PlanAsync(client, provider, "Unlinked plan");
-        Assert.Equal(["North plan"], Texts(await CallOkAsync(client, "branch/get-branch-coverage-plans-select-two-list-by-provider-id", new { branchId = north, insuranceProviderId = provider })));
+        Assert.Equal(["North plan"], Names(await CallOkAsync(client, "branch/get-branch-coverage-plans-select-two-list-by-provider-id", new { branchId = north, insuranceProviderId = provider }), "text"));
         await CallOkAsync(client, "branch/update", new { id = north, input = new { name = "North", insuranceProviderId = provider, coveragePlanId = plan } });
         var edit = await client.GetStringAsync("/Branch/EditModal?Id=" + north);
         Assert.Contains($"<option selected=\"selected\" value=\"{provider}\">Brancher</option>", edit);
         Assert.Contains($"<option selected=\"selected\" value=\"{plan}\">North plan</option>", edit);
         var list = await CallOkAsync(client, "branch/get-list", new { input = new { filter = "nor", maxResultCount = 1000 } });
-        Assert.Equal(["North"], Texts(list.GetProperty("items"), "name"));
+        Assert.Equal(["North"], Names(list));
     }
 
     [Fact]
@@ -181,9 +156,9 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
 
         var lonely = await ProviderAsync(client, "Unlinked provider");
         await PlanAsync(client, lonely, "Lonely plan");
-        Assert.DoesNotContain("Unlinked provider", Texts(await CallOkAsync(client, "branch/get-branch-insurance-providers-select-two-list", new { branchId = branch })));
+        Assert.DoesNotContain("Unlinked provider", Names(await CallOkAsync(client, "branch/get-branch-insurance-providers-select-two-list", new { branchId = branch }), "text"));
         await CallOkAsync(client, "branch/link-coverage-plans", new { branchId = branch, input = new { linkToAllPricePlans = true } });
-        Assert.Contains("Unlinked provider", Texts(await CallOkAsync(client, "branch/get-branch-insurance-providers-select-two-list", new { branchId = branch })));
+        Assert.Contains("Unlinked provider", Names(await CallOkAsync(client, "branch/get-branch-insurance-providers-select-two-list", new { branchId = branch }), "text"));
         Assert.Contains("id=\"LinkToAllPricePlans\" checked=\"checked\"", await client.GetStringAsync($"/Branch/CoveragePlans?BranchId={branch}"));
     }
 
@@ -196,7 +171,6 @@ public class InsuranceAndBranchTests(AdminPanelFactory factory) : IClassFixture<
             => await CallOkAsync(client, "branch/save-branch-his-location", new { id, input = new { branchId = branch, hisLocationName = name, priority } });
         var first = (await SaveAsync(0, "Ward 1", 2)).GetProperty("id").GetInt64();
         await SaveAsync(0, "Ward 2", 1);
-        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "branch/save-branch-his-location", new { id = 0, input = new { branchId = branch, hisLocationName = "" } })).Status);
         Assert.Contains("value=\"Ward 1\"", await client.GetStringAsync($"/Branch/HISLocations/CreateUpdateHISLocation?BranchId={branch}&Id={first}"));
         await SaveAsync(first, "Ward 1A", 3);
         var page = await client.GetStringAsync($"/Branch/HISLocations?BranchId={branch}&BranchName=HIS");

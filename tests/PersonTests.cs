@@ -7,8 +7,6 @@ namespace gardenor.lims.adminpanel.Tests;
 /// <summary>Doctors and patients through their modals, with the address and additional info widgets.</summary>
 public class PersonTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFactory>
 {
-    private static string Id(JsonElement element) => element.GetProperty("id").GetString();
-
     private static async Task<(string Country, string Region)> AddressAsync(HttpClient client, string name)
     {
         var country = Id(await CallOkAsync(client, "country/create", new { input = new { name } }));
@@ -58,7 +56,7 @@ public class PersonTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFa
         var fields = Doctor("dr.house", region);
         (fields["Specialties"], fields["PritavikUsers"]) = ($"[{{\"specialtyId\":\"{specialty}\"}}]", $"[{{\"pritavikUserId\":\"{nurse}\"}}]");
         fields["AddionalInfo"] = $"[{{\"additionalInfoTypeId\":\"{hours}\",\"additionalInfoValue\":\"9-5\"}}]";
-        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Doctor/CreateDoctor", fields, ("UserPhoto", "photo.png"))).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Doctor/CreateDoctor", fields, ("UserPhoto", "photo.png", Png))).StatusCode);
         var taken = await PostModalAsync(client, "/UserManagement/Doctor/CreateDoctor", Doctor("dr.house", region));
         Assert.Equal(HttpStatusCode.BadRequest, taken.StatusCode);
         Assert.Contains("is already taken", await taken.Content.ReadAsStringAsync());
@@ -101,7 +99,7 @@ public class PersonTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFa
         Assert.Contains($"<option selected=\"selected\" value=\"{title}\">Ms</option>", edit);
         var fields = Patient("Sara");
         (fields["Id"], fields["Patient.SurName"]) = (sara, "Khan");
-        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Patient/EditPatient?Id=" + sara, fields, ("UserPhotoFile", "sara.png"))).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Patient/EditPatient?Id=" + sara, fields, ("UserPhotoFile", "sara.png", Png))).StatusCode);
         var patient = await CallOkAsync(client, "patient/get-update-patient", new { id = sara });
         Assert.Equal("Khan", patient.GetProperty("surName").GetString());
         Assert.NotEqual(JsonValueKind.Null, patient.GetProperty("userPhoto").ValueKind);

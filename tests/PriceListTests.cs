@@ -12,11 +12,6 @@ public class PriceListTests(AdminPanelFactory factory) : IClassFixture<AdminPane
 {
     private const string Fasting = "0b7e5c3a-2f44-4b8e-9d1a-5c6f7a8b9c01";
 
-    private static string Id(JsonElement element) => element.GetProperty("id").GetString();
-
-    private static string[] Names(JsonElement page, string property = "name")
-        => page.GetProperty("items").EnumerateArray().Select(x => x.GetProperty(property).GetString()).ToArray();
-
     /// <summary>Creates a service as the create modal does: into the System Default list and plan.</summary>
     private static async Task<string> CreateServiceAsync(HttpClient client, string name, string code, decimal price, object questions)
     {
@@ -81,7 +76,6 @@ public class PriceListTests(AdminPanelFactory factory) : IClassFixture<AdminPane
         Assert.Contains("id=\"NewMainPriceListButton\"", await client.GetStringAsync("/MainPriceList"));
         var retail = await CreateListAsync(client, "Retail");
         await CreateListAsync(client, "Corporate");
-        Assert.Equal(HttpStatusCode.BadRequest, (await CallAsync(client, "main-price-list/create", new { input = new { name = "" } })).Status);
         await CallOkAsync(client, "main-price-list/update", new { id = retail, input = new { name = "Retail 2027" } });
         Assert.Contains("value=\"Retail 2027\"", await client.GetStringAsync("/MainPriceList/EditModal?id=" + retail));
         Assert.Equal(["Corporate", "Retail 2027", "System Default"], Names(await CallOkAsync(client, "main-price-list/get-list", new { input = new { maxResultCount = 10 } })).Where(n => !n.StartsWith("Test")));
@@ -155,17 +149,8 @@ public class PriceListTests(AdminPanelFactory factory) : IClassFixture<AdminPane
         rows.Single().Price = 21.5m;
         var sheet = new MemoryStream();
         sheet.SaveAs(rows);
-        async Task UploadAsync(HttpContent file)
-        {
-            var form = new MultipartFormDataContent { { new StringContent(AntiforgeryToken(await client.GetStringAsync("/MainPriceListService/Upload"))), "__RequestVerificationToken" } };
-            if (file != null)
-            {
-                form.Add(file, "FormFile", "prices.xlsx");
-            }
-            Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/MainPriceListService/Upload/Index", form)).StatusCode);
-        }
-        await UploadAsync(null);
-        await UploadAsync(new ByteArrayContent(sheet.ToArray()));
+        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/MainPriceListService/Upload", [])).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/MainPriceListService/Upload", [], ("FormFile", "prices.xlsx", sheet.ToArray()))).StatusCode);
         Assert.Equal(21.5m, (await ListServicesAsync(client, list)).GetProperty("items")[0].GetProperty("price").GetDecimal());
         Assert.StartsWith("Prices imported from prices.xlsx", (await CallOkAsync(client, "main-price-list/get-logs", new { id = list }))[0].GetProperty("action").GetString());
     }

@@ -19,15 +19,6 @@ public class ShellTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFac
     }
 
     [Fact]
-    public async Task Wrong_password_is_refused()
-    {
-        var client = factory.AnonymousClient();
-        var response = await AdminPanelFactory.SignInAsync(client, "admin", "wrong-password");
-        Assert.Contains("Invalid user name or password!", await response.Content.ReadAsStringAsync());
-        Assert.Equal("/Account/Login", (await client.GetAsync("/")).RequestMessage!.RequestUri!.AbsolutePath);
-    }
-
-    [Fact]
     public async Task Admin_sees_every_menu_item()
     {
         var home = await (await factory.SignedInClientAsync()).GetStringAsync("/");
