@@ -6,8 +6,15 @@ using Volo.Abp.Application.Services;
 namespace gardenor.lims.adminpanel.AdditionalInfo;
 
 [Authorize]
-public class AdditionalInfoAppService(adminpanelDbContext db) : ApplicationService, IAdditionalInfoAppService
+public class AdditionalInfoAppService : ApplicationService, IAdditionalInfoAppService
 {
+    private readonly adminpanelDbContext db;
+
+    public AdditionalInfoAppService(adminpanelDbContext db)
+    {
+        this.db = db;
+    }
+
     public async Task<Result<PagedResultDto<AdditionalInfoDto>>> GetListAsync(AdditionalInfoGetListDto input)
     {
         var rows = await (from info in db.AdditionalInfos.AsNoTracking()

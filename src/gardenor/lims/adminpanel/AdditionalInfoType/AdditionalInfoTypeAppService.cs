@@ -6,9 +6,12 @@ using Microsoft.EntityFrameworkCore;
 namespace gardenor.lims.adminpanel.AdditionalInfoType;
 
 [Authorize(adminpanelPermissions.AdditionalInfoType.Default)]
-public class AdditionalInfoTypeAppService(adminpanelDbContext db)
-    : NamedEntityAppService<AdditionalInfoType, AdditionalInfoTypeDto, CreateUpdateAdditionalInfoTypeDto>(db, "AdditionalInfoType:NotFound"), IAdditionalInfoTypeAppService
+public class AdditionalInfoTypeAppService : NamedEntityAppService<AdditionalInfoType, AdditionalInfoTypeDto, CreateUpdateAdditionalInfoTypeDto>, IAdditionalInfoTypeAppService
 {
+    public AdditionalInfoTypeAppService(adminpanelDbContext db) : base(db, "AdditionalInfoType:NotFound")
+    {
+    }
+
     [Authorize(adminpanelPermissions.AdditionalInfoType.Create)]
     public override Task<Result<AdditionalInfoTypeDto>> CreateAsync(CreateUpdateAdditionalInfoTypeDto input) => base.CreateAsync(input);
 

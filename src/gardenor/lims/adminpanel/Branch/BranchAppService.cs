@@ -10,9 +10,17 @@ using Volo.Abp.Application.Dtos;
 namespace gardenor.lims.adminpanel.Branch;
 
 [Authorize]
-public class BranchAppService(adminpanelDbContext db, IUserBranchRoleAppService branchRoles, UserManager<IdentityUser> users)
-    : NamedEntityAppService<Branch, BranchDto, CreateUpdateBranchDto>(db, "Branch:NotFound"), IBranchAppService
+public class BranchAppService : NamedEntityAppService<Branch, BranchDto, CreateUpdateBranchDto>, IBranchAppService
 {
+    private readonly IUserBranchRoleAppService branchRoles;
+    private readonly UserManager<IdentityUser> users;
+
+    public BranchAppService(adminpanelDbContext db, IUserBranchRoleAppService branchRoles, UserManager<IdentityUser> users) : base(db, "Branch:NotFound")
+    {
+        this.branchRoles = branchRoles;
+        this.users = users;
+    }
+
     /// <summary>The branches whose name holds the filter; other pages ask for up to 1000.</summary>
     [Authorize(adminpanelPermissions.Branch.Default)]
     public async Task<Result<PagedResultDto<BranchDto>>> GetListAsync(BranchGetListDto input)

@@ -8,9 +8,12 @@ namespace gardenor.lims.adminpanel.City;
 
 /// <summary>The cities of a state; a record keeps the state it was created under.</summary>
 [Authorize]
-public class CityAppService(adminpanelDbContext db)
-    : NamedEntityAppService<City, CityDto, CreateUpdateCityDto>(db, "City:NotFound"), ICityAppService
+public class CityAppService : NamedEntityAppService<City, CityDto, CreateUpdateCityDto>, ICityAppService
 {
+    public CityAppService(adminpanelDbContext db) : base(db, "City:NotFound")
+    {
+    }
+
     [Authorize(adminpanelPermissions.City.Default)]
     public Task<PagedResultDto<CityDto>> GetListAsync(CityGetListDto input) => ListAsync(input, x => x.StateId == input.StateId);
 

@@ -5,9 +5,12 @@ using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 namespace gardenor.lims.adminpanel.Country;
 
 [Authorize]
-public class CountryAppService(adminpanelDbContext db)
-    : NamedEntityAppService<Country, CountryDto, CreateUpdateCountryDto>(db, "Country:NotFound"), ICountryAppService
+public class CountryAppService : NamedEntityAppService<Country, CountryDto, CreateUpdateCountryDto>, ICountryAppService
 {
+    public CountryAppService(adminpanelDbContext db) : base(db, "Country:NotFound")
+    {
+    }
+
     [Authorize(adminpanelPermissions.Country.Default)]
     public override Task<Volo.Abp.Application.Dtos.PagedResultDto<CountryDto>> GetListAsync(Volo.Abp.Application.Dtos.PagedAndSortedResultRequestDto input) => base.GetListAsync(input);
 

@@ -9,9 +9,12 @@ using Volo.Abp.Content;
 namespace gardenor.lims.adminpanel.CoveragePlan;
 
 [Authorize(adminpanelPermissions.CoveragePlan.Default)]
-public class CoveragePlanAppService(adminpanelDbContext db)
-    : NamedEntityAppService<CoveragePlan, CoveragePlanDto, CreateUpdateCoveragePlanDto>(db, "CoveragePlan:NotFound"), ICoveragePlanAppService
+public class CoveragePlanAppService : NamedEntityAppService<CoveragePlan, CoveragePlanDto, CreateUpdateCoveragePlanDto>, ICoveragePlanAppService
 {
+    public CoveragePlanAppService(adminpanelDbContext db) : base(db, "CoveragePlan:NotFound")
+    {
+    }
+
     public async Task<PagedResultDto<CoveragePlanDto>> GetListAsync(CoveragePlanGetListDto input)
     {
         var plans = (await Db.CoveragePlans.AsNoTracking().Where(x => x.InsuranceProviderId == input.InsuranceProviderId).ToListAsync())

@@ -5,8 +5,11 @@ using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 namespace gardenor.lims.adminpanel.Currency;
 
 [Authorize(adminpanelPermissions.Currency.Default)]
-public class CurrencyAppService(adminpanelDbContext db)
-    : NamedEntityAppService<Currency, CurrencyDto, CreateUpdateCurrencyDto>(db, "Currency:NotFound"), ICurrencyAppService
+public class CurrencyAppService : NamedEntityAppService<Currency, CurrencyDto, CreateUpdateCurrencyDto>, ICurrencyAppService
 {
+    public CurrencyAppService(adminpanelDbContext db) : base(db, "Currency:NotFound")
+    {
+    }
+
     public Task<Result<List<SelectTwoDto<Guid>>>> GetCurrenciesSelectTwoListAsync() => GetSelectListAsync();
 }

@@ -3,8 +3,12 @@ using Microsoft.EntityFrameworkCore;
 namespace gardenor.lims.adminpanel.EntityFrameworkCore;
 
 /// <summary>The module's storage: SQLite, connection string "Default", created at start.</summary>
-public class adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) : DbContext(options)
+public class adminpanelDbContext : DbContext
 {
+    public adminpanelDbContext(DbContextOptions<adminpanelDbContext> options) : base(options)
+    {
+    }
+
     public DbSet<Country.Country> Countries => Set<Country.Country>();
     public DbSet<State.State> States => Set<State.State>();
     public DbSet<City.City> Cities => Set<City.City>();

@@ -5,9 +5,12 @@ using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 namespace gardenor.lims.adminpanel.IdentityType;
 
 [Authorize(adminpanelPermissions.IdentityType.Default)]
-public class IdentityTypeAppService(adminpanelDbContext db)
-    : NamedEntityAppService<IdentityType, IdentityTypeDto, CreateUpdateIdentityTypeDto>(db, "IdentityType:NotFound"), IIdentityTypeAppService
+public class IdentityTypeAppService : NamedEntityAppService<IdentityType, IdentityTypeDto, CreateUpdateIdentityTypeDto>, IIdentityTypeAppService
 {
+    public IdentityTypeAppService(adminpanelDbContext db) : base(db, "IdentityType:NotFound")
+    {
+    }
+
     public Task<Result<List<SelectTwoDto<Guid>>>> GetIdentityTypesSelectTwoListAsync() => GetSelectListAsync();
 
     public Task<Result<CreateUpdateIdentityTypeDto>> GetIdentityTypeForUpdateAsync(Guid id) => MapAsync<CreateUpdateIdentityTypeDto>(id);

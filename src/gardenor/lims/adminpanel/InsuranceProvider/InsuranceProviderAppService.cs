@@ -8,9 +8,17 @@ using Volo.Abp.Application.Dtos;
 namespace gardenor.lims.adminpanel.InsuranceProvider;
 
 [Authorize(adminpanelPermissions.InsuranceProvider.Default)]
-public class InsuranceProviderAppService(adminpanelDbContext db, AdditionalInfoAppService additionalInfo, IQuestionnaireAppService questionnaires)
-    : NamedEntityAppService<InsuranceProvider, InsuranceProviderDto, CreateInsuranceProviderDto>(db, "InsuranceProvider:NotFound"), IInsuranceProviderAppService
+public class InsuranceProviderAppService : NamedEntityAppService<InsuranceProvider, InsuranceProviderDto, CreateInsuranceProviderDto>, IInsuranceProviderAppService
 {
+    private readonly AdditionalInfoAppService additionalInfo;
+    private readonly IQuestionnaireAppService questionnaires;
+
+    public InsuranceProviderAppService(adminpanelDbContext db, AdditionalInfoAppService additionalInfo, IQuestionnaireAppService questionnaires) : base(db, "InsuranceProvider:NotFound")
+    {
+        this.additionalInfo = additionalInfo;
+        this.questionnaires = questionnaires;
+    }
+
     public const string EntityType = "InsuranceProvider";
 
     public override async Task<PagedResultDto<InsuranceProviderDto>> GetListAsync(PagedAndSortedResultRequestDto input)

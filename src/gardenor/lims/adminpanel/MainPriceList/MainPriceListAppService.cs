@@ -6,9 +6,12 @@ using Microsoft.EntityFrameworkCore;
 namespace gardenor.lims.adminpanel.MainPriceList;
 
 [Authorize("Adminpanel.MainPriceList")]
-public class MainPriceListAppService(adminpanelDbContext db)
-    : NamedEntityAppService<MainPriceList, MainPriceListDto, CreateUpdateMainPriceListDto>(db, "MainPriceList:NotFound"), IMainPriceListAppService
+public class MainPriceListAppService : NamedEntityAppService<MainPriceList, MainPriceListDto, CreateUpdateMainPriceListDto>, IMainPriceListAppService
 {
+    public MainPriceListAppService(adminpanelDbContext db) : base(db, "MainPriceList:NotFound")
+    {
+    }
+
     [Authorize("Adminpanel.MainPriceList.Create")]
     public override async Task<Result<MainPriceListDto>> CreateAsync(CreateUpdateMainPriceListDto input)
         => await LoggedAsync(await base.CreateAsync(input), x => L["MainPriceList:Log:Created", x.Name]);

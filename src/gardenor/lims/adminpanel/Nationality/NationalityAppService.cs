@@ -5,9 +5,12 @@ using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 namespace gardenor.lims.adminpanel.Nationality;
 
 [Authorize("Adminpanel.Nationality")]
-public class NationalityAppService(adminpanelDbContext db)
-    : NamedEntityAppService<Nationality, NationalityDto, CreateUpdateNationalityDto>(db, "Nationality:NotFound"), INationalityAppService
+public class NationalityAppService : NamedEntityAppService<Nationality, NationalityDto, CreateUpdateNationalityDto>, INationalityAppService
 {
+    public NationalityAppService(adminpanelDbContext db) : base(db, "Nationality:NotFound")
+    {
+    }
+
     public Task<Result<List<SelectTwoDto<Guid>>>> GetNationalitiesSelectTwoListAsync() => GetSelectListAsync();
 
     public Task<Result<CreateUpdateNationalityDto>> GetNationalityForUpdateAsync(Guid id) => MapAsync<CreateUpdateNationalityDto>(id);

@@ -4,8 +4,11 @@ using gardenor.lims.adminpanel.EntityFrameworkCore;
 namespace gardenor.lims.adminpanel.Organization;
 
 [Authorize("Adminpanel.Organization")]
-public class OrganizationAppService(adminpanelDbContext db)
-    : NamedEntityAppService<Organization, OrganizationDto, CreateUpdateOrganizationDto>(db, "Organization:NotFound"), IOrganizationAppService
+public class OrganizationAppService : NamedEntityAppService<Organization, OrganizationDto, CreateUpdateOrganizationDto>, IOrganizationAppService
 {
+    public OrganizationAppService(adminpanelDbContext db) : base(db, "Organization:NotFound")
+    {
+    }
+
     public Task<Result<CreateUpdateOrganizationDto>> GetOrganizationForUpdateAsync(Guid id) => MapAsync<CreateUpdateOrganizationDto>(id);
 }

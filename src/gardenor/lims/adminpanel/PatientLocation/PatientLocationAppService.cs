@@ -4,8 +4,11 @@ using gardenor.lims.adminpanel.EntityFrameworkCore;
 namespace gardenor.lims.adminpanel.PatientLocation;
 
 [Authorize("Adminpanel.PatientLocation")]
-public class PatientLocationAppService(adminpanelDbContext db)
-    : NamedEntityAppService<PatientLocation, PatientLocationDto, CreateUpdatePatientLocationDto>(db, "PatientLocation:NotFound"), IPatientLocationAppService
+public class PatientLocationAppService : NamedEntityAppService<PatientLocation, PatientLocationDto, CreateUpdatePatientLocationDto>, IPatientLocationAppService
 {
+    public PatientLocationAppService(adminpanelDbContext db) : base(db, "PatientLocation:NotFound")
+    {
+    }
+
     public Task<Result<CreateUpdatePatientLocationDto>> GetPatientLocationForUpdateAsync(Guid id) => MapAsync<CreateUpdatePatientLocationDto>(id);
 }

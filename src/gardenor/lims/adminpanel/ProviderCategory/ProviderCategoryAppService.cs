@@ -5,9 +5,12 @@ using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 namespace gardenor.lims.adminpanel.ProviderCategory;
 
 [Authorize("Adminpanel.ProviderCategory")]
-public class ProviderCategoryAppService(adminpanelDbContext db)
-    : NamedEntityAppService<ProviderCategory, ProviderCategoryDto, CreateUpdateProviderCategoryDto>(db, "ProviderCategory:NotFound"), IProviderCategoryAppService
+public class ProviderCategoryAppService : NamedEntityAppService<ProviderCategory, ProviderCategoryDto, CreateUpdateProviderCategoryDto>, IProviderCategoryAppService
 {
+    public ProviderCategoryAppService(adminpanelDbContext db) : base(db, "ProviderCategory:NotFound")
+    {
+    }
+
     public Task<Result<List<SelectTwoDto<Guid>>>> GetProviderCategoriesSelectTwoListAsync() => GetSelectListAsync();
 
     public Task<Result<CreateUpdateProviderCategoryDto>> GetProviderCategoryForUpdateAsync(Guid id) => MapAsync<CreateUpdateProviderCategoryDto>(id);

@@ -4,9 +4,12 @@ using gardenor.lims.adminpanel.EntityFrameworkCore;
 namespace gardenor.lims.adminpanel.ReferringFacility;
 
 [Authorize("Adminpanel.ReferringFacility")]
-public class ReferringFacilityAppService(adminpanelDbContext db)
-    : NamedEntityAppService<ReferringFacility, ReferringFacilityDto, CreateUpdateReferringFacilityDto>(db, "ReferringFacility:NotFound"), IReferringFacilityAppService
+public class ReferringFacilityAppService : NamedEntityAppService<ReferringFacility, ReferringFacilityDto, CreateUpdateReferringFacilityDto>, IReferringFacilityAppService
 {
+    public ReferringFacilityAppService(adminpanelDbContext db) : base(db, "ReferringFacility:NotFound")
+    {
+    }
+
     [Authorize("Adminpanel.ReferringFacility.Create")]
     public override Task<Result<ReferringFacilityDto>> CreateAsync(CreateUpdateReferringFacilityDto input) => base.CreateAsync(input);
 

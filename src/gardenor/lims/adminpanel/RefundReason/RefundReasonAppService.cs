@@ -5,9 +5,12 @@ using Volo.Abp;
 namespace gardenor.lims.adminpanel.RefundReason;
 
 [Authorize("Adminpanel.RefundReason")]
-public class RefundReasonAppService(adminpanelDbContext db)
-    : NamedEntityAppService<RefundReason, RefundReasonDto, CreateUpdateRefundReasonDto>(db, "RefundReason:NotFound"), IRefundReasonAppService
+public class RefundReasonAppService : NamedEntityAppService<RefundReason, RefundReasonDto, CreateUpdateRefundReasonDto>, IRefundReasonAppService
 {
+    public RefundReasonAppService(adminpanelDbContext db) : base(db, "RefundReason:NotFound")
+    {
+    }
+
     public new async Task<RefundReasonDto> GetAsync(Guid id)
         => (await MapAsync<RefundReasonDto>(id)).ValueOrDefault ?? throw new UserFriendlyException(L["RefundReason:NotFound"]);
 }

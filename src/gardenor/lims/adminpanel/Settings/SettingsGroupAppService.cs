@@ -12,8 +12,17 @@ namespace gardenor.lims.adminpanel.Settings
     }
 
     /// <summary>Reads and writes one settings group of the module's database.</summary>
-    public abstract class SettingsGroupAppService<TDto>(adminpanelDbContext db, string group) : ApplicationService where TDto : new()
+    public abstract class SettingsGroupAppService<TDto> : ApplicationService where TDto : new()
     {
+        private readonly adminpanelDbContext db;
+        private readonly string group;
+
+        protected SettingsGroupAppService(adminpanelDbContext db, string group)
+        {
+            this.db = db;
+            this.group = group;
+        }
+
         public async Task<TDto> GetAsync()
         {
             var row = await db.SettingGroups.FindAsync(group);
@@ -32,8 +41,12 @@ namespace gardenor.lims.adminpanel.Settings
 namespace gardenor.lims.adminpanel.Settings.Adminpanel
 {
     [Authorize]
-    public class AdminpanelSettingsAppService(adminpanelDbContext db) : SettingsGroupAppService<AdminPanelSettingsDto>(db, "adminpanel"), IAdminpanelSettingsAppService
+    public class AdminpanelSettingsAppService : SettingsGroupAppService<AdminPanelSettingsDto>, IAdminpanelSettingsAppService
     {
+        public AdminpanelSettingsAppService(adminpanelDbContext db) : base(db, "adminpanel")
+        {
+        }
+
         public Task<AdminPanelSettingsDto> GetAdminPanelSettingsAsync() => GetAsync();
 
         /// <summary>The roles allowed to edit a signature are a comma-separated list, empty rather than null.</summary>
@@ -49,8 +62,12 @@ namespace gardenor.lims.adminpanel.Settings.Adminpanel
 namespace gardenor.lims.adminpanel.Settings.Common
 {
     [Authorize]
-    public class CommonSettingsAppService(adminpanelDbContext db) : SettingsGroupAppService<CommonSettingDto>(db, "common"), ICommonSettingsAppService
+    public class CommonSettingsAppService : SettingsGroupAppService<CommonSettingDto>, ICommonSettingsAppService
     {
+        public CommonSettingsAppService(adminpanelDbContext db) : base(db, "common")
+        {
+        }
+
         [Authorize("Adminpanel.CommonSettings")]
         public override Task UpdateAsync(CommonSettingDto input) => base.UpdateAsync(input);
     }
@@ -59,8 +76,12 @@ namespace gardenor.lims.adminpanel.Settings.Common
 namespace gardenor.lims.adminpanel.Settings.Pathology
 {
     [Authorize]
-    public class PathologySettingsAppService(adminpanelDbContext db) : SettingsGroupAppService<PathologySettingDto>(db, "pathology"), IPathologySettingsAppService
+    public class PathologySettingsAppService : SettingsGroupAppService<PathologySettingDto>, IPathologySettingsAppService
     {
+        public PathologySettingsAppService(adminpanelDbContext db) : base(db, "pathology")
+        {
+        }
+
         [Authorize("Adminpanel.PathologySettings")]
         public override Task UpdateAsync(PathologySettingDto input) => base.UpdateAsync(input);
     }
@@ -69,16 +90,23 @@ namespace gardenor.lims.adminpanel.Settings.Pathology
 namespace gardenor.lims.adminpanel.Settings.Registration
 {
     [Authorize]
-    public class RegistrationSettingsAppService(adminpanelDbContext db) : SettingsGroupAppService<RegistrationSettingsDto>(db, "registration"), IRegistrationSettingsAppService
+    public class RegistrationSettingsAppService : SettingsGroupAppService<RegistrationSettingsDto>, IRegistrationSettingsAppService
     {
+        public RegistrationSettingsAppService(adminpanelDbContext db) : base(db, "registration")
+        {
+        }
     }
 }
 
 namespace gardenor.lims.adminpanel.Settings.Requests
 {
     [Authorize]
-    public class RequestsSettingsAppService(adminpanelDbContext db) : SettingsGroupAppService<RequestsSettingDto>(db, "requests"), IRequestsSettingsAppService
+    public class RequestsSettingsAppService : SettingsGroupAppService<RequestsSettingDto>, IRequestsSettingsAppService
     {
+        public RequestsSettingsAppService(adminpanelDbContext db) : base(db, "requests")
+        {
+        }
+
         [Authorize("Adminpanel.RequestsSettings")]
         public override Task UpdateAsync(RequestsSettingDto input) => base.UpdateAsync(input);
     }

@@ -5,9 +5,12 @@ using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 namespace gardenor.lims.adminpanel.Specialty;
 
 [Authorize("Adminpanel.Specialty")]
-public class SpecialtyAppService(adminpanelDbContext db)
-    : NamedEntityAppService<Specialty, SpecialtyDto, CreateUpdateSpecialtyDto>(db, "Specialty:NotFound"), ISpecialtyAppService
+public class SpecialtyAppService : NamedEntityAppService<Specialty, SpecialtyDto, CreateUpdateSpecialtyDto>, ISpecialtyAppService
 {
+    public SpecialtyAppService(adminpanelDbContext db) : base(db, "Specialty:NotFound")
+    {
+    }
+
     [Authorize("Adminpanel.Specialty.Create")]
     public override Task<Result<SpecialtyDto>> CreateAsync(CreateUpdateSpecialtyDto input) => base.CreateAsync(input);
 

@@ -8,9 +8,12 @@ namespace gardenor.lims.adminpanel.State;
 
 /// <summary>The states of a country; a record keeps the country it was created under.</summary>
 [Authorize]
-public class StateAppService(adminpanelDbContext db)
-    : NamedEntityAppService<State, StateDto, CreateUpdateStateDto>(db, "State:NotFound"), IStateAppService
+public class StateAppService : NamedEntityAppService<State, StateDto, CreateUpdateStateDto>, IStateAppService
 {
+    public StateAppService(adminpanelDbContext db) : base(db, "State:NotFound")
+    {
+    }
+
     [Authorize(adminpanelPermissions.State.Default)]
     public Task<PagedResultDto<StateDto>> GetListAsync(StateGetListDto input) => ListAsync(input, x => x.CountryId == input.CountryId);
 

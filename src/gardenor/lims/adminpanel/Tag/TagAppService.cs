@@ -4,9 +4,12 @@ using gardenor.lims.adminpanel.EntityFrameworkCore;
 namespace gardenor.lims.adminpanel.Tag;
 
 [Authorize("Adminpanel.Tag")]
-public class TagAppService(adminpanelDbContext db)
-    : NamedEntityAppService<Tag, TagDto, CreateUpdateTagDto>(db, "Tag:NotFound"), ITagAppService
+public class TagAppService : NamedEntityAppService<Tag, TagDto, CreateUpdateTagDto>, ITagAppService
 {
+    public TagAppService(adminpanelDbContext db) : base(db, "Tag:NotFound")
+    {
+    }
+
     [Authorize("Adminpanel.Tag.Create")]
     public override Task<Result<TagDto>> CreateAsync(CreateUpdateTagDto input) => base.CreateAsync(input);
 

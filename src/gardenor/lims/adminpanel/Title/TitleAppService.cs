@@ -5,9 +5,12 @@ using gardenor.lims.adminpanel.PagedResultToSelectTwo;
 namespace gardenor.lims.adminpanel.Title;
 
 [Authorize("Adminpanel.Title")]
-public class TitleAppService(adminpanelDbContext db)
-    : NamedEntityAppService<Title, TitleDto, CreateUpdateTitleDto>(db, "Title:NotFound"), ITitleAppService
+public class TitleAppService : NamedEntityAppService<Title, TitleDto, CreateUpdateTitleDto>, ITitleAppService
 {
+    public TitleAppService(adminpanelDbContext db) : base(db, "Title:NotFound")
+    {
+    }
+
     [Authorize("Adminpanel.Title.Create")]
     public override Task<Result<TitleDto>> CreateAsync(CreateUpdateTitleDto input) => base.CreateAsync(input);
 
