@@ -11,7 +11,7 @@ public class LabUserTests(AdminPanelFactory factory) : IClassFixture<AdminPanelF
         => await PostModalAsync(client, "/UserManagement/PritavikUser/CreatePritavikUser", new()
         {
             ["PritavikUser.UserName"] = userName, ["PritavikUser.Email"] = userName + "@lab.test", ["PritavikUser.Password"] = password,
-            ["PritavikUser.GivenName"] = "Given " + userName, ["AddionalInfo"] = "[]"
+            ["PritavikUser.GivenName"] = "Given " + userName
         }, files);
 
     private static async Task<JsonElement> ListAsync(HttpClient client, object filter)
@@ -49,7 +49,7 @@ public class LabUserTests(AdminPanelFactory factory) : IClassFixture<AdminPanelF
         {
             ["Id"] = id, ["PritavikUser.UserName"] = "anna", ["PritavikUser.Email"] = "anna@lab.test", ["PritavikUser.LastName"] = "Berg",
             ["PritavikUser.UserPhoto"] = before.GetProperty("userPhoto").GetString(), ["PritavikUser.SignatureImage"] = before.GetProperty("signatureImage").GetString(),
-            ["SignatureImageDeleted"] = "true", ["AttachmentIds"] = before.GetProperty("attachments")[0].GetString(), ["AddionalInfo"] = "[]"
+            ["SignatureImageDeleted"] = "true", ["AttachmentIds"] = before.GetProperty("attachments")[0].GetString()
         }, ("UserPhotoFile", "anna2.png", Png), ("AttachmentList", "id.png", Png));
         Assert.Equal(HttpStatusCode.OK, edited.StatusCode);
         var after = await CallOkAsync(client, "pritavik-user/get-update-pritavik-user", new { id });

@@ -70,10 +70,12 @@ public class PersonTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFa
         Assert.Contains("<input name=\"Doctor.IsActive\" type=\"hidden\" value=\"false\"", edit);
 
         fields.Remove("Doctor.Password");
+        fields.Remove("AddionalInfo");
         (fields["Id"], fields["Doctor.SurName"], fields["UserPhotoDeleted"], fields["Specialties"], fields["Doctor.IsActive"]) = (id, "House", "true", "[]", "false");
-        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Doctor/EditDoctor?Id=" + id, fields)).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Doctor/EditDoctor?Id=" + id, fields, ("UserSignatureImageFile", "sign.png", Png))).StatusCode);
         var doctor = await CallOkAsync(client, "doctor/get-update-doctor", new { id });
         Assert.False(doctor.GetProperty("isActive").GetBoolean());
+        Assert.NotEqual(JsonValueKind.Null, doctor.GetProperty("signatureImage").ValueKind);
         Assert.Equal(("House", JsonValueKind.Null, 0, 3), (doctor.GetProperty("surName").GetString(), doctor.GetProperty("userPhoto").ValueKind,
             (await CallOkAsync(client, "doctor/get-doctor-specialties-ids-list", new { doctorId = id })).GetArrayLength(), doctor.GetProperty("financialDisclosureType").GetInt32()));
     }
@@ -84,7 +86,7 @@ public class PersonTests(AdminPanelFactory factory) : IClassFixture<AdminPanelFa
         var client = await factory.SignedInClientAsync();
         var title = Id(await CallOkAsync(client, "title/create", new { input = new { name = "Ms" } }));
         Assert.Contains(">Ms</option>", await client.GetStringAsync("/UserManagement/Patient/CreatePatient"));
-        Dictionary<string, string> Patient(string name) => new() { ["Patient.Name"] = name, ["Patient.BloodGroup"] = "6", ["Patient.TitleId"] = title, ["AddionalInfo"] = "[]", ["Address"] = "{}" };
+        Dictionary<string, string> Patient(string name) => new() { ["Patient.Name"] = name, ["Patient.BloodGroup"] = "6", ["Patient.TitleId"] = title, ["Address"] = "{}" };
         Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Patient/CreatePatient", Patient("Sara"))).StatusCode);
         Assert.Equal(HttpStatusCode.OK, (await PostModalAsync(client, "/UserManagement/Patient/CreatePatient", Patient("Adam"))).StatusCode);
         var refused = await PostModalAsync(client, "/UserManagement/Patient/CreatePatient", Patient(""));

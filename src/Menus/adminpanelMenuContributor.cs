@@ -143,13 +143,10 @@ public class adminpanelMenuContributor : IMenuContributor, ITransientDependency
                 ).RequireAuthenticated().RequirePermissions("Adminpanel.Phlebotomist"))
         );
 
-        // This finance menu reuses the UserManagement name, and so does the Configurations menu
-        // below. Three top-level items therefore share one name, and any lookup or removal by that
-        // name reaches only one of them. Every child uses order 1000, so the ties between them are
-        // left to the framework.
+        // Every child uses order 1000, so the ties between them are left to the framework.
         context.Menu.AddItem(
             new ApplicationMenuItem(
-                adminpanelMenus.UserManagement,
+                adminpanelMenus.Finance,
                 l["Menu:FinanceModule"],
                 icon: "fa fa-money"
             )
@@ -172,7 +169,7 @@ public class adminpanelMenuContributor : IMenuContributor, ITransientDependency
         // Add Configurations menu
         context.Menu.AddItem(
              new ApplicationMenuItem(
-                 adminpanelMenus.UserManagement,
+                 adminpanelMenus.Configurations,
                 l["Menu:Configurations"],
                 icon: "fa fa-cog"
             )
@@ -289,7 +286,7 @@ public class adminpanelMenuContributor : IMenuContributor, ITransientDependency
                 ).RequireAuthenticated().RequirePermissions("Adminpanel.PatientLocation"))
                 .AddItem(
                 new ApplicationMenuItem(
-                    adminpanelMenus.PatientLocation,
+                    adminpanelMenus.RefundReason,
                     l["Menu:RefundReasons"],
                     "/RefundReason",
                     icon: "fa fa-tag",

@@ -15,6 +15,8 @@ public class adminpanelMenus
     public const string Admin = Prefix + ".Admin";
     public const string OffersAndAnnouncements = Prefix + ".OffersAndAnnouncements";
     public const string UserManagement = Prefix + ".UserManagement";
+    public const string Finance = Prefix + ".Finance";
+    public const string Configurations = Prefix + ".Configurations";
     /// <summary>
     /// User-management children carry an extra ".UserManagement" segment. The other entries hang
     /// directly off the prefix, so the segment only groups these names by text.
@@ -38,10 +40,6 @@ public class adminpanelMenus
     public const string Nationality = Prefix + ".Nationality";
     public const string Specialty = Prefix + ".Specialty";
     public const string PatientLocation = Prefix + ".PatientLocation";
-    /// <summary>
-    /// RefundReason is declared here, but the refund reasons entry in the contributor is added
-    /// under the PatientLocation name.
-    /// </summary>
     public const string RefundReason = Prefix + ".RefundReason";
     public const string ReferringFacility = Prefix + ".ReferringFacility";
 }

@@ -49,8 +49,8 @@ public class ChangesOnOtherRolePermissionsModalModel : adminpanelPageModel
 
 
         // Roles other than admin never see the admin row, so they can't give themselves rights
-        // over admin.
-        if (roleName != "admin") roles.RemoveAll(x => x.Name == "admin");
+        // over admin. The stored name decides, not the one in the query.
+        if (Role.Name != "admin") roles.RemoveAll(x => x.Name == "admin");
 
         // When editing admin, every row is disabled. On any other role, only that role's own row
         // is disabled.
@@ -58,7 +58,7 @@ public class ChangesOnOtherRolePermissionsModalModel : adminpanelPageModel
         {
             Name = x.Name,
             IsAssigned = changesOnOtherRolePermissions.Contains(x.Name),
-            Disabled = roleName == "admin" || roleName == x.Name
+            Disabled = Role.Name == "admin" || Role.Name == x.Name
         }).ToArray();
     }
 
@@ -73,10 +73,11 @@ public class ChangesOnOtherRolePermissionsModalModel : adminpanelPageModel
             IsPublic = Role.IsPublic
         };
 
-        // Disabled rows are saved as assigned. So admin always keeps every listed role, and every
-        // role keeps itself.
+        // The rows disabled for the stored role are saved as assigned. So admin always keeps every
+        // listed role, every role keeps itself, and no other role gets the admin row.
+        var role = await IdentityRoleAppService.GetAsync(Role.Id);
         input.SetProperty("ChangesOnOtherRolePermissions", Roles
-                                                            .Where(r => r.IsAssigned || r.Disabled)
+                                                            .Where(r => role.Name == "admin" || r.Name == role.Name || r.IsAssigned && r.Name != "admin")
                                                             .Select(r => r.Name).ToList()
                                                             .JoinAsString(","));
 

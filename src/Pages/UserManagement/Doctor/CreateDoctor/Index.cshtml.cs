@@ -100,7 +100,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Doctor.CreateDoctor
 
             // Same JSON contract as the edit page; malformed text throws before anything is
             // created, though uploaded images are already stored by then.
-            this.Doctor.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(this.AddionalInfo);
+            this.Doctor.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(this.AddionalInfo ?? "[]");
             this.Doctor.PritavikUsers = JsonConvert.DeserializeObject<List<CreateUpdateDoctorPritavikUserDto>>(this.PritavikUsers);
             this.Doctor.Specialties = JsonConvert.DeserializeObject<List<CreateUpdateDoctorSpecialtyDto>>(this.Specialties);
             this.Doctor.Address = JsonConvert.DeserializeObject<CreateUpdateAddressDto>(this.Address);

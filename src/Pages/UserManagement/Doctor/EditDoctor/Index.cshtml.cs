@@ -156,7 +156,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Doctor.EditDoctor
 
             // Each field must hold valid JSON for its type; malformed text makes Newtonsoft throw,
             // and a JSON null yields null here.
-            this.Doctor.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(this.AddionalInfo);
+            this.Doctor.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(this.AddionalInfo ?? "[]");
             this.Doctor.PritavikUsers = JsonConvert.DeserializeObject<List<CreateUpdateDoctorPritavikUserDto>>(this.PritavikUsers);
             this.Doctor.Specialties = JsonConvert.DeserializeObject<List<CreateUpdateDoctorSpecialtyDto>>(this.Specialties);
             this.Doctor.Address = JsonConvert.DeserializeObject<CreateUpdateAddressDto>(this.Address);

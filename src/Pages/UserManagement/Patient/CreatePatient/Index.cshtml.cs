@@ -100,7 +100,7 @@ public class IndexModel : adminpanelPageModel
 
         // AddionalInfo and Address arrive as JSON strings from the form and are deserialized here
         // into the typed DTO members.
-        this.Patient.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(AddionalInfo);
+        this.Patient.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(AddionalInfo ?? "[]");
         this.Patient.Address = JsonConvert.DeserializeObject<gardenor.lims.adminpanel.Shared.CreateUpdateAddressDto>(Address);
         var result = await PatientAppService.CreatePatientAsync(Patient);
         // A failed result is raised as a UserFriendlyException that carries only the first error's

@@ -129,7 +129,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Patient.EditPatient
             }
             // Both fields arrive as JSON text from the form. Newtonsoft throws on null input and
             // on malformed JSON, so the save fails before the update call.
-            Patient.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>> (AddionalInfo);
+            Patient.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>> (AddionalInfo ?? "[]");
             Patient.Address= JsonConvert.DeserializeObject<CreateUpdateAddressDto>(Address);
 
             // The route Id, not a value inside Patient, selects the record to update.

@@ -66,7 +66,7 @@ public class IndexModel : adminpanelPageModel
         }
         // Additional info arrives as a JSON string and is deserialized into the list the DTO
         // expects.
-        this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(AddionalInfo);
+        this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(AddionalInfo ?? "[]");
         var result = await PritavikUserAppService.CreatePritavikUserAsync(PritavikUser);
         if (result.IsFailed) throw new UserFriendlyException(result.Errors[0].Message);
     }

@@ -101,7 +101,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.EditPri
             // them. When AttachmentIds is null, only the new uploads remain.
             this.PritavikUser.Attachments = await GetUpdatedAttachementsIds(AttachmentList, AttachmentIds?.Split(",").ToList());
 
-            this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<gardenor.lims.adminpanel.AdditionalInfo.AdditionalInfoDtoForValueObject>>(AddionalInfo);
+            this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<gardenor.lims.adminpanel.AdditionalInfo.AdditionalInfoDtoForValueObject>>(AddionalInfo ?? "[]");
             var result = await PritavikUsersAppService.UpdatePritavikUserAsync(Id, this.PritavikUser);
             if (result.IsFailed) throw new Volo.Abp.UserFriendlyException(result.Errors[0].Message);
         }

@@ -141,10 +141,10 @@ public class IndexModel : permissionsModal
         if (SignatureImageDeleted)
             await UserManagementService.DeleteSignatureMetadata(result);
 
-        // Permissions use the bound Id, not the query id, and change only when the permissions
-        // JSON was posted.
+        // Permissions use the query id that the self-edit check read, and change only when the
+        // permissions JSON was posted.
         if (PermissionsJson != null)
-            await UserManagementService.UpdateUserPermissionsAsync(Id.ToString(),
+            await UserManagementService.UpdateUserPermissionsAsync(id,
                 new UpdateUserPermissionsDto(GetPermissionInfo()));
 
         return new JsonResult(true);
