@@ -168,7 +168,7 @@ public class adminpanelWebModule : AbpModule
 
             // The roles and users pages get their extension scripts in place of the stock ones.
             options.ScriptBundles.Configure(typeof(Volo.Abp.Identity.Web.Pages.Identity.Roles.IndexModel).FullName,
-                bundle => { bundle.AddContributors(typeof(RulesExtensionGlobalScriptContributor)); }
+                bundle => { bundle.AddContributors(typeof(RolesExtensionGlobalScriptContributor)); }
             );
 
             options.ScriptBundles.Configure(typeof(Volo.Abp.Identity.Web.Pages.Identity.Users.IndexModel).FullName,

@@ -2,7 +2,7 @@ using Volo.Abp.AspNetCore.Mvc.UI.Bundling;
 
 namespace gardenor.lims.adminpanel.Web.Bundle;
 
-public class RulesExtensionGlobalScriptContributor : BundleContributor
+public class RolesExtensionGlobalScriptContributor : BundleContributor
 {
     public override void ConfigureBundle(BundleConfigurationContext context)
     {
