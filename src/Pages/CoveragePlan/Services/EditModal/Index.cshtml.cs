@@ -1,54 +1,68 @@
-using System;
-using System.ComponentModel.DataAnnotations;
-using System.Threading.Tasks;
-using Microsoft.Extensions.Localization;
-using gardenor.lims.adminpanel.Localization;
+using gardenor.lims.adminpanel.CoveragePlan;
+using gardenor.lims.adminpanel.CoveragePlanService;
+using gardenor.lims.adminpanel.Service;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Microsoft.AspNetCore.Mvc.RazorPages;
-using gardenor.lims.adminpanel.CoveragePlan.Services;
-using gardenor.lims.adminpanel.CoveragePlans.Services;
+using System;
+using System.Threading.Tasks;
 
+namespace gardenor.lims.adminpanel.Web.Pages.CoveragePlan.Services.EditModal;
 
-namespace gardenor.lims.adminpanel.Web.Pages.CoveragePlan.Services.EditModal
+[Authorize(adminpanelPermissions.CoveragePlan.ManageCoveragePlanServices)]
+public class IndexModel : adminpanelPageModel
 {
-    public class IndexModel : adminpanelPageModel
+    [BindProperty(SupportsGet = true)]
+    public Guid CoveragePlanServiceId { get; set; }
+
+    [BindProperty(SupportsGet = true)]
+    public Guid CoveragePlanId { get; set; }
+
+    /// <summary>
+    /// Read from the parent plan rather than the service row, so the modal follows the plan's lock.
+    /// </summary>
+    public bool LockSynchronization { get; set; }
+    /// <summary>
+    /// ServiceName and MainPriceListId are shown for display only. They are not part of the bound
+    /// DTO, so a post doesn't carry them.
+    /// </summary>
+    public string ServiceName { get; set; }
+    public Guid? MainPriceListId { get; set; }
+
+    [BindProperty]
+    public CreateUpdateCoveragePlanServiceDto Service { get; set; } = new CreateUpdateCoveragePlanServiceDto();
+    private readonly ICoveragePlanAppService CoveragePlanAppService;
+    private readonly ICoveragePlanServiceAppService CoveragePlanServiceAppService;
+
+    public IndexModel(ICoveragePlanAppService coveragePlanAppService, ICoveragePlanServiceAppService coveragePlanServiceAppService)
     {
-        [BindProperty, DataType(DataType.Date)]
-        public Guid CoveragePlanServiceId { get; set; }
+        CoveragePlanAppService = coveragePlanAppService;
+        CoveragePlanServiceAppService = coveragePlanServiceAppService;
+    }
 
-        [BindProperty, DataType(DataType.Date)]
-        public Guid CoveragePlanId { get; set; }
-
-        [BindProperty, DataType(DataType.Date)]
-        public CoveragePlanServiceDto Service { get; set; }
-
-        [BindProperty, DataType(DataType.Text)]
-        public string ServiceName { get; set; }
-        [BindProperty]
-        public bool LockSynchronization { get; set; }
-        public Guid? MainPriceListId { get; set; }
-        public Guid? CompanyId { get; set; }
-        public async Task OnGetAsync(Guid id, bool lockState, [FromServices] CoveragePlanService _service)
+    public async Task OnGetAsync()
+    {
+        // The plan is loaded first only for its lock flag. Both lookups use Value, so a missing
+        // plan or service stops the page.
+        var coveragePlan = (await CoveragePlanAppService.GetAsync(CoveragePlanId)).Value;
+        LockSynchronization = coveragePlan.LockSynchronization;
+        var service = (await CoveragePlanServiceAppService.GetAsync(CoveragePlanServiceId)).Value;
+        ServiceName = service.ServiceName;
+        MainPriceListId = service.MainPriceListId;
+        // The amounts and percentages are copied as stored, with nothing recomputed. The form
+        // shows exactly the saved values.
+        Service = new CreateUpdateCoveragePlanServiceDto
         {
-            var dto = _service.GetServiceInfoById(id);
-            CoveragePlanServiceId = dto.CoveragePlanServiceId;
-            Service = dto;
-            ServiceName = dto.ServiceName;
-            // When false, the view hides the price and share fields and posts their current values
-            // back as hidden inputs with five decimals.
-            LockSynchronization = lockState;
-            CoveragePlanId = _service.GetCoveragePlanServiceProfileById(id).CoveragePlanId;
-            var coveragePlan = _service.GetCoveragePlanInfoById(CoveragePlanId);
-            // Exactly one of MainPriceListId and CompanyId gets set. The view makes the service
-            // price read-only whenever MainPriceListId has a value.
-            if (coveragePlan.MainPriceListId.HasValue)
-            {
-                MainPriceListId = coveragePlan.MainPriceListId;
-            }
-            else
-            {
-                CompanyId = coveragePlan.CompanyId;
-            }
-        }
+            ServiceId = service.ServiceId,
+            ServicePrice = service.ServicePrice,
+            InsuranceCoveragePrice = service.InsuranceCoveragePrice,
+            PatientPrice = service.PatientPrice,
+            PatientPercentage = service.PatientPercentage,
+            InsuranceCoveragePercentage = service.InsuranceCoveragePercentage,
+            Refundable = service.Refundable,
+            RefundablePercentage = service.RefundablePercentage,
+            Taxable = service.Taxable,
+            PreAuthorization = service.PreAuthorization,
+            Discountable = service.Discountable
+        };
     }
 }

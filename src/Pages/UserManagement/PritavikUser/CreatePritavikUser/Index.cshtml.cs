@@ -1,48 +1,90 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
+using gardenor.lims.adminpanel.AdditionalInfo;
+using gardenor.lims.adminpanel.PritavikUser;
+using gardenor.lims.filemanagement.Files;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
-using gardenor.lims.adminpanel.PritavikUsers;
-using gardenor.lims.adminpanel.Localization;
-using Volo.Abp.AspNetCore.Mvc.UI.RazorPages;
-using static gardenor.lims.adminpanel.Permissions.adminpanelPermissions;
-using Volo.Abp.SettingManagement;
+using Volo.Abp;
+using Volo.Abp.Content;
 
-namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.CreatePritavikUser
+namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.CreatePritavikUser;
+
+[Authorize("Adminpanel.PritavikUser.Create")]
+
+public class IndexModel : adminpanelPageModel
 {
-    public class IndexModel : adminpanelPageModel
+    [BindProperty]
+    public string? AddionalInfo { get; set; }
+    [BindProperty]
+    public CreatePritavikUserDto PritavikUser { get; set; }
+    [BindProperty]
+    public IFormFile UserPhoto { get; set; }
+    [BindProperty]
+    public IFormFile SignatureImage { get; set; }
+    [BindProperty]
+    public List<IFormFile> DocumentList { get; set; } = new List<IFormFile>();
+
+    private readonly IPritavikUserAppService PritavikUserAppService;
+    private readonly IFilesAppService FilesAppService;
+
+    public IndexModel(IPritavikUserAppService pritavikUserAppService, IFilesAppService filesAppService)
     {
-        [BindProperty]
-        public PritavikUserDto PritavikUser { get; set; }
+        PritavikUserAppService = pritavikUserAppService;
+        FilesAppService = filesAppService;
+    }
+    public async Task OnGetAsync()
+    {
 
-        [BindProperty]
-        public List<PritavikUserDocumentDto> Documents { get; set; }
+    }
 
-        [BindProperty]
-        public List<IFormFile> DocumentList { get; set; }
-
-        /// <summary>
-        /// Bound from the hidden input in the additional-info tab. The view's asp-for uses this
-        /// exact name, so renaming it breaks binding.
-        /// </summary>
-        [BindProperty]
-        public string AddionalInfo { get; set; }
-
-        protected PritavikUserAppService _PritavikUserAppService;
-
-        public IndexModel(PritavikUserAppService PritavikUserAppService)
+    public async Task OnPostAsync()
+    {
+        if (UserPhoto is not null)
         {
-            _PritavikUserAppService = PritavikUserAppService;
+            this.PritavikUser.UserPhoto = await UploadImageFile(UserPhoto);
         }
-
-        public async Task<IActionResult> OnPostAsync()
+        if (SignatureImage is not null)
         {
-            await _PritavikUserAppService.CreatePritavikUserDto(PritavikUser, AddionalInfo, Documents);
-
-            // Replies 204 with an empty body, so no page is rendered back into the dialog.
-            return NoContent();
+            this.PritavikUser.SignatureImage = await UploadImageFile(SignatureImage);
         }
+        // Attachments are set only when at least one document was posted; otherwise the DTO keeps
+        // whatever was bound.
+        if (DocumentList.Count > 0)
+        {
+            List<string> documents = new List<string>();
+            foreach (var document in DocumentList)
+            {
+                // Each document gets its own upload and file record, and its Id is kept as a
+                // string in the order the files were posted.
+                documents.Add((await UploadImageFile(document)).ToString());
+            }
+            this.PritavikUser.Attachments = documents;
+        }
+        // Additional info arrives as a JSON string and is deserialized into the list the DTO
+        // expects.
+        this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>>(AddionalInfo ?? "[]");
+        var result = await PritavikUserAppService.CreatePritavikUserAsync(PritavikUser);
+        if (result.IsFailed) throw new UserFriendlyException(result.Errors[0].Message);
+    }
+
+    /// <summary>
+    /// Uploads the stream, then creates a file record from the upload result; the record's Id is
+    /// what the user entity stores.
+    /// </summary>
+    private async Task<Guid> UploadImageFile(IFormFile file)
+    {
+        var result = await FilesAppService.Upload(new RemoteStreamContent(file.OpenReadStream(), file.FileName,
+            file.ContentType));
+        var fileResult = await FilesAppService.CreateAsync(new CreateUpdateFilesDto()
+        {
+            FilePath = result.FileName,
+            OriginalName = result.OriginalName,
+            ContentType = result.ContentType
+        });
+        return fileResult.Id;
     }
 }
