@@ -84,23 +84,23 @@ public class adminpanelWebModule : AbpModule
     /// </summary>
     private static void MoveApplicationPartsToFront(IMvcBuilder mvcBuilder, System.Reflection.Assembly assembly)
     {
-        var applicationPartManager = mvcBuilder.PartManager.ApplicationParts;
+        var applicationParts = mvcBuilder.PartManager.ApplicationParts;
         var assemblyName = assembly.GetName().Name;
 
         // ToList copies the matches before the list is changed, so the loops below never enumerate
         // a collection while it is being modified.
-        var serviceCollectionApplicationPart = applicationPartManager
+        var assemblyParts = applicationParts
             .Where(p => p.Name == assemblyName)
             .ToList();
 
-        foreach (var part in serviceCollectionApplicationPart)
+        foreach (var part in assemblyParts)
         {
-            applicationPartManager.Remove(part);
+            applicationParts.Remove(part);
         }
 
-        for (var i = 0; i < serviceCollectionApplicationPart.Count; i++)
+        for (var i = 0; i < assemblyParts.Count; i++)
         {
-            applicationPartManager.Insert(i, serviceCollectionApplicationPart[i]);
+            applicationParts.Insert(i, assemblyParts[i]);
         }
     }
 

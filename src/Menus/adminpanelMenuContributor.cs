@@ -251,7 +251,7 @@ public class adminpanelMenuContributor : IMenuContributor, ITransientDependency
                     "/Service",
                     icon: "fa fa-flask",
                     order: 1000
-                ).RequirePermissions("Adminpanel.Service").RequireAuthenticated().RequirePermissions("Adminpanel.Service"))
+                ).RequireAuthenticated().RequirePermissions("Adminpanel.Service"))
                 .AddItem(
                 new ApplicationMenuItem(
                     adminpanelMenus.Specialty,
@@ -339,7 +339,7 @@ public class adminpanelMenuContributor : IMenuContributor, ITransientDependency
              new ApplicationMenuItem(
                  "Account.Logout",
                  l["Logout"],
-                 $"/Account/Logout",
+                 "/Account/Logout",
                  icon: "fa fa-power-off",
                  order: int.MaxValue - 1000
              ).RequireAuthenticated());

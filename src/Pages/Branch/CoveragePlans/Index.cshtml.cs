@@ -44,9 +44,9 @@ public class IndexModel : adminpanelPageModel
         InsuranceProvidersSelectList.Add(new SelectListItem(L["PleaseSelect"].Value, "null"));
 
         // All insurance providers are listed here, not just those linked to the branch.
-        var i = await InsuranceProviderAppService.GetInsuranceProvidersSelectTwoListAsync();
+        var insuranceProviders = await InsuranceProviderAppService.GetInsuranceProvidersSelectTwoListAsync();
 
-        InsuranceProvidersSelectList.AddRange(i.Value.Select(x =>
+        InsuranceProvidersSelectList.AddRange(insuranceProviders.Value.Select(x =>
             new SelectListItem(x.Text, x.Id.ToString())));
     }
 

@@ -46,7 +46,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.Currency.CreateUpdate
                     IsActive = currency.IsActive,
                     IsDefault = currency.IsDefault
                 };
-            };
+            }
         }
     }
 }

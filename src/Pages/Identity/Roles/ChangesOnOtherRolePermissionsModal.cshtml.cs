@@ -39,13 +39,13 @@ public class ChangesOnOtherRolePermissionsModalModel : adminpanelPageModel
         Role = await IdentityRoleAppService.GetAsync(id);
 
         // A role that never had the property set returns null and is treated as an empty list.
-        var assignedRolesObj = Role.GetProperty<string>("ChangesOnOtherRolePermissions");
+        var assignedRoles = Role.GetProperty<string>("ChangesOnOtherRolePermissions");
 
         // Splitting on commas means role names must not contain a comma. For example, "lab,clerk"
         // becomes ["lab", "clerk"].
-        var changesOnOtherRolePermissions = assignedRolesObj == null 
-            ? new List<string>().ToList()
-            : assignedRolesObj.Split(',').ToList();
+        var changesOnOtherRolePermissions = assignedRoles == null 
+            ? new List<string>()
+            : assignedRoles.Split(',').ToList();
 
 
         // Roles other than admin never see the admin row, so they can't give themselves rights

@@ -23,9 +23,9 @@ namespace gardenor.lims.adminpanel.Web.Pages.IdentityType.CreateEditModal
 
         private IIdentityTypeAppService IdentityTypeAppService;
 
-        public IndexModel(IIdentityTypeAppService providerCategoryAppService)
+        public IndexModel(IIdentityTypeAppService identityTypeAppService)
         {
-            IdentityTypeAppService = providerCategoryAppService;
+            IdentityTypeAppService = identityTypeAppService;
         }
 
         public async Task OnGetAsync()

@@ -95,8 +95,8 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Doctor.CreateDoctor
 
             // Unlike the edit page, an unparsable value leaves the bound type as it is, with no
             // fallback from the disclosure value.
-            if (byte.TryParse(this.FinancialDisclosureType, out var fdt))
-                this.Doctor.FinancialDisclosureType = (FinancialDisclosureTypeEnum)fdt;
+            if (byte.TryParse(this.FinancialDisclosureType, out var disclosureType))
+                this.Doctor.FinancialDisclosureType = (FinancialDisclosureTypeEnum)disclosureType;
 
             // Same JSON contract as the edit page; malformed text throws before anything is
             // created, though uploaded images are already stored by then.

@@ -143,9 +143,9 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Doctor.EditDoctor
 
             // A value that does not parse as a byte (null, empty, text, or above 255) falls back
             // to a type derived from whether a disclosure value was entered.
-            if (byte.TryParse(this.FinancialDisclosureType, out var fdt))
+            if (byte.TryParse(this.FinancialDisclosureType, out var disclosureType))
             {
-                this.Doctor.FinancialDisclosureType = (FinancialDisclosureTypeEnum)fdt;
+                this.Doctor.FinancialDisclosureType = (FinancialDisclosureTypeEnum)disclosureType;
             }
             else
             {

@@ -73,8 +73,8 @@ public class IndexModel : adminpanelPageModel
         // Options carry the entity Id as their value and the display text as their label, so the
         // form posts back Ids rather than names.
         IdentityTypes = identityTypes.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString())).ToList();
-        var nationalites = await NationalityAppService.GetNationalitiesSelectTwoListAsync();
-        Nationalities = nationalites.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString())).ToList();
+        var nationalities = await NationalityAppService.GetNationalitiesSelectTwoListAsync();
+        Nationalities = nationalities.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString())).ToList();
         var titles = await TitleAppService.GetTitlesSelectTwoList();
         Titles = titles.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString())
             ).ToList(); 

@@ -102,8 +102,8 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Patient.EditPatient
 
             // Preselects the patient's current identity type by matching on Id.
             IdentityTypes = identityTypes.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString(), Patient.IdentityTypeId == x.Id)).ToList();
-            var nationalites = await NationalityAppService.GetNationalitiesSelectTwoListAsync();
-            Nationalities= nationalites.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString(), Patient.NationalityId == x.Id)).ToList();
+            var nationalities = await NationalityAppService.GetNationalitiesSelectTwoListAsync();
+            Nationalities= nationalities.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString(), Patient.NationalityId == x.Id)).ToList();
             var titles = await TitleAppService.GetTitlesSelectTwoList();
             Titles = titles.Value.Select(x => new SelectListItem(x.Text, x.Id.ToString(), Patient.TitleId == x.Id)).ToList();
         }
@@ -127,8 +127,9 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.Patient.EditPatient
                 Patient.SignatureImage = await UploadImageFile(UserSignatureImageFile);
 
             }
-            // Both fields arrive as JSON text from the form. Newtonsoft throws on null input and
-            // on malformed JSON, so the save fails before the update call.
+            // Both fields arrive as JSON text from the form; missing additional info counts as an
+            // empty list. Newtonsoft throws on a null address and on malformed JSON, so the save
+            // fails before the update call.
             Patient.AdditionalInfo = JsonConvert.DeserializeObject<List<AdditionalInfoDtoForValueObject>> (AddionalInfo ?? "[]");
             Patient.Address= JsonConvert.DeserializeObject<CreateUpdateAddressDto>(Address);
 

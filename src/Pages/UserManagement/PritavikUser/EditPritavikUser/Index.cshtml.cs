@@ -40,12 +40,12 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.EditPri
 
         [BindProperty]
         public List<IFormFile> AttachmentList { get; set; } = new List<IFormFile>();
-        private readonly IPritavikUserAppService PritavikUsersAppService;
+        private readonly IPritavikUserAppService PritavikUserAppService;
         private readonly IFilesAppService FilesAppService;
 
-        public IndexModel(IPritavikUserAppService pritavikUsersAppService, IFilesAppService filesAppService)
+        public IndexModel(IPritavikUserAppService pritavikUserAppService, IFilesAppService filesAppService)
         {
-            PritavikUsersAppService = pritavikUsersAppService;
+            PritavikUserAppService = pritavikUserAppService;
             FilesAppService = filesAppService;
         }
 
@@ -53,7 +53,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.EditPri
         {
             // When a photo or signature Guid is null or Guid.Empty, no file is looked up and its
             // FilesDto stays null.
-            this.PritavikUser = (await PritavikUsersAppService.GetUpdatePritavikUserAsync(Id)).Value;
+            this.PritavikUser = (await PritavikUserAppService.GetUpdatePritavikUserAsync(Id)).Value;
 
             if (this.PritavikUser.UserPhoto != null && this.PritavikUser.UserPhoto != Guid.Empty)
             {
@@ -88,21 +88,19 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.EditPri
             }
             if (UserPhotoFile is not null)
             {
-                var fileId = await UploadImageFile(UserPhotoFile);
-                this.PritavikUser.UserPhoto = fileId;
+                this.PritavikUser.UserPhoto = await UploadImageFile(UserPhotoFile);
             }
             if (UserSignatureImageFile is not null)
             {
-                var fileId = await UploadImageFile(UserSignatureImageFile);
-                this.PritavikUser.SignatureImage = fileId;
+                this.PritavikUser.SignatureImage = await UploadImageFile(UserSignatureImageFile);
             }
 
             // Kept Ids are split from the comma string, and Ids for new uploads are added after
             // them. When AttachmentIds is null, only the new uploads remain.
-            this.PritavikUser.Attachments = await GetUpdatedAttachementsIds(AttachmentList, AttachmentIds?.Split(",").ToList());
+            this.PritavikUser.Attachments = await GetUpdatedAttachmentIds(AttachmentList, AttachmentIds?.Split(",").ToList());
 
             this.PritavikUser.AdditionalInfo = JsonConvert.DeserializeObject<List<gardenor.lims.adminpanel.AdditionalInfo.AdditionalInfoDtoForValueObject>>(AddionalInfo ?? "[]");
-            var result = await PritavikUsersAppService.UpdatePritavikUserAsync(Id, this.PritavikUser);
+            var result = await PritavikUserAppService.UpdatePritavikUserAsync(Id, this.PritavikUser);
             if (result.IsFailed) throw new Volo.Abp.UserFriendlyException(result.Errors[0].Message);
         }
 
@@ -123,7 +121,7 @@ namespace gardenor.lims.adminpanel.Web.Pages.UserManagement.PritavikUser.EditPri
         /// Adds to the passed list itself instead of a copy. With ids ["a"] and two files, the
         /// result holds "a" and then the two new Ids.
         /// </summary>
-        private async Task<List<string>> GetUpdatedAttachementsIds(List<IFormFile> files, List<string> ids)
+        private async Task<List<string>> GetUpdatedAttachmentIds(List<IFormFile> files, List<string> ids)
         {
             List<string> result = ids ?? new List<string>();
 
